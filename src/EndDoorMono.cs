@@ -1,0 +1,48 @@
+using Data;
+using UnityEngine;
+
+/// <summary>
+/// Hides itself when event 2002 reports all monsters killed in its levelIndex zone.
+/// </summary>
+public class EndDoorMono : MonoBehaviour
+{
+    //第三关
+    public int levelIndex = 2;
+    private void Start()
+    {
+        // Removing first avoids duplicate listeners if Start runs again.
+        RemoveListeners();
+        AddListeners();
+    }
+
+    public void OnKillAllMonster(int evtId, object para)
+    {
+        if (this.gameObject == null)
+        {
+            return;
+        }
+        //第三关处理，隐藏死门
+        if (levelIndex == (int)para)
+        {
+            this.gameObject.SetActive(false);
+        }
+    }
+
+
+    public void AddListeners()
+    {
+        EventDispatcher.Singleton.AddListener(2002, OnKillAllMonster);
+    }
+
+    public void RemoveListeners()
+    {
+        EventDispatcher.Singleton.RemoveListener(2002, OnKillAllMonster);
+    }
+
+
+    public void OnDestroy()
+    {
+        RemoveListeners();
+
+    }
+}

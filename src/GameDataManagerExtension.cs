@@ -1,0 +1,24 @@
+using Data.Containers;
+using Data.Beans;
+using UnityEngine;
+
+public static class GameDataManagerExtension
+{
+    static string curLaung = "cn";
+    public static string getLanguage(this GameDataManager gdm, int id)
+    {
+        var tb = gdm.t_languageContainer.GetBean(id);
+        if (tb == null) return "";
+
+        // Only "cn" and "en" are handled. Other languages or unknown ids give an empty string.
+        if (curLaung == "cn")
+            return tb.ch;
+        if (curLaung == "en")
+            return tb.en;
+        return "";
+    }
+
+
+
+
+}
