@@ -19,6 +19,7 @@ public class EnemyAI : MonoBehaviour
         backBirthplace,
         followTarget,
         noOption,
+        hunt,
     }
 
     /// <summary>

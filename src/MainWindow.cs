@@ -1,5 +1,5 @@
 using System;
-using DataComponent;
+using static DataComponent;
 using FairyGUI;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -293,7 +293,7 @@ public class MainWindow : BaseWindow
 
     public void DoGoldTxtAnim()
     {
-        uis.goldBtn.GetChild("title").DoRubberAnim(TapAnim.scale, 0.9f, 0.1f, 1.15f, 0.1f, 0.05f, null);
+        UIAnimTool.DoRubberAnim(uis.goldBtn.GetChild("title"), TapAnim.scale, 0.9f, 0.1f, 1.15f, 0.1f, 0.05f, null);
     }
 
     public void SetCurLevel(int curLevel)
@@ -396,7 +396,7 @@ public class MainWindow : BaseWindow
         BuffItem buff = GameData.Singleton.buffs.items[index];
         UIExport_BuffItemByName itemUI = new UIExport_BuffItemByName(item.asCom);
         itemUI.iconLoader.url = UIManager.Singleton.GetItemUrl("Main", "btn_buff_" + (int)buff.type);
-        var remainTime = Tools.GetRemainTime(buff.endTime);
+        float remainTime = Tools.GetRemainTime(buff.endTime);
 
         LeanTween.cancel(item.displayObject.gameObject);
         item.displayObject.gameObject.LoopCall(1f, ()=> {

@@ -1,4 +1,4 @@
-using DataComponent;
+using static DataComponent;
 using EntityCtrCore;
 using FairyGUI;
 using UnityEngine;

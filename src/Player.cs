@@ -417,7 +417,7 @@ public class Player : Character
 
 				//使用武器导致的是否能触发吸附checkbox启用,这句代码上方为拖拽受到影响
 				weapon.AblePushObjForChanzi();
-				weapon.HandleBoxObjOnUseWeapon();
+				weapon.HandleBoxObjOnUseWeapon(false);
 
 				if (weapon.weaponConfig.xifu == 1)
 				{
@@ -910,7 +910,7 @@ public class Player : Character
 					RescueFollowTarget move = rescueObj.GetOrAddComponent<RescueFollowTarget>();
 					move.SetTarget(rescueNode, pos);
 					rescueList.Add(rescueObj.transform);
-					CameraCtr.Singleton.MoveDown();	
+					CameraCtr.Singleton.MoveDown(0);	
 				}
 				UnityEngine.Object.Destroy(other.gameObject);
 			}
@@ -1227,7 +1227,7 @@ public class Player : Character
 
 	public void AddSpeed()
 	{
-		addSpeed = BuffConfig.Singleton.GetBuff(Data.Enums.BuffType.speedup).value;
+		addSpeed = BuffConfig.Singleton.GetBuff(BuffType.speedup).value;
 		Debug.LogError("valu:" + addSpeed);
 		speedUpEft.gameObject.SetActive(true);
 	}
@@ -1295,7 +1295,7 @@ public class Player : Character
 	public void AddSuperArmor()
 	{
 		// The armor lasts the buff's remaining time and swaps in the "_bati" material.
-		float time = Tools.GetRemainTime(GameData.Singleton.buffs.GetBuffItem(Data.Enums.BuffType.bati).endTime);
+		float time = Tools.GetRemainTime(GameData.Singleton.buffs.GetBuffItem(BuffType.bati).endTime);
 		batiEft.gameObject.SetActive(true);
 		SetUndeadTime(time);
 		skinRender.sharedMaterial = Resources.Load<Material>("Mat/skin_0" + playerId + "_bati");

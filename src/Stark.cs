@@ -25,12 +25,14 @@ public class Stark : Singleton<Stark>
     //显示插屏
     public void ShowInterAd(bool useTime = true)
     {
+        Tools.ShowInterstitial(0);
     }
 
     //显示视频
     public void ShowVideoAd(CompletedCallback callback, System.Action completeCallBack = null, System.Action close = null, System.Action Error = null)
     {
         SK.Instance.SKGet("Video", null);
+        Tools.ShowReward(0, callback.Invoke, Error);
     }
 
     //是否可以关注抖音号

@@ -24,15 +24,15 @@ public class TestPlayer : BodyMove {
         }
     }
 
-    private void OnDrag(fTouch.DragGesture gesture)
+    private void OnDrag(DragGesture gesture)
     {
         // Only updates move the character; start and end are ignored, so no stop is issued when
         // the drag ends.
         switch (gesture.Phase)
         {
-            case fTouch.ContinuousGesturePhase.Started:
+            case ContinuousGesturePhase.Started:
                 break;
-            case fTouch.ContinuousGesturePhase.Updated:
+            case ContinuousGesturePhase.Updated:
                 MoveJoy(gesture);
                 break;
             default:
@@ -44,7 +44,7 @@ public class TestPlayer : BodyMove {
     /// 摇杆拖动
     /// </summary>
     /// <param name="gesture"></param>
-    public void MoveJoy(fTouch.DragGesture gesture)
+    public void MoveJoy(DragGesture gesture)
     {
         if (joy != null)
         {

@@ -1,0 +1,7 @@
+/// <summary>
+/// Event sent after every gold change.
+/// </summary>
+public enum DataEvent
+{
+    GET_GOLD = EventID.ChangeGold
+}

@@ -1,0 +1,7 @@
+public enum SlotColumnState
+{
+    ready,
+    rolling,
+    slow,
+    end
+}

@@ -1,0 +1,7 @@
+public enum SlotTableState
+{
+    ready,
+    rolling,
+    slow,
+    end
+}
