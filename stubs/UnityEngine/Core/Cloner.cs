@@ -108,6 +108,22 @@ namespace UnityEngine
             }
         }
 
+        // As Unity's serializer does, a new script's serialized lists, arrays and [Serializable] classes are never null.
+        internal static void FillSerialized(Component c)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != null; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    Type ft = f.FieldType;
+                    if (f.GetValue(c) == null && Serialized(f) && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string) && (ft.Namespace ?? "") != "UnityEngine" && (ft.IsArray || ft.GetConstructor(Type.EmptyTypes) != null))
+                    {
+                        f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+                    }
+                }
+            }
+        }
+
         static bool Serialized(FieldInfo f)
         {
             return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType);

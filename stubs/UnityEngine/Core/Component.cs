@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject gameObject_;
-        internal bool awoken, started;
+        internal bool awoken, started, enabledNow;
 
         public GameObject gameObject { get { return gameObject_; } }
         public Transform transform { get { return gameObject_.transform; } }

@@ -58,6 +58,10 @@ namespace UnityEngine
                 t.gameObject_ = this;
                 return t;
             }
+            if (c.GetType().Assembly != typeof(Object).Assembly)
+            {
+                Cloner.FillSerialized(c);
+            }
             Attach(c);
             return c;
         }

@@ -152,12 +152,27 @@ namespace UnityEngine
             }
         }
 
+        // OnEnable and OnDisable alternate: a component woken early (added in a parent's Awake) is not enabled twice.
         static void Enable(Component c)
         {
+            if (c.enabledNow)
+            {
+                return;
+            }
+            c.enabledNow = true;
             Call(c, "OnEnable");
             if (!c.started)
             {
                 pendingStart.Add(c);
+            }
+        }
+
+        static void Disable(Component c)
+        {
+            if (c.enabledNow)
+            {
+                c.enabledNow = false;
+                Call(c, "OnDisable");
             }
         }
 
@@ -171,7 +186,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Call(b, "OnDisable");
+                    Disable(b);
                 }
             }
         }
@@ -201,7 +216,7 @@ namespace UnityEngine
                 {
                     if (c.awoken && c.IsEnabled && !c.destroyed)
                     {
-                        Call(c, "OnDisable");
+                        Disable(c);
                     }
                     Coroutines.Stop(c, r => true);
                 }
@@ -238,7 +253,7 @@ namespace UnityEngine
             {
                 if (c.awoken && Running(c))
                 {
-                    Call(c, "OnDisable");
+                    Disable(c);
                 }
                 Remove(c);
             }
