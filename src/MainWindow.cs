@@ -234,9 +234,7 @@ public class MainWindow : BaseWindow
                 if (t > 0)
                 {
                     uis.combo.timeImage.fillAmount = t / 5f;
-                    // The text is computed from the field time (0.2), not from t. (int)(0.2/5) is
-                    // always 0.
-                    countDown = (int)(time / 5f);
+                    countDown = Mathf.CeilToInt(t);
                     uis.combo.timeTxt.text = countDown.ToString();
                 }
                 else

@@ -771,6 +771,8 @@ public class Player : Character
 	{
 		LeanTween.cancel(deadTimer);
 		deadTimer = -1;
+		// The cancelled death timer is what gives touch back (the lava trigger can come first).
+		FairyGUI.Stage.inst.touchable = true;
 
 		LeanTween.cancel(singTimer);
 		singTimer = -1;

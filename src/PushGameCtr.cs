@@ -687,6 +687,7 @@ public class PushGameCtr
         SK.Instance.SKGet("LevelStart",SingletonTemplate<GameData>.Singleton.GetValue((int)GameData.KEY.CUR_BIG_LEVEL_INDEX,1).ToString());
         player.StartPlay(player.transform.position);
         SingletonTemplate<UIManager>.Singleton.SendWindowMessage(WinResConfig.MainWindow.comName, (int)MainWindowMsg.REFRESH_UI, null);
+        SingletonTemplate<UIManager>.Singleton.SendWindowMessage(WinResConfig.MainWindow.comName, (int)MainWindowMsg.SHOW_BUFF, null);
     }
 
     

@@ -567,7 +567,8 @@ public class SlotWindow : BaseWindow
     {
         // While a burst has spins left, buttons stay disabled and the next spin starts
         // automatically.
-        uis.slotScroll.spinBtn.enabled = curPerFreeSpinPerCount <= 0;
+        uis.slotScroll.spinBtn.enabled = curPerFreeSpinPerCount <= 0 &&
+                                         SingletonTemplate<GameData>.Singleton.greenCoin >= perCost;
         uis.slotScroll.adSpinBtn.enabled = SingletonTemplate<GameData>.Singleton.remainFreeSpinCount > 0 &&
                                            curPerFreeSpinPerCount <= 0;
         uis.slotScroll.spinCountTxt.enabled = uis.slotScroll.adSpinBtn.enabled;

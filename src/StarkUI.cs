@@ -192,7 +192,7 @@ public class StarkUI : MonoBehaviour
         Stark.Instance.ShowVideoAd(delegate ()
         {
             // Energy is filled only through the video callback.
-            Player.Singleton.SetEnergy(100f, true);
+            GameData.Singleton.SetEnergy(100f, true);
         });
     }
 

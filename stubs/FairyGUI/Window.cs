@@ -125,7 +125,7 @@ namespace FairyGUI
 
         /// <summary>
         /// Stand-in only (the host's screen): the showing windows as an indented tree of visible objects with
-        /// their texts and controller pages; hidden objects and their children are left out, so are the layers.
+        /// their texts, loader urls and controller pages; hidden objects and their children are left out, so are the layers.
         /// </summary>
         public string DumpTree()
         {
@@ -171,6 +171,10 @@ namespace FairyGUI
             if (!string.IsNullOrEmpty(o.text))
             {
                 sb.Append(" \"").Append(o.text).Append('"');
+            }
+            if (o is GLoader loader && !string.IsNullOrEmpty(loader.url))
+            {
+                sb.Append(' ').Append(loader.url);
             }
             if (o is GProgressBar bar)
             {

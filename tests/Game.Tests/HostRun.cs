@@ -4,14 +4,14 @@ using System.IO;
 
 /// <summary>
 /// Runs the built host (example/Host) in a child process, a fresh game each time, with a command script on its
-/// stdin and its save folder in GAME_DATA_DIR; returns all that it printed.
+/// stdin and its save folder in GAME_DATA_DIR (hostDir: a copy of the host with a layout variant); returns all that it printed.
 /// </summary>
 public static class HostRun
 {
-    public static string Run(string script, string dataDir = null)
+    public static string Run(string script, string dataDir = null, string hostDir = null)
     {
         dataDir ??= NewDataDir();
-        var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
+        var info = new ProcessStartInfo("dotnet", Path.Combine(hostDir ?? AppContext.BaseDirectory, "Host.dll"))
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,

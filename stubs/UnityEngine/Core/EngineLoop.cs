@@ -3,7 +3,8 @@
 // object of the scene with its Awake/OnEnable done (the tree is built under an inactive root, then activated); prefabs
 // for Resources.Load wait under an inactive holder and Instantiate copies them into the scene.
 // Frame order: Time, EarlyUpdate, Start, fixed steps (FixedUpdate, FixedStep, WaitForFixedUpdate), Update, coroutines,
-// LateTick, LateUpdate, WaitForEndOfFrame, destroys, posted SynchronizationContext work, FrameEnd.
+// LateTick, LateUpdate, WaitForEndOfFrame, destroys, posted SynchronizationContext work, FrameEnd (then, while an async
+// void method awaits, the wait that keeps the frame to its deltaTime of real time).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -21,6 +22,8 @@ namespace UnityEngine
         static readonly MainThreadContext context = new MainThreadContext();
         static double fixedTime;
         static bool quit;
+        static readonly System.Diagnostics.Stopwatch realClock = System.Diagnostics.Stopwatch.StartNew();
+        static double pacedTime;
 
         public static void Frame(float deltaTime)
         {
@@ -56,6 +59,25 @@ namespace UnityEngine
                 {
                     Try(a);
                 }
+            }
+            Pace(deltaTime);
+        }
+
+        // Task.Delay counts real time, and the Unity player runs in real time: while an async void method of the game
+        // awaits, each frame lasts its deltaTime of real time, so the await resumes after as many frames as in Unity.
+        static void Pace(float deltaTime)
+        {
+            if (context.operations <= 0)
+            {
+                pacedTime = 0;
+                realClock.Restart();
+                return;
+            }
+            pacedTime += deltaTime;
+            double wait = pacedTime - realClock.Elapsed.TotalSeconds;
+            if (wait > 0)
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(wait));
             }
         }
 
@@ -135,6 +157,11 @@ namespace UnityEngine
             }
 
             public override SynchronizationContext CreateCopy() { return this; }
+
+            // Called at the start and end of each async void method that runs on this context.
+            internal int operations;
+            public override void OperationStarted() { Interlocked.Increment(ref operations); }
+            public override void OperationCompleted() { Interlocked.Decrement(ref operations); }
 
             // The work posted before this step; work that it posts runs in the next frame.
             internal void RunPosted()

@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SkillTests
+{
+    const string Start = "click MainWindow/main/touchBeginLoader\nframes 60\n";
+    // Stage 1 as a player goes: one kill in the first section, then two in a row in the second.
+    const string Play = "drag 375 400 375 500 10\nframes 30\nrelease\nframes 50\ndrag 375 400 275 400 10\nframes 12\n"
+        + "release\nframes 100\ndrag 375 400 445 470 10\nframes 25\nrelease\nframes 50\ndrag 375 400 375 500 10\n"
+        + "frames 300\nrelease\nframes 50\ndrag 375 400 275 400 10\nframes 12\nrelease\nframes 200\n";
+
+    [Fact]
+    public void EnergyAdShowsTheSkillButtonAndTheSkillHidesIt()
+    {
+        string output = HostRun.Run(Start + "press skillButton\npress energyButton\nframes 5\npress skillButton\nframes 60\n"
+            + "press skillButton\nquit\n");
+        Assert.Matches(@"(?s)> press skillButton\n\[Host\] no active object skillButton\n.*> press energyButton\n"
+            + @"(\[[^\n]*\n)*\[Log\] \[Android\] [^\n]*ShowVideoAd.*> frames 5\n.*> press skillButton\n(\[(?!Host)[^\n]*\n)*--- screen ---.*"
+            + @"> press skillButton\n\[Host\] no active object skillButton\n", output);
+    }
+
+    [Fact]
+    public void KillsInARowCountTheComboWhichHidesWhenItsTimeRunsOut()
+    {
+        string[] steps = HostRun.Run(Start + Play + "frames 320\nquit\n").Split("\n> ");
+        string combo = @"(?s).*\n  combo \[Component\]\n    coinTxt \[TextField\] ""x{0}""\n    timeImage \[Image\]\n    timeTxt \[TextField\] ""{1}""";
+        Assert.Matches(string.Format("^frames 25\n\\[Log\\] coinTxt\\.text:x1\n" + combo, 1, 5), steps[12]);
+        Assert.DoesNotContain("  combo [Component]", steps[16]);
+        Assert.Matches(string.Format("^frames 200\n\\[Log\\] coinTxt\\.text:x1\n\\[Log\\] coinTxt\\.text:x2\n" + combo, 2, 4), steps[22]);
+        Assert.DoesNotContain("  combo [Component]", steps[23]);
+    }
+
+    static readonly List<int> Added = new List<int>(), Removed = new List<int>();
+
+    static BuffList Buffs(params int[] weights)
+    {
+        var config = new GameObject("BuffConfig").AddComponent<BuffConfig>();
+        config._items = weights.Select((w, i) => new BuffItem { type = (BuffType)(i + 1), time = 10, weight = w }).ToList();
+        config.Init();
+        if (Added.Count == 0 && Removed.Count == 0)
+        {
+            EventDispatcher.Singleton.AddListener(427, (id, para) => Added.Add((int)(BuffType)para));
+            EventDispatcher.Singleton.AddListener(428, (id, para) => Removed.Add((int)(BuffType)para));
+        }
+        Added.Clear();
+        Removed.Clear();
+        return new BuffList();
+    }
+
+    [Fact]
+    public void BuffListAddsOnceRemovesAndExpires()
+    {
+        BuffList buffs = Buffs(10, 10, 10, 10);
+        buffs.AddBuff(BuffType.speedup);
+        buffs.AddBuff(BuffType.speedup);
+        buffs.AddBuff(BuffType.bati);
+        Assert.Equal(new[] { BuffType.speedup, BuffType.bati }, buffs.items.Select(b => b.type));
+        Assert.InRange(Tools.GetRemainTime(buffs.GetBuffItem(BuffType.speedup).endTime), 9, 10);
+        Assert.Equal(new[] { 2, 1 }, Added);
+
+        buffs.RemoveBuff(BuffType.speedup);
+        Assert.Equal(new[] { 2 }, Removed);
+        Assert.False(buffs.ContainBuff(BuffType.speedup));
+
+        BuffItem bati = buffs.GetBuffItem(BuffType.bati);
+        buffs.CheckBuffIsEnd();
+        Assert.True(buffs.ContainBuff(BuffType.bati));
+        bati.endTime = System.DateTime.Now.AddSeconds(-1).ToFileTimeUtc();
+        buffs.CheckBuffIsEnd();
+        Assert.Empty(buffs.items);
+        Assert.Equal(-1, bati.endTime);
+    }
+
+    [Fact]
+    public void BuffListPicksByWeightAmongBuffsNotHeld()
+    {
+        BuffList buffs = Buffs(1, 99, 0, 0);
+        int speedups = Enumerable.Range(0, 200).Count(i => buffs.GetRandomBuff().type == BuffType.speedup);
+        Assert.InRange(speedups, 180, 200);
+
+        buffs.AddBuff(BuffType.speedup);
+        buffs.AddBuff(BuffType.zoomIn);
+        buffs.AddBuff(BuffType.infEnergy);
+        Assert.All(Enumerable.Range(0, 20), i => Assert.Equal(BuffType.bati, buffs.GetRandomBuff().type));
+        buffs.AddBuff(BuffType.bati);
+        Assert.Null(buffs.GetRandomBuff());
+    }
+
+    [Fact]
+    public void BuffListEndTimeSurvivesAReload()
+    {
+        BuffList buffs = Buffs(10, 10, 10, 10);
+        buffs.AddBuff(BuffType.zoomIn);
+        buffs.AddBuff(BuffType.infEnergy);
+        buffs.GetBuffItem(BuffType.infEnergy).endTime = System.DateTime.Now.AddSeconds(-5).ToFileTimeUtc();
+        long end = buffs.GetBuffItem(BuffType.zoomIn).endTime;
+
+        BuffList loaded = JsonUtility.FromJson<BuffList>(JsonUtility.ToJson(buffs));
+        loaded.CheckBuffIsEnd();
+        Assert.Equal(new[] { BuffType.zoomIn }, loaded.items.Select(b => b.type));
+        Assert.Equal(end, loaded.items[0].endTime);
+        Added.Clear();
+        loaded.DispathAllBuff();
+        Assert.Equal(new[] { 3 }, Added);
+    }
+}

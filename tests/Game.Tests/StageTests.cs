@@ -1,0 +1,173 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+// Play a stage to its end (issue 10): start, move, push the section's enemies off the ground, pass both sections
+// of stage 1 over the bridges, win and go on to stage 2. Then the rules it rests on.
+public class StageTests
+{
+    // Onto the section and left, where the two enemies come to the weapon and are pushed off the left edge;
+    // then back to the middle and up over the bridge.
+    const string Section = "drag 375 400 275 400 10\nframes 12\nrelease\nframes 220\n" +
+                           "drag 375 400 445 470 10\nframes 25\nrelease\nframes 50\ndrag 375 400 375 500 10\n";
+    const string Play = "click MainWindow/main/touchBeginLoader\nframes 60\ndrag 375 400 375 500 10\nframes 30\n" +
+                        "release\nframes 50\n" + Section + "frames 300\nrelease\nframes 50\n" + Section + "frames 360\n" +
+                        "click GameEndWindow/nextBtn\nframes 60\nquit\n";
+
+    static string Step(string output, string command, int nth = 0)
+    {
+        return output.Split("\n> ").Where(s => s.StartsWith(command)).ElementAt(nth);
+    }
+
+    [Fact]
+    public void PushingBothSectionsClearWinsTheStageAndStartsTheNext()
+    {
+        string dir = HostRun.NewDataDir();
+        string output = HostRun.Run(Play, dir);
+        Assert.DoesNotContain("Exception", output);
+        Assert.Matches("(?s)PLAYER MOVE.*MainWindow \\[Window\\] pageCtr=1", Step(output, "frames 60"));
+        // Each section: two kills make the combo x1, x2 with a running countdown, then all are dead.
+        foreach (int section in new[] { 0, 1 })
+        {
+            string kills = Step(output, "frames 220", section);
+            Assert.Matches("(?s)coinTxt.text:x1.*coinTxt.text:x2.*：" + section + "count:0 / 2", kills);
+            Assert.Matches("combo \\[Component\\]\\s+coinTxt \\[TextField\\] \"x2\"\\s+timeImage \\[Image\\]\\s+timeTxt \\[TextField\\] \"[1-5]\"", kills);
+        }
+        // The first bridge passes section 0 and brings section 1's enemies; the end bridge passes the stage.
+        Assert.Matches("(?s)loadNext level.*通关小关：0.*LevelObj level_1_2\\(Clone\\) level :1 - 1.*DoBirthEnemy 1", Step(output, "frames 300"));
+        string win = Step(output, "frames 360");
+        Assert.Matches("(?s)通关大关：1.*GameEndWindow \\[Window\\] state=0 .*levelCmpTxt \\[TextField\\] \"level 1\"", win);
+        Assert.Matches("killTxt \\[TextField\\] \"\\+4\"\\s+goldTxt \\[TextField\\] \"\\+0\"\\s+comboTxt \\[TextField\\] \"X2\"", win);
+        string next = Step(output, "frames 60", 1);
+        Assert.Contains("LevelObj level_1_2(Clone) level :2 - 0", output);
+        Assert.Contains("level2Btn [Button] status=2", next);
+        Assert.DoesNotContain("GameEndWindow [Window]", next);
+        Assert.Contains("1000,2|", File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
+    }
+
+    [Fact]
+    public void LevelsPastTheTableAreGoldEveryFifthAndTakeZonesByDifficulty()
+    {
+        LoadData();
+        var config = new LevelConfig();
+        config.InitConfig();
+        var hard = Data.Containers.GameDataManager.Instance.t_zoneContainer.getList().ToDictionary(z => z.name, z => z.hard);
+        Assert.All(new[] { 10, 15, 20 }, id => Assert.Equal((2, 1, "level_gold"),
+            (config.getLevel(id).type, LevelConfig.GetSmallLevelCount(config.getLevel(id)), config.getLevel(id).small1.Substring(0, 10))));
+        // Past the 6 table rows the difficulty rows cycle: 7 -> 1,1,1 (three different zones), 8 -> 1,2,1, 16 -> 1,2,3.
+        LevelBean l7 = config.getLevel(7), l8 = config.getLevel(8), l16 = config.getLevel(16);
+        Assert.Equal((1, 1, 1, 3), (hard[l7.small1], hard[l7.small2], hard[l7.small3], new[] { l7.small1, l7.small2, l7.small3 }.Distinct().Count()));
+        Assert.Equal((1, 2, 1, 1), (hard[l8.small1], hard[l8.small2], hard[l8.small3], l8.type));
+        Assert.Equal((1, 2, 3), (hard[l16.small1], hard[l16.small2], hard[l16.small3]));
+    }
+
+    static void LoadData()
+    {
+        Data.Containers.GameDataManager.Instance.loadAll(File.ReadAllBytes(Path.Combine(System.AppContext.BaseDirectory, "Resources", "Data", "data.bytes")));
+        LevelConfig.Singleton.InitConfig();
+    }
+
+    // A stand-in player at the origin (its component off, so only its transform and fields count).
+    static Player MakePlayer()
+    {
+        GameObject go = new GameObject("stagePlayer"), follow = new GameObject("followNode");
+        new GameObject("weapon").transform.SetParent(go.transform);
+        follow.transform.SetParent(go.transform);
+        follow.transform.localPosition = new Vector3(0, 0, 1.5f);
+        Player player = go.AddComponent<Player>();
+        (player.enabled, player.followNode, player.isInSafeArea, player.state) = (false, follow, false, Player.PlayerState.idle);
+        return player;
+    }
+
+    [Fact]
+    public void KillsCountOnlyForTheCurrentSectionAndTheTriggerPassesSectionThenStage()
+    {
+        LoadData();
+        PushGameCtr ctr = PushGameCtr.Singleton;
+        Player old = Player.Singleton;
+        (int id, int index) keep = (ctr.curLevelId, ctr.curLevelIndex);
+        Player.Singleton = MakePlayer();
+        GameObject section = new GameObject("section"), group = new GameObject("group");
+        group.transform.SetParent(new GameObject("enemyNode").transform);
+        group.transform.parent.SetParent(section.transform);
+        new GameObject("enemy_1").transform.SetParent(group.transform);
+        new GameObject("enemy_2").transform.SetParent(group.transform);
+        ctr.curLevelId = 2;
+        ctr.levels[ctr.ConverLevelKey(2, 1)] = section;
+        var sent = new System.Collections.Generic.List<string>();
+        EventAction record = (evt, para) => sent.Add(evt + ":" + para);
+        int[] events = { EventID.KillAllMonster, EventID.LevelPass, EventID.BigLevelPass };
+        System.Array.ForEach(events, evt => EventDispatcher.Singleton.AddListener(evt, record));
+        LevelPassTrigger trigger = new GameObject("gamePassCheck").AddComponent<LevelPassTrigger>();
+        try
+        {
+            trigger.SetLevel(LevelConfig.Singleton.getLevel(2), 1);
+            Assert.Equal((2, 2), (trigger.totalEnemyCount, trigger.remainEnemyCount));
+            ctr.curLevelIndex = 0;
+            EventDispatcher.Singleton.DispatchEvent(EventID.KillEnemy, 1);
+            ctr.curLevelIndex = 1;
+            EventDispatcher.Singleton.DispatchEvent(EventID.KillEnemy, 0);
+            EventDispatcher.Singleton.DispatchEvent(EventID.KillEnemy, 1);
+            Assert.Equal(1, trigger.remainEnemyCount);
+            EventDispatcher.Singleton.DispatchEvent(EventID.KillEnemy, 1);
+            Assert.Equal(new[] { EventID.KillAllMonster + ":1" }, sent);
+            // Stage 2 has three sections: index 1 passes a section, the last index passes the stage.
+            trigger.NotifyTriggerLevelPass();
+            trigger.smallLevelIndex = 2;
+            trigger.NotifyTriggerLevelPass();
+            Assert.Equal(new[] { EventID.KillAllMonster + ":1", EventID.LevelPass + ":1", EventID.BigLevelPass + ":2" }, sent);
+        }
+        finally
+        {
+            System.Array.ForEach(events, evt => EventDispatcher.Singleton.RemoveListener(evt, record));
+            System.Array.ForEach(new[] { trigger.gameObject, section, Player.Singleton.gameObject }, Object.DestroyImmediate);
+            ctr.levels.Remove(ctr.ConverLevelKey(2, 1));
+            (ctr.curLevelId, ctr.curLevelIndex, Player.Singleton) = (keep.id, keep.index, old);
+        }
+    }
+
+    [Fact]
+    public void AnEnemyChasesAPlayerWithinAttackRangeAndDropsTheChaseBeyondTwelve()
+    {
+        PushGameCtr ctr = PushGameCtr.Singleton;
+        (Player old, BattleState state) = (Player.Singleton, ctr.state);
+        Player player = Player.Singleton = MakePlayer();
+        ctr.state = BattleState.Running;
+        GameObject go = new GameObject("chaser");
+        go.AddComponent<CapsuleCollider>();
+        Enemy enemy = go.AddComponent<Enemy>();
+        (enemy.enabled, enemy.body, enemy.agent, enemy.state) = (false, go.AddComponent<Rigidbody>(), go.AddComponent<NavMeshAgent>(), Enemy.EnemyState.move);
+        enemy.body.useGravity = false;
+        EnemyAI ai = go.AddComponent<EnemyAI>();
+        ai.unit = enemy;
+        try
+        {
+            go.transform.position = new Vector3(0, 0, 8);
+            ai.StartAI();
+            Frames(30);
+            Assert.Equal((EnemyAI.EnemyAIState.start, new Vector3(0, 0, 8)), (ai.state, go.transform.position));
+            go.transform.position = new Vector3(0, 0, 5);
+            Frames(60);
+            Assert.Equal((EnemyAI.EnemyAIState.followTarget, player.followNode.transform), (ai.state, ai.target));
+            Assert.InRange(go.transform.position.z, 1.5f, 3.5f);
+            player.transform.position = new Vector3(0, 0, -20);
+            Frames(30);
+            Assert.Equal((EnemyAI.EnemyAIState.start, true), (ai.state, enemy.agent.isStopped));
+        }
+        finally
+        {
+            System.Array.ForEach(new[] { go, player.gameObject }, Object.DestroyImmediate);
+            (Player.Singleton, ctr.state) = (old, state);
+        }
+    }
+
+    static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            EngineLoop.Frame(1f / 60);
+        }
+    }
+}
