@@ -185,14 +185,14 @@ public class FortuneWheelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads the gold balance from GameData under key 1003, with 0 as the default. Writes go
-    /// through SetGold.
+    /// Reads the gold balance from GameData under the gold key that SetGold writes, with 0 as the
+    /// default.
     /// </summary>
     public int Coin
     {
         get
         {
-            return SingletonTemplate<GameData>.Singleton.GetValue(1003, 0);
+            return SingletonTemplate<GameData>.Singleton.GetValue((int)EVENT.DIAMOND, 0);
         }
         set
         {
@@ -221,7 +221,7 @@ public class FortuneWheelManager : MonoBehaviour
             else
             {
                 SingletonTemplate<GameData>.Singleton.SetUnlockMotion(skinNum - 10);
-                SingletonTemplate<GameData>.Singleton.SetValue(1012, skinNum - 10);
+                SingletonTemplate<GameData>.Singleton.SetValue((int)EVENT.CUR_MOTION, skinNum - 10);
             }
 
             SingletonTemplate<GameData>.Singleton.Save();
@@ -1153,7 +1153,8 @@ public class FortuneWheelManager : MonoBehaviour
                     Coin += PiecesOfWheel[rewardIndex].rewardAmount;
                     break;
                 case RewardEnum.Gem4:
-                    UnlockSkin();
+                    // The first grant already unlocked this skin or motion and took it out of
+                    // skinNumList; granting it once more adds nothing.
                     break;
                 case RewardEnum.Money:
                     totalMoney = totalMoney + PiecesOfWheel[rewardIndex].rewardAmount;

@@ -39,7 +39,7 @@ public class StageTests
         Assert.Matches("(?s)loadNext level.*通关小关：0.*LevelObj level_1_2\\(Clone\\) level :1 - 1.*DoBirthEnemy 1", Step(output, "frames 300"));
         string win = Step(output, "frames 360");
         Assert.Matches("(?s)通关大关：1.*GameEndWindow \\[Window\\] state=0 .*levelCmpTxt \\[TextField\\] \"level 1\"", win);
-        Assert.Matches("killTxt \\[TextField\\] \"\\+4\"\\s+goldTxt \\[TextField\\] \"\\+0\"\\s+comboTxt \\[TextField\\] \"X2\"", win);
+        Assert.Matches("killTxt \\[TextField\\] \"\\+4\"\\s+goldTxt \\[TextField\\] \"\\+20\"\\s+comboTxt \\[TextField\\] \"X2\"", win);
         string next = Step(output, "frames 60", 1);
         Assert.Contains("LevelObj level_1_2(Clone) level :2 - 0", output);
         Assert.Contains("level2Btn [Button] status=2", next);
