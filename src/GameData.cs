@@ -566,9 +566,6 @@ public partial class GameData : SingletonTemplate<GameData>
         // Writes the value back, so the default 1 is persisted on the first launch.
         toggleShake = toggleShake;
 
-        // Must exist before Load, because UpdateFreeSpinData reads and writes it. It starts empty
-        // on every Init.
-        stringdata = new Dictionary<int, string>();
         Load();
         CheckUnlockWeapon();
     }
@@ -580,6 +577,9 @@ public partial class GameData : SingletonTemplate<GameData>
     public void Load()
     {
         SingletonTemplate<ArchiveManager>.Singleton.Load(userId);
+        // The string values hold the day marker that UpdateFreeSpinData reads and writes, so they
+        // come back from the archive, as Save writes them.
+        stringdata = GetStringMap("stringdata");
 
         // Get returns a new BuffList when parsing gives null, so CheckBuffIsEnd is not called on
         // null.
@@ -642,6 +642,7 @@ public partial class GameData : SingletonTemplate<GameData>
         Set("remainFreeSpinCount", remainFreeSpinCount);
         Set("freeSpinCoinPool", freeSpinCoinPool);
         Set("buffs", buffs);
+        Set("stringdata", stringdata);
 
         // DataCurWeaponUnlockIndex and greenCoin are copied into intData first because intData is
         // serialized just below; reversing the order would save the previous values.
