@@ -8,6 +8,15 @@ using System.IO;
 /// </summary>
 public static class HostRun
 {
+    // One section of stage 1: onto it and left, where the two enemies come to the weapon and are pushed off the left
+    // edge; then back to the middle and up over the bridge.
+    public const string Section = "drag 375 400 275 400 10\nframes 12\nrelease\nframes 220\n" +
+                                  "drag 375 400 445 470 10\nframes 25\nrelease\nframes 50\ndrag 375 400 375 500 10\n";
+
+    // Stage 1 started and played to its end: both sections cleared and passed, the win page open.
+    public const string WinStage1 = "click MainWindow/main/touchBeginLoader\nframes 60\ndrag 375 400 375 500 10\nframes 30\n" +
+                                    "release\nframes 50\n" + Section + "frames 300\nrelease\nframes 50\n" + Section + "frames 360\n";
+
     public static string Run(string script, string dataDir = null, string hostDir = null)
     {
         dataDir ??= NewDataDir();

@@ -12,10 +12,7 @@ using Xunit;
 public class SaveTests : IDisposable
 {
     // Stage 1 as StageTests plays it, then a skin bought and a free (ad) spin paid from the pool.
-    const string Section = "drag 375 400 275 400 10\nframes 12\nrelease\nframes 220\n" +
-                           "drag 375 400 445 470 10\nframes 25\nrelease\nframes 50\ndrag 375 400 375 500 10\n";
-    const string Play = "click MainWindow/main/touchBeginLoader\nframes 60\ndrag 375 400 375 500 10\nframes 30\nrelease\nframes 50\n"
-        + Section + "frames 300\nrelease\nframes 50\n" + Section + "frames 360\nclick GameEndWindow/nextBtn\nframes 60\n"
+    const string Play = HostRun.WinStage1 + "click GameEndWindow/nextBtn\nframes 60\n"
         + "click MainWindow/main/shopBtn\nclick SkinWindow/skinBtn\nclick SkinWindow/itemList/2\nclick SkinWindow/unlockBtn\n"
         + "click SkinWindow/closeBtn\nclick MainWindow/greenCoin1Btn\nclick SlotWindow/slotScroll/adSpinBtn\nframes 1800\nquit\n";
 

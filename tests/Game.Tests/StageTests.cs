@@ -8,13 +8,7 @@ using Xunit;
 // of stage 1 over the bridges, win and go on to stage 2. Then the rules it rests on.
 public class StageTests
 {
-    // Onto the section and left, where the two enemies come to the weapon and are pushed off the left edge;
-    // then back to the middle and up over the bridge.
-    const string Section = "drag 375 400 275 400 10\nframes 12\nrelease\nframes 220\n" +
-                           "drag 375 400 445 470 10\nframes 25\nrelease\nframes 50\ndrag 375 400 375 500 10\n";
-    const string Play = "click MainWindow/main/touchBeginLoader\nframes 60\ndrag 375 400 375 500 10\nframes 30\n" +
-                        "release\nframes 50\n" + Section + "frames 300\nrelease\nframes 50\n" + Section + "frames 360\n" +
-                        "click GameEndWindow/nextBtn\nframes 60\nquit\n";
+    const string Play = HostRun.WinStage1 + "click GameEndWindow/nextBtn\nframes 60\nquit\n";
 
     static string Step(string output, string command, int nth = 0)
     {

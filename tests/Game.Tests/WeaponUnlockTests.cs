@@ -10,11 +10,7 @@ using Xunit;
 public class WeaponUnlockTests
 {
     // Stage 1 (level_1_1, level_1_2) played to its end; weapon 3's unlock stage is seeded to 1, so the bar fills.
-    const string PlayStage1 = "click MainWindow/main/touchBeginLoader\nframes 60\n"
-        + "drag 375 400 375 500 10\nframes 30\nrelease\nframes 50\ndrag 375 400 275 400 10\nframes 12\nrelease\nframes 200\n"
-        + "drag 375 400 445 470 10\nframes 25\nrelease\nframes 50\ndrag 375 400 375 500 10\nframes 300\nrelease\nframes 50\n"
-        + "drag 375 400 275 400 10\nframes 12\nrelease\nframes 200\ndrag 375 400 445 470 10\nframes 25\nrelease\nframes 50\n"
-        + "drag 375 400 375 500 10\nframes 360\n";
+    const string PlayStage1 = HostRun.WinStage1;
 
     static string Seed(string key, string value)
     {
