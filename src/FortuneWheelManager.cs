@@ -136,6 +136,9 @@ public class FortuneWheelManager : MonoBehaviour
     //小黄鸭解锁初始化
     private List<int> skinNumList = new List<int>
         { 2, 3, 4, 5, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
+    // weaponImages keeps the order of skinNumList's first form; grantedImage is the granted item's place in it.
+    private static readonly int[] weaponImageNums = { 2, 3, 4, 5, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
+    private int grantedImage;
 
     // Serializable class will create its object veriable in Unity Inspector
     [Serializable]
@@ -213,6 +216,7 @@ public class FortuneWheelManager : MonoBehaviour
         if (skinNumList.Count != 0)
         {
             int skinNum = skinNumList[weaponRandom];
+            grantedImage = Array.IndexOf(weaponImageNums, skinNum);
             if (skinNum < 10)
             {
                 SingletonTemplate<GameData>.Singleton.SetUnlockSkin(skinNum);
@@ -789,8 +793,8 @@ public class FortuneWheelManager : MonoBehaviour
         }
 
         // This is the first grant of the reward. ClaimReward2 runs the same switch again after an
-        // ad, so watching the ad grants the piece a second time. Gem4 unlocks a skin instead of
-        // adding coins, and Money adds tickets.
+        // ad, so watching the ad grants the piece a second time, but for Gem4, which unlocks a skin
+        // or motion instead of adding coins and is not granted twice. Money adds tickets.
         switch (PiecesOfWheel[rewardIndex].rewardCategory)
         {
             case RewardEnum.Gold:
@@ -1036,11 +1040,11 @@ public class FortuneWheelManager : MonoBehaviour
             Light1.SetActive(true);
             Light2.SetActive(false);
         }
-        // Piece 6 shows the skin picked by weaponRandom at spin time. Its text still shows that
+        // Piece 6 shows the skin or motion that UnlockSkin granted. Its text still shows that
         // piece's rewardAmount.
         if(rewardIndex == 6)
         {
-            rewardImagePopup.sprite = weaponImages[weaponRandom];
+            rewardImagePopup.sprite = weaponImages[grantedImage];
         }
         else
         {
@@ -1119,7 +1123,7 @@ public class FortuneWheelManager : MonoBehaviour
     }
     /// <summary>
     /// After a completed ad this grants the current piece's reward once more on top of the grant
-    /// already given, then closes the popup the same way ClaimReward does.
+    /// already given (a skin or motion, already unlocked, adds nothing), then closes the popup the same way ClaimReward does.
     /// </summary>
     public void ClaimReward2()
     {

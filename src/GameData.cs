@@ -1066,7 +1066,7 @@ public partial class GameData : SingletonTemplate<GameData>
     public void UpdateFreeSpinData()
     {
         var strLastTime = GetStringValue((int)EVENT.TIME_LAST_DATA);
-        var isCrossDay = Tools.IsCrossDay(string.IsNullOrEmpty(strLastTime) ? System.DateTime.Now : System.DateTime.FromFileTimeUtc(long.Parse(strLastTime)));
+        var isCrossDay = Tools.IsCrossDay(string.IsNullOrEmpty(strLastTime) ? System.DateTime.Now : System.DateTime.FromFileTime(long.Parse(strLastTime)));
         freeSpinCoinPool = GetInt("freeSpinCoinPool", maxSpinCoinCount);
         if (isCrossDay)
         {

@@ -4,7 +4,7 @@ using System.IO;
 
 /// <summary>
 /// Runs the built host (example/Host) in a child process, a fresh game each time, with a command script on its
-/// stdin and its save folder in GAME_DATA_DIR (hostDir: a copy of the host with a layout variant); returns all that it printed.
+/// stdin and its save folder in GAME_DATA_DIR (hostDir: a copy of the host with a layout variant; tz: its time zone); returns all that it printed.
 /// </summary>
 public static class HostRun
 {
@@ -17,7 +17,7 @@ public static class HostRun
     public const string WinStage1 = "click MainWindow/main/touchBeginLoader\nframes 60\ndrag 375 400 375 500 10\nframes 30\n" +
                                     "release\nframes 50\n" + Section + "frames 300\nrelease\nframes 50\n" + Section + "frames 360\n";
 
-    public static string Run(string script, string dataDir = null, string hostDir = null)
+    public static string Run(string script, string dataDir = null, string hostDir = null, string tz = null)
     {
         dataDir ??= NewDataDir();
         var info = new ProcessStartInfo("dotnet", Path.Combine(hostDir ?? AppContext.BaseDirectory, "Host.dll"))
@@ -28,6 +28,10 @@ public static class HostRun
             WorkingDirectory = dataDir,
         };
         info.Environment["GAME_DATA_DIR"] = dataDir;
+        if (tz != null)
+        {
+            info.Environment["TZ"] = tz;
+        }
         using (Process p = Process.Start(info))
         {
             var output = p.StandardOutput.ReadToEndAsync();

@@ -23,15 +23,16 @@ public class SaveTests : IDisposable
     [Fact]
     public void ASecondLaunchGoesOnWhereTheFirstQuit()
     {
-        string dir = HostRun.NewDataDir();
-        string first = HostRun.Run(Play, dir);
+        // Both launches in a time zone whose date is not the UTC date now: the free spins' day is the local one.
+        string dir = HostRun.NewDataDir(), tz = DateTime.UtcNow.Hour >= 12 ? "Pacific/Kiritimati" : "Etc/GMT+12";
+        string first = HostRun.Run(Play, dir, tz: tz);
         Assert.Matches("level1Btn \\[Button\\] status=2 showTip=0\\s+levelTxt \\[TextField\\] \"1\"(?s).*goldBtn \\[Button\\] \"900000\"",
             first.Split("\n> ")[0]);
         string gold = Regex.Match(Step(first, "frames 1800"), "goldBtn \\[Button\\] \"(\\d+)\"").Groups[1].Value;
         string coins = Regex.Match(Step(first, "frames 1800"), "greenCoin1Btn \\[Button\\] \"(\\d+)\"").Groups[1].Value;
         Assert.Contains("remainCountTxt [TextField] \"4/5\"", Step(first, "frames 1800"));
         string second = HostRun.Run("click MainWindow/greenCoin1Btn\nclick SlotWindow/slotScroll/closeBtn\n"
-            + "click MainWindow/main/shopBtn\nclick SkinWindow/skinBtn\nquit\n", dir);
+            + "click MainWindow/main/shopBtn\nclick SkinWindow/skinBtn\nquit\n", dir, tz: tz);
         Assert.Matches("level2Btn \\[Button\\] status=2(?s).*goldBtn \\[Button\\] \"" + gold + "\".*greenCoin1Btn \\[Button\\] \"" + coins + "\"",
             second.Split("\n> ")[0]);
         Assert.Matches("coinBtn \\[Button\\] \"" + coins + "\"(?s).*remainCountTxt \\[TextField\\] \"4/5\"", Step(second, "click MainWindow/greenCoin1Btn"));

@@ -129,6 +129,7 @@ public class WheelTests : IDisposable
         wheel.weaponRandom = locked.Length - 1;
         FramesUntil(() => wheel.popupPanel.gameObject.activeSelf);
         Assert.Equal((locked[^1], skin), (data.GetValue((int)EVENT.CUR_MOTION), data.GetValue((int)EVENT.CUR_SKIN)));
+        Assert.Equal("motion" + locked[^1], wheel.rewardImagePopup.sprite.name);
 
         wheel.ClaimReward2();
         Tools.RewardSuccess();
