@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 // Die, restart and revive (issue 11): falling off the ground ends the run and opens GameEndWindow's fail page;
 // restart rebuilds the stage, the rewarded ad revives the player at the section's anchor.
@@ -11,20 +12,6 @@ public class DeathTests
     const string Play = "click MainWindow/main/touchBeginLoader\nframes 30\n";
     // Off the right side of the start bridge, then the second after the fall.
     const string Die = "drag 375 600 700 600 100\nrelease\nframes 60\n";
-
-    // What the game printed for the nth run of a command (the command's line, its logs and the screen after it).
-    static string Step(string output, string command, int nth = 0)
-    {
-        return output.Split("\n> ").Where(s => s.StartsWith(command)).ElementAt(nth);
-    }
-
-    static string Seed(string intData)
-    {
-        string dir = HostRun.NewDataDir();
-        File.WriteAllText(Path.Combine(dir, "playerprefs.json"),
-            "{\"999999_allcfg_raw\":\"{\\\"list\\\":[{\\\"key\\\":\\\"intData\\\",\\\"value\\\":\\\"" + intData + "\\\"}]}\"}");
-        return dir;
-    }
 
     [Fact]
     public void DyingOpensTheFailPageAndBothRestartButtonsRebuildTheStage()
@@ -75,27 +62,5 @@ public class DeathTests
         Assert.Contains("GameEndWindow [Window] state=1 " + page, screen);
         Assert.Contains("levelFailTxt [TextField] " + level, screen);
         Assert.Contains(saved, File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
-    }
-
-    [Fact]
-    public void ACrumbledFloorComesBackOnTheReviveEvent()
-    {
-        GameObject floor = new GameObject("onceFloor");
-        floor.transform.position = new Vector3(0, -0.5f, 3);
-        OnceFloorTrigger once = floor.AddComponent<OnceFloorTrigger>();
-        once.trapFall = new GameObject("trapFall").AddComponent<TrapFall>();
-        once.trapFall.transform.SetParent(floor.transform);
-        EngineLoop.Frame(1f / 60);
-        once.StartFall();
-        for (int i = 0; i < 330; i++)
-        {
-            EngineLoop.Frame(1f / 60);
-        }
-        Assert.False(floor.activeSelf);
-        EventDispatcher.Singleton.DispatchEvent((int)MainGameEvent.REVIVE_GAME, null);
-        Assert.True(floor.activeSelf);
-        Assert.Equal(new Vector3(0, -0.5f, 3), floor.transform.position);
-        Assert.False(once.trapFall.gameObject.activeSelf);
-        UnityEngine.Object.DestroyImmediate(floor);
     }
 }

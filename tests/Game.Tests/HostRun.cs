@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>
 /// Runs the built host (example/Host) in a child process, a fresh game each time, with a command script on its
@@ -41,6 +42,21 @@ public static class HostRun
             p.WaitForExit();
             return output.Result + error.Result;
         }
+    }
+
+    // A new save folder whose save holds the given intData entries ("key,value|" each), e.g. "1000,4|" for stage 4.
+    public static string Seed(string intData)
+    {
+        string dir = NewDataDir();
+        File.WriteAllText(Path.Combine(dir, "playerprefs.json"),
+            "{\"999999_allcfg_raw\":\"{\\\"list\\\":[{\\\"key\\\":\\\"intData\\\",\\\"value\\\":\\\"" + intData + "\\\"}]}\"}");
+        return dir;
+    }
+
+    // What the game printed for the nth run of a command (the command's line, its logs and the screen after it).
+    public static string Step(string output, string command, int nth = 0)
+    {
+        return output.Split("\n> ").Where(s => s.StartsWith(command)).ElementAt(nth);
     }
 
     public static string NewDataDir()

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using FairyGUI;
 using Xunit;
+using static HostRun;
 
 // Pickups, flying coins and rescues (issue 13): level_1_3 opens stage 4 with a gold pickup (10), a green coin (1)
 // and a hostage in the player's way; level_gold_1 (stage 5) has a gold pickup.
@@ -10,15 +11,6 @@ using Xunit;
 public class PickupTests
 {
     const string Walk = "frames 30\nclick MainWindow/main/touchBeginLoader\nframes 30\ndrag 375 700 375 900 20\nframes 40\n";
-
-    // A save at the given stage with the given intData entries ("key,value|" each).
-    static string Seed(string intData)
-    {
-        string dir = HostRun.NewDataDir();
-        File.WriteAllText(Path.Combine(dir, "playerprefs.json"),
-            "{\"999999_allcfg_raw\":\"{\\\"list\\\":[{\\\"key\\\":\\\"intData\\\",\\\"value\\\":\\\"" + intData + "\\\"}]}\"}");
-        return dir;
-    }
 
     static string Saved(string dir) => File.ReadAllText(Path.Combine(dir, "playerprefs.json"));
 

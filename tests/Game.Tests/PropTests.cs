@@ -3,25 +3,13 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 // Level props and hazards (issue 20): stage 4 runs level_1_3, level_2_1 (crumbling floor, spike trap on a timer,
 // dead zone, effects, end door) and level_3_1 (moving and rotating bridges, a gate trap, spinners, doors).
 [Collection("UI")]
 public class PropTests
 {
-    static string Stage4()
-    {
-        string dir = HostRun.NewDataDir();
-        File.WriteAllText(Path.Combine(dir, "playerprefs.json"),
-            "{\"999999_allcfg_raw\":\"{\\\"list\\\":[{\\\"key\\\":\\\"intData\\\",\\\"value\\\":\\\"1000,4|\\\"}]}\"}");
-        return dir;
-    }
-
-    static string Step(string output, string command, int nth = 0)
-    {
-        return output.Split("\n> ").Where(s => s.StartsWith(command)).ElementAt(nth);
-    }
-
     static void Frames(float seconds)
     {
         for (int i = 0; i < seconds * 60; i++)
@@ -36,7 +24,7 @@ public class PropTests
     public void TheSpikeTrapPopsUpOnItsTimerAndKillsThePlayerStandingOnIt()
     {
         string output = HostRun.Run("frames 30\nclick MainWindow/main/touchBeginLoader\nframes 30\ndrag 375 700 375 900 20\n" +
-                                    "frames 540\nrelease\nframes 170\nclick GameEndWindow/continueBtn\nframes 60\nquit\n", Stage4());
+                                    "frames 540\nrelease\nframes 170\nclick GameEndWindow/continueBtn\nframes 60\nquit\n", Seed("1000,4|"));
         Assert.Contains("LevelObj level_2_1(Clone) level :4 - 1", Step(output, "frames 540"));
         Assert.DoesNotContain("GameEndWindow [Window]", Step(output, "release"));
         string stand = Step(output, "frames 170");

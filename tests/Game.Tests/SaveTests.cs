@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using Data.Containers;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 // Progress is saved and restored (issue 19): two boots on one data folder; then the rules in-process (GameData,
 // ArchiveManager and PlayerPrefs are shared singletons), each under its own user id so no earlier archive counts.
@@ -15,8 +16,6 @@ public class SaveTests : IDisposable
     const string Play = HostRun.WinStage1 + "click GameEndWindow/nextBtn\nframes 60\n"
         + "click MainWindow/main/shopBtn\nclick SkinWindow/skinBtn\nclick SkinWindow/itemList/2\nclick SkinWindow/unlockBtn\n"
         + "click SkinWindow/closeBtn\nclick MainWindow/greenCoin1Btn\nclick SlotWindow/slotScroll/adSpinBtn\nframes 1800\nquit\n";
-
-    static string Step(string output, string command) => output.Substring(output.IndexOf("> " + command + "\n")).Split("\n> ")[0];
 
     static string Saved(string dir) => File.ReadAllText(Path.Combine(dir, "playerprefs.json"));
 

@@ -5,14 +5,13 @@ using Data.Containers;
 using FairyGUI;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 // SlotWindow, GameData and GRoot are shared singletons: the rule tests run in the UI collection.
 [Collection("UI")]
 public class SlotTests
 {
     // What the host printed for one command.
-    static string Step(string output, string command) => output.Substring(output.IndexOf("> " + command + "\n")).Split("\n> ")[0];
-
     [Fact]
     public void CoinSpinTakesTheCostAndPaysTheTier()
     {

@@ -3,17 +3,13 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using static HostRun;
 
 // Play a stage to its end (issue 10): start, move, push the section's enemies off the ground, pass both sections
 // of stage 1 over the bridges, win and go on to stage 2. Then the rules it rests on.
 public class StageTests
 {
     const string Play = HostRun.WinStage1 + "click GameEndWindow/nextBtn\nframes 60\nquit\n";
-
-    static string Step(string output, string command, int nth = 0)
-    {
-        return output.Split("\n> ").Where(s => s.StartsWith(command)).ElementAt(nth);
-    }
 
     [Fact]
     public void PushingBothSectionsClearWinsTheStageAndStartsTheNext()
