@@ -229,7 +229,7 @@ namespace FairyGUI
 
     public class GearBase
     {
-        // Kept for callers; the views have no gears, so nothing tweens between controller pages.
+        // Kept for callers; display gears here switch at once, so nothing tweens between controller pages.
         public static bool disableAllTweenEffect;
     }
 }

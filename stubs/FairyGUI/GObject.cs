@@ -72,6 +72,9 @@ namespace FairyGUI
         string _text;
 
         public bool visible = true;
+        // A display gear from the view: a controller of the parent and the page indexes on which this object shows.
+        internal string gearController;
+        internal int[] gearPages;
         public bool touchable = true;
         public bool grayed;
         public Vector2 pivot;
@@ -103,6 +106,12 @@ namespace FairyGUI
         {
             get { return !grayed && touchable; }
             set { grayed = !value; touchable = value; }
+        }
+
+        // Visible and, with a display gear, its controller on one of the gear's pages.
+        internal bool shown
+        {
+            get { return visible && (gearController == null || System.Array.IndexOf(gearPages, parent.GetController(gearController).selectedIndex) >= 0); }
         }
 
         public virtual string text { get { return _text; } set { _text = value; } }
@@ -224,7 +233,7 @@ namespace FairyGUI
             }
             for (GObject o = this; o != null; o = o.parent)
             {
-                if (!o.visible || !o.touchable)
+                if (!o.shown || !o.touchable)
                 {
                     return false;
                 }

@@ -158,7 +158,7 @@ namespace FairyGUI
 
         static void AddContent(GObject obj, XElement c, string pkgName)
         {
-            GComponent com = (GComponent)obj;
+            GComponent com = obj as GComponent;
             string name = (string)c.Attribute("name");
             switch (c.Name.LocalName)
             {
@@ -174,6 +174,11 @@ namespace FairyGUI
                     string pages = (string)c.Attribute("pages") ?? "2";
                     ctr.pageNames.AddRange(int.TryParse(pages, out int count) ? new string[count] : pages.Split(','));
                     com._controllers.Add(ctr);
+                    break;
+                case "gearDisplay":
+                    // <gearDisplay controller="state" pages="0,2"/>: the parent's controller and the page indexes.
+                    obj.gearController = (string)c.Attribute("controller");
+                    obj.gearPages = Array.ConvertAll(((string)c.Attribute("pages")).Split(','), int.Parse);
                     break;
                 case "transition":
                     com._transitions.Add(new Transition { name = name, owner = com, duration = ToolSet.Num(c, "duration", 0) });

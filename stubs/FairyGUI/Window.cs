@@ -125,7 +125,7 @@ namespace FairyGUI
 
         /// <summary>
         /// Stand-in only (the host's screen): the showing windows as an indented tree of visible objects with
-        /// their texts, loader urls and controller pages; hidden objects and their children are left out, so are the layers.
+        /// their texts, loader urls and controller pages; hidden objects (also by a display gear) and their children are left out, so are the layers.
         /// </summary>
         public string DumpTree()
         {
@@ -161,7 +161,7 @@ namespace FairyGUI
 
         static void Dump(GObject o, int depth, StringBuilder sb, string label)
         {
-            if (!o.visible)
+            if (!o.shown)
             {
                 return;
             }
