@@ -44,6 +44,26 @@ public static class HostRun
         }
     }
 
+    // A copy of the built host whose boot scene has the text `from` (it must be there) replaced by `to`, as the
+    // inspector would set it.
+    public static string CopyWithScene(string from, string to)
+    {
+        string dir = NewDataDir(), bin = AppContext.BaseDirectory;
+        foreach (string f in new[] { "Host.dll", "Host.deps.json", "Host.runtimeconfig.json", "Game.dll", "Stubs.dll" })
+        {
+            File.Copy(Path.Combine(bin, f), Path.Combine(dir, f));
+        }
+        Directory.CreateSymbolicLink(Path.Combine(dir, "Resources"), Path.Combine(bin, "Resources"));
+        Directory.CreateDirectory(Path.Combine(dir, "Scenes"));
+        string scene = File.ReadAllText(Path.Combine(bin, "Scenes", "Main.scene"));
+        if (!scene.Contains(from))
+        {
+            throw new InvalidDataException("the boot scene has no " + from);
+        }
+        File.WriteAllText(Path.Combine(dir, "Scenes", "Main.scene"), scene.Replace(from, to));
+        return dir;
+    }
+
     // A new save folder whose save holds the given intData entries ("key,value|" each), e.g. "1000,4|" for stage 4.
     public static string Seed(string intData)
     {

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -38,18 +36,8 @@ public class SkillTests
     [Fact]
     public void TheBuffOfferShowsAtARunsStartPastStage10AndNoBtnHidesIt()
     {
-        string host = HostRun.NewDataDir(), dir = HostRun.NewDataDir();
-        foreach (string f in Directory.GetFiles(AppContext.BaseDirectory, "*", SearchOption.AllDirectories))
-        {
-            string to = Path.Combine(host, Path.GetRelativePath(AppContext.BaseDirectory, f));
-            Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.Copy(f, to);
-        }
-        string scene = Path.Combine(host, "Scenes", "Main.scene");
-        File.WriteAllText(scene, File.ReadAllText(scene).Replace("\"type\": \"BuffConfig\",", "\"type\": \"BuffConfig\", \"ShowBuffWeight\": 100,"));
-        File.WriteAllText(Path.Combine(dir, "playerprefs.json"),
-            "{\"999999_allcfg_raw\":\"{\\\"list\\\":[{\\\"key\\\":\\\"intData\\\",\\\"value\\\":\\\"1000,12|\\\"}]}\"}");
-        string[] steps = HostRun.Run(Start + "click MainWindow/buffComp/noBtn\nclick MainWindow/buffComp/adBtn\nquit\n", dir, host).Split("\n> ");
+        string host = HostRun.CopyWithScene("\"type\": \"BuffConfig\",", "\"type\": \"BuffConfig\", \"ShowBuffWeight\": 100,");
+        string[] steps = HostRun.Run(Start + "click MainWindow/buffComp/noBtn\nclick MainWindow/buffComp/adBtn\nquit\n", HostRun.Seed("1000,12|"), host).Split("\n> ");
         Assert.Matches(@"(?s)^frames 60\n.*curLevelId:12,.*\n  buffComp \[Component\] move=0\n    iconLoader \[Loader\] ui://Main/btn_buff_", steps[2]);
         Assert.DoesNotContain("buffComp", steps[3].Substring(steps[3].IndexOf("--- screen ---")));
         Assert.StartsWith("click MainWindow/buffComp/adBtn\n[Host] MainWindow/buffComp/adBtn cannot be touched now", steps[4]);

@@ -37,20 +37,7 @@ public class WeaponUnlockTests
     static string LastScreen(string output) => output.Substring(output.LastIndexOf("--- screen ---"));
 
     // The host as the inspector would set it: the boot scene's DebugTool with UseOldUnlockWeapon off.
-    static string FlagOffHost()
-    {
-        string dir = HostRun.NewDataDir(), bin = AppContext.BaseDirectory;
-        foreach (string f in new[] { "Host.dll", "Host.deps.json", "Host.runtimeconfig.json", "Game.dll", "Stubs.dll" })
-        {
-            File.Copy(Path.Combine(bin, f), Path.Combine(dir, f));
-        }
-        Directory.CreateSymbolicLink(Path.Combine(dir, "Resources"), Path.Combine(bin, "Resources"));
-        Directory.CreateDirectory(Path.Combine(dir, "Scenes"));
-        string scene = File.ReadAllText(Path.Combine(bin, "Scenes", "Main.scene"));
-        Assert.Contains("{\"type\": \"DebugTool\"}", scene);
-        File.WriteAllText(Path.Combine(dir, "Scenes", "Main.scene"), scene.Replace("{\"type\": \"DebugTool\"}", "{\"type\": \"DebugTool\", \"UseOldUnlockWeapon\": false}"));
-        return dir;
-    }
+    static string FlagOffHost() => HostRun.CopyWithScene("{\"type\": \"DebugTool\"}", "{\"type\": \"DebugTool\", \"UseOldUnlockWeapon\": false}");
 
     [Fact]
     public void AdUnlocksTheWeaponWhenTheBarIsFull()
