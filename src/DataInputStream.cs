@@ -22,7 +22,14 @@ public class DataInputStream
     private byte[] ReadBytes(int count)
     {
         byte[] bytes = new byte[count];
-        stream.ReadExactly(bytes, 0, count);
+        for (int read = 0, n; read < count; read += n)
+        {
+            n = stream.Read(bytes, read, count - read);
+            if (n == 0)
+            {
+                throw new EndOfStreamException();
+            }
+        }
         return bytes;
     }
 

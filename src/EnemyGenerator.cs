@@ -11,7 +11,8 @@ public class EnemyGenerator : SingletonTemplate<EnemyGenerator>
     private Dictionary<int, List<Enemy>> dict = new Dictionary<int, List<Enemy>>();
     private List<Enemy> zoneList1 = new List<Enemy>();
     private int maxEnemyCount = 200;
-    public const int DESTROY_SOLDIER = EventID.leaveBattle, DESTROY_ROBOT = 2004;
+    public const int DESTROY_SOLDIER = EventID.leaveBattle;
+    public const int DESTROY_ROBOT = 2004;
 
     /// <summary>
     /// Must run once only; Dictionary.Add throws on a repeated key if Init is called again.

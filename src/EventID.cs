@@ -56,10 +56,16 @@ public static class EventID
     public const int OnAddBuff= 427;
     public const int OnRemoveBuff= 428;
     public const int OnChangeEnvColor = 429;
-    public const int KillEnemy = UpdateEnemyDead, enemyDead = UpdateEnemyDead, BirthEnemyAnim = BirthEnemy;
-    public const int leaveBattle = EnemyAllDestroyToCache, ON_CHANGE_ENVCOLOR = OnChangeEnvColor;
-    public const int onHandleBuff = OnAddBuff, onRemoveBuff = OnRemoveBuff;
-    public const int LevelPass = 2000, BigLevelPass = 2001, KillAllMonster = 2002;
+    public const int KillEnemy = UpdateEnemyDead;
+    public const int enemyDead = UpdateEnemyDead;
+    public const int BirthEnemyAnim = BirthEnemy;
+    public const int leaveBattle = EnemyAllDestroyToCache;
+    public const int ON_CHANGE_ENVCOLOR = OnChangeEnvColor;
+    public const int onHandleBuff = OnAddBuff;
+    public const int onRemoveBuff = OnRemoveBuff;
+    public const int LevelPass = 2000;
+    public const int BigLevelPass = 2001;
+    public const int KillAllMonster = 2002;
 
     public const int DataCurLevel = 1000;
     public const int DataDiamond = 1001;

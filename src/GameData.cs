@@ -5,7 +5,10 @@ using Data.Containers;
 using UnityEngine;
 public partial class GameData : SingletonTemplate<GameData>
 {
-    public enum KEY { CUR_BIG_LEVEL_INDEX = EventID.DataCurLevel }
+    public enum KEY
+    {
+        CUR_BIG_LEVEL_INDEX = EventID.DataCurLevel
+    }
     public int DataCurWeaponUnlockIndex = 0;
 
     public LeanTweenType easeType = LeanTweenType.easeInCubic;

@@ -7,10 +7,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    /// <summary>Unset means DOTween's default, OutQuad.</summary>
     public enum Ease
     {
-        Unset, Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic
+        InQuad, OutQuad
     }
 
     public abstract class Tween
@@ -75,12 +74,7 @@ namespace DG.Tweening
             float u = 1f - t;
             switch (ease)
             {
-                case Ease.Linear: return t;
                 case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * u * u;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1f - u * u * u;
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * u * u * u;
                 default: return 1f - u * u;
             }
         }
@@ -94,7 +88,7 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.ease = ease == Ease.Unset ? Ease.OutQuad : ease;
+            t.ease = ease;
             return t;
         }
 

@@ -9,10 +9,8 @@ namespace FairyGUI
     public enum EaseType
     {
         Linear,
-        SineIn, SineOut, SineInOut,
-        QuadIn, QuadOut, QuadInOut,
-        CubicIn, CubicOut, CubicInOut,
-        BackIn, BackOut, BackInOut,
+        QuadOut,
+        BackOut,
     }
 
     public class GTweener
@@ -144,19 +142,8 @@ namespace FairyGUI
             const float s = 1.70158f;
             switch (ease)
             {
-                case EaseType.SineIn: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-                case EaseType.SineOut: return Mathf.Sin(t * Mathf.PI / 2f);
-                case EaseType.SineInOut: return -0.5f * (Mathf.Cos(Mathf.PI * t) - 1f);
-                case EaseType.QuadIn: return t * t;
                 case EaseType.QuadOut: return t * (2f - t);
-                case EaseType.QuadInOut: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                case EaseType.CubicIn: return t * t * t;
-                case EaseType.CubicOut: return 1f + (t - 1f) * (t - 1f) * (t - 1f);
-                case EaseType.CubicInOut: return t < 0.5f ? 4f * t * t * t : 1f + 4f * (t - 1f) * (t - 1f) * (t - 1f);
-                case EaseType.BackIn: return t * t * ((s + 1f) * t - s);
                 case EaseType.BackOut: return 1f + (t - 1f) * (t - 1f) * ((s + 1f) * (t - 1f) + s);
-                case EaseType.BackInOut: return t < 0.5f ? 2f * t * t * ((s * 1.525f + 1f) * 2f * t - s * 1.525f)
-                    : 1f + 2f * (t - 1f) * (t - 1f) * ((s * 1.525f + 1f) * 2f * (t - 1f) + s * 1.525f);
                 default: return t;
             }
         }

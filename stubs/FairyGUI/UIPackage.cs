@@ -63,11 +63,6 @@ namespace FairyGUI
             return Split(url, null, out string pkgName, out string resName) ? GetItemURL(pkgName, resName) : url;
         }
 
-        internal static GObject CreateFromURL(string url)
-        {
-            return Split(url, null, out string pkgName, out string resName) ? Create(pkgName, resName) : null;
-        }
-
         // A view whose root is <movieclip frames="8" interval="0.1"/> is a movie clip for loaders.
         internal static MovieClip LoadMovieClip(string url)
         {

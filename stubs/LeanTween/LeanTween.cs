@@ -5,8 +5,8 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-    notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-    easeInQuart, easeOutQuart, easeOutCirc, easeOutBack, easeShake
+    linear, easeOutQuad, easeInQuad, easeInCubic, easeOutCubic,
+    easeInQuart, easeOutCirc, easeOutBack, easeShake
 }
 
 public class LTDescr
@@ -257,12 +257,9 @@ public class LeanTween
         {
             case LeanTweenType.easeInQuad: return t * t;
             case LeanTweenType.easeOutQuad: return 1f - u * u;
-            case LeanTweenType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * u * u;
             case LeanTweenType.easeInCubic: return t * t * t;
             case LeanTweenType.easeOutCubic: return 1f - u * u * u;
-            case LeanTweenType.easeInOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * u * u * u;
             case LeanTweenType.easeInQuart: return t * t * t * t;
-            case LeanTweenType.easeOutQuart: return 1f - u * u * u * u;
             case LeanTweenType.easeOutCirc: return MathF.Sqrt(1f - u * u);
             case LeanTweenType.easeOutBack: return 1f + 2.70158f * -u * u * u + 1.70158f * u * u;
             case LeanTweenType.easeShake: return MathF.Sin(t * 2f * MathF.PI) * u;

@@ -14,3 +14,6 @@ namespace ProBuilder2.Interface { internal class Placeholder { } }
 namespace libx { internal class Placeholder { } }
 namespace starkmini { internal class Placeholder { } }
 namespace Data.Inner { internal class Placeholder { } }
+namespace UnityEngine.Rendering { internal class Placeholder { } }
+namespace UnityEngine.Playables { internal class Placeholder { } }
+namespace UnityEngine.Animations { internal class Placeholder { } }

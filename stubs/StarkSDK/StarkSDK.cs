@@ -24,11 +24,8 @@ namespace StarkSDKSpace
 {
     public static class EngageHelper
     {
-        public static bool IsInited;
-
         public static void Init()
         {
-            IsInited = true;
             Debug.Log("[EngageHelper] Init");
         }
     }
@@ -40,26 +37,17 @@ public static class AddressableConfig
     public static string CdnRootUrl;
 }
 
-/// <summary>Analytics: Init keeps the app settings, SKGet records each event and logs it.</summary>
+/// <summary>Analytics: SKGet logs each event.</summary>
 public class SK
 {
     public static readonly SK Instance = new SK();
 
-    public string AppId, Engine, Platform, ClientVersion, Channel;
-    public readonly List<KeyValuePair<string, string>> Events = new List<KeyValuePair<string, string>>();
-
     public void Init(string appId, string engine, string platform, string clientVersion, string channel)
     {
-        AppId = appId;
-        Engine = engine;
-        Platform = platform;
-        ClientVersion = clientVersion;
-        Channel = channel;
     }
 
     public void SKGet(string eventName, string value)
     {
-        Events.Add(new KeyValuePair<string, string>(eventName, value));
         Debug.Log("[SK] " + eventName + (value == null ? "" : " " + value));
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return gameObject_.CompareTag(tag); }
         public T GetComponent<T>() { return gameObject_.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject_.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject_.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject_.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject_.GetComponentInParent<T>(); }
@@ -27,11 +26,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { gameObject_.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { gameObject_.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject_.SendMessage(methodName, value, options); }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject_.BroadcastMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component

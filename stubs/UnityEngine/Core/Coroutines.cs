@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutines: Coroutine and the yield instructions (null or any other value: next frame;
-// WaitForSeconds: scaled time; WaitForSecondsRealtime; WaitForEndOfFrame; WaitForFixedUpdate; WaitUntil; WaitWhile;
+// WaitForSeconds: scaled time; WaitForEndOfFrame; WaitUntil;
 // a nested IEnumerator or Coroutine: until it ends). Coroutines stop when their object is deactivated or destroyed.
 using System;
 using System.Collections;
@@ -22,10 +22,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     // Waits while keepWaiting is true (checked when yielded, then once a frame).
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -41,40 +37,6 @@ namespace UnityEngine
 
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until = -1f;
-
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0f)
-                {
-                    until = Time.realtimeSinceStartup + waitTime;
-                }
-                bool wait = Time.realtimeSinceStartup < until;
-                if (!wait)
-                {
-                    until = -1f;
-                }
-                return wait;
-            }
-        }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -202,7 +164,7 @@ namespace UnityEngine
             foreach (Coroutine c in running.ToArray())
             {
                 object w = c.wait;
-                if (!c.done && !(w is WaitForEndOfFrame || w is WaitForFixedUpdate || w is Coroutine)
+                if (!c.done && !(w is WaitForEndOfFrame || w is Coroutine)
                     && Time.frameCount > c.waitFrame && (!(w is WaitForSeconds) || Time.time >= c.waitTime))
                 {
                     Step(c);
@@ -210,7 +172,7 @@ namespace UnityEngine
             }
         }
 
-        // At the end of the frame (WaitForEndOfFrame) or after a fixed step (WaitForFixedUpdate).
+        // At the end of the frame (WaitForEndOfFrame).
         internal static void Resume<T>() where T : YieldInstruction
         {
             foreach (Coroutine c in running.ToArray())

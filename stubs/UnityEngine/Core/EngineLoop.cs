@@ -2,7 +2,7 @@
 // stand-ins tick from. Layouts: LoadScene calls the io stand-in's `LayoutLoader.LoadScene(path)`, which returns the top
 // object of the scene with its Awake/OnEnable done (the tree is built under an inactive root, then activated); prefabs
 // for Resources.Load wait under an inactive holder and Instantiate copies them into the scene.
-// Frame order: Time, EarlyUpdate, Start, fixed steps (FixedUpdate, FixedStep, WaitForFixedUpdate), Update, coroutines,
+// Frame order: Time, EarlyUpdate, Start, fixed steps (FixedUpdate, FixedStep), Update, coroutines,
 // LateTick, LateUpdate, WaitForEndOfFrame, destroys, posted SynchronizationContext work, FrameEnd (then, while an async
 // void method awaits, the wait that keeps the frame to its deltaTime of real time).
 using System;
@@ -42,7 +42,6 @@ namespace UnityEngine
                 Time.inFixedStep = true;
                 Messages.Broadcast("FixedUpdate");
                 Raise(FixedStep, Time.fixedDeltaTime);
-                Coroutines.Resume<WaitForFixedUpdate>();
                 Time.inFixedStep = false;
             }
             Messages.Broadcast("Update");

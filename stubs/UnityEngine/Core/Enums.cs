@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Space, SendMessageOptions and HideFlags.
-using System;
+// Stand-in for UnityEngine.Space and SendMessageOptions.
 
 namespace UnityEngine
 {
@@ -13,19 +12,5 @@ namespace UnityEngine
     {
         RequireReceiver = 0,
         DontRequireReceiver = 1
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 }

@@ -150,15 +150,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, options); }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Messages.Send(this, methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in transform.children.ToArray())
-            {
-                child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-
         // By name, or by path ("a/b/c": c whose parent is b whose parent is a; "/a/b": a is a root), among active objects.
         public static GameObject Find(string name)
         {

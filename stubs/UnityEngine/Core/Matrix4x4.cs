@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Matrix4x4: the affine matrices of Transform (worldToLocalMatrix, localToWorldMatrix) and their products with points.
+// Stand-in for UnityEngine.Matrix4x4: the affine matrix of Transform.worldToLocalMatrix and its product with points.
 using System;
 
 namespace UnityEngine

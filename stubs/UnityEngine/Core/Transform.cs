@@ -42,7 +42,6 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public Matrix4x4 localToWorldMatrix { get { return Affine(TransformPoint); } }
         public Matrix4x4 worldToLocalMatrix { get { return Affine(InverseTransformPoint); } }
 
         static Matrix4x4 Affine(Func<Vector3, Vector3> f)

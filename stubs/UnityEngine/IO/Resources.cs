@@ -95,9 +95,5 @@ namespace UnityEngine
     // A finished operation: nothing here loads in the background.
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone
-        {
-            get { return true; }
-        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode. Nothing is read from a device: the host sets the
-// state with the stand-in setters (SetMouse, SetKey, SetAxis, SetTouches) and the getters answer as Unity's do for
+// state with the stand-in setters (SetMouse, SetKey, SetTouches) and the getters answer as Unity's do for
 // the frame. At the frame's end (EngineLoop.FrameEnd) the went-down/went-up flags clear, Began/Moved touches become
 // Stationary and Ended/Canceled ones go. The first touch also drives mouse button 0, as Unity's
 // simulateMouseWithTouches does.
@@ -38,7 +38,6 @@ namespace UnityEngine
     {
         static readonly bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static List<Touch> touches = new List<Touch>();
         static Vector3 mouseAt, mouseAtFrameStart;
 
@@ -72,8 +71,6 @@ namespace UnityEngine
             }
         }
 
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-
         // The touches of this frame, with their phases.
         public static void SetTouches(params Touch[] list)
         {
@@ -104,14 +101,9 @@ namespace UnityEngine
         public static bool anyKey { get { return keys.Count > 0 || mouse[0] || mouse[1] || mouse[2]; } }
         public static bool anyKeyDown { get { return keysDown.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; } }
 
-        // A set axis keeps its value; "Mouse X"/"Mouse Y" are otherwise the mouse's move this frame times 0.1, as Unity's default.
+        // "Mouse X"/"Mouse Y" are the mouse's move this frame times 0.1, as Unity's default.
         public static float GetAxis(string axisName)
         {
-            float v;
-            if (axes.TryGetValue(axisName, out v))
-            {
-                return v;
-            }
             return axisName == "Mouse X" ? (mouseAt.x - mouseAtFrameStart.x) * 0.1f : axisName == "Mouse Y" ? (mouseAt.y - mouseAtFrameStart.y) * 0.1f : 0f;
         }
 

@@ -98,34 +98,3 @@ namespace UnityEngine
         public AssetBundle assetBundle { get { return null; } }
     }
 }
-
-// Namespaces that src names in `using` lines and takes nothing from; a type each so that they exist in the assembly.
-namespace UnityEngine.Rendering
-{
-    public enum ShadowCastingMode
-    {
-        Off = 0,
-        On = 1
-    }
-}
-
-namespace UnityEngine.Playables
-{
-    public enum PlayState
-    {
-        Paused = 0,
-        Playing = 1
-    }
-}
-
-namespace UnityEngine.Animations
-{
-    [Flags]
-    public enum Axis
-    {
-        None = 0,
-        X = 1,
-        Y = 2,
-        Z = 4
-    }
-}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider, CapsuleCollider and MeshCollider: each is a
+// Stand-in for UnityEngine.Collider, BoxCollider, CapsuleCollider and MeshCollider: each is a
 // world-space axis-aligned box around its local shape (center/size/radius/height) put through its Transform.
 // A MeshCollider has no mesh here: it is a unit box at the Transform (scaled by it) unless a layout sets
 // the stand-in fields center and size.
@@ -67,18 +67,6 @@ namespace UnityEngine
         {
             c = center;
             s = size;
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-
-        internal override void LocalBox(out Vector3 c, out Vector3 s)
-        {
-            c = center;
-            s = Vector3.one * (2f * radius);
         }
     }
 
