@@ -87,7 +87,7 @@ public abstract class GestureRecognizer<T> : MonoBehaviour where T : Gesture, ne
     }
 }
 
-/// <summary>Started once the fingers move MoveTolerance from where they went down, Updated when they move, Ended when the finger count changes.</summary>
+/// <summary>Started once the fingers move MoveTolerance from where they went down, Updated every frame while they stay down, Ended when the finger count changes.</summary>
 public class DragRecognizer : GestureRecognizer<DragGesture>
 {
     public DragRecognizer()
@@ -124,11 +124,8 @@ public class DragRecognizer : GestureRecognizer<DragGesture>
         }
         gesture.DeltaMove = pos - gesture.Position;
         gesture.Position = pos;
-        if (gesture.DeltaMove != Vector2.zero)
-        {
-            gesture.Phase = ContinuousGesturePhase.Updated;
-            Raise();
-        }
+        gesture.Phase = ContinuousGesturePhase.Updated;
+        Raise();
     }
 }
 

@@ -5,15 +5,16 @@ using UnityEngine;
 using Xunit;
 
 // Level props and hazards (issue 20): stage 4 runs level_1_3, level_2_1 (crumbling floor, spike trap on a timer,
-// dead zone, effects, end door) and level_3_1 (moving and rotating bridges, a gate trap, spinners, doors).
+// dead zone, effects, end door) and level_3_1 (moving and rotating bridges, a gate trap, spinners, doors); stage 3
+// runs level_1_1 (stage 1's first section) and then level_2_1.
 [Collection("UI")]
 public class PropTests
 {
-    static string Stage4()
+    static string Stage3()
     {
         string dir = HostRun.NewDataDir();
         File.WriteAllText(Path.Combine(dir, "playerprefs.json"),
-            "{\"999999_allcfg_raw\":\"{\\\"list\\\":[{\\\"key\\\":\\\"intData\\\",\\\"value\\\":\\\"1000,4|\\\"}]}\"}");
+            "{\"999999_allcfg_raw\":\"{\\\"list\\\":[{\\\"key\\\":\\\"intData\\\",\\\"value\\\":\\\"1000,3|\\\"}]}\"}");
         return dir;
     }
 
@@ -30,18 +31,18 @@ public class PropTests
         }
     }
 
-    // Walks straight over the crumbling floor of level_2_1 and stops on the spike trap: the trap pops up on its
-    // timer and kills the player there; the revive brings the player back.
+    // Clears the first section as in stage 1, walks straight on over the crumbling floor of level_2_1 and stops on
+    // the spike trap: the trap pops up on its timer and kills the player there; the revive brings the player back.
     [Fact]
     public void TheSpikeTrapPopsUpOnItsTimerAndKillsThePlayerStandingOnIt()
     {
-        string output = HostRun.Run("frames 30\nclick MainWindow/main/touchBeginLoader\nframes 30\ndrag 375 700 375 900 20\n" +
-                                    "frames 540\nrelease\nframes 170\nclick GameEndWindow/continueBtn\nframes 60\nquit\n", Stage4());
-        Assert.Contains("LevelObj level_2_1(Clone) level :4 - 1", Step(output, "frames 540"));
-        Assert.DoesNotContain("GameEndWindow [Window]", Step(output, "release"));
+        string first = HostRun.WinStage1.Remove(HostRun.WinStage1.IndexOf("frames 300"));
+        string output = HostRun.Run(first + "frames 485\nrelease\nframes 170\nclick GameEndWindow/continueBtn\nframes 60\nquit\n", Stage3());
+        Assert.Contains("LevelObj level_2_1(Clone) level :3 - 1", Step(output, "frames 485"));
+        Assert.DoesNotContain("GameEndWindow [Window]", Step(output, "release", 3));
         string stand = Step(output, "frames 170");
         Assert.Matches("(?s)enableTrue.*GameEndWindow \\[Window\\] state=1", stand);
-        Assert.Contains("PLAYER MOVE", Step(output, "frames 60"));
+        Assert.Contains("PLAYER MOVE", Step(output, "frames 60", 1));
     }
 
     static void Gone(params Object[] objects)
@@ -168,16 +169,27 @@ public class PropTests
         Gone(area, player);
     }
 
+    // The bridge's end door as laid out, shut across the way of a player walking on: it holds the player back while
+    // another zone is cleared and lets the player by once its own zone is.
     [Fact]
-    public void AnEndDoorOpensOnlyWhenItsOwnZoneIsCleared()
+    public void AClosedEndDoorHoldsThePlayerBackUntilItsOwnZoneIsCleared()
     {
-        EndDoorMono door = new GameObject("endDoor").AddComponent<EndDoorMono>();
-        door.levelIndex = 1;
+        GameObject door = Object.Instantiate(Resources.Load<GameObject>("level/LevelBridge").transform.Find("endDoor").gameObject);
+        door.transform.position = new Vector3(0, 1, 600);
+        door.GetComponent<EndDoorMono>().levelIndex = 1;
+        Player player = MakePlayer(new Vector3(0, 0.5f, 598));
+        player.GetComponent<Rigidbody>().useGravity = false;
         Frames(0.05f);
-        EventDispatcher.Singleton.DispatchEvent(EventID.KillAllMonster, 0);
-        Assert.True(door.gameObject.activeSelf);
-        EventDispatcher.Singleton.DispatchEvent(EventID.KillAllMonster, 1);
-        Assert.False(door.gameObject.activeSelf);
-        Gone(door);
+        foreach ((int zone, bool shut) in new[] { (0, true), (1, false) })
+        {
+            EventDispatcher.Singleton.DispatchEvent(EventID.KillAllMonster, zone);
+            for (int i = 0; i < 60; i++)
+            {
+                player.transform.position += new Vector3(0, 0, 0.1f);
+                EngineLoop.Frame(1f / 60f);
+            }
+            Assert.Equal((shut, shut), (door.activeSelf, player.transform.position.z < 600));
+        }
+        Gone(door, player);
     }
 }

@@ -6,10 +6,8 @@ using Xunit;
 public class SkillTests
 {
     const string Start = "click MainWindow/main/touchBeginLoader\nframes 60\n";
-    // Stage 1 as a player goes: one kill in the first section, then two in a row in the second.
-    const string Play = "drag 375 400 375 500 10\nframes 30\nrelease\nframes 50\ndrag 375 400 275 400 10\nframes 12\n"
-        + "release\nframes 100\ndrag 375 400 445 470 10\nframes 25\nrelease\nframes 50\ndrag 375 400 375 500 10\n"
-        + "frames 300\nrelease\nframes 50\ndrag 375 400 275 400 10\nframes 12\nrelease\nframes 200\n";
+    // Stage 1 as a player goes: the first section as in HostRun, then in the second both enemies pushed off at once.
+    const string Play = "drag 375 400 275 400 10\nframes 12\nrelease\nframes 100\ndrag 375 400 445 470 10\nframes 25\n";
 
     [Fact]
     public void EnergyAdShowsTheSkillButtonAndTheSkillHidesIt()
@@ -24,12 +22,12 @@ public class SkillTests
     [Fact]
     public void KillsInARowCountTheComboWhichHidesWhenItsTimeRunsOut()
     {
-        string[] steps = HostRun.Run(Start + Play + "frames 320\nquit\n").Split("\n> ");
+        string first = HostRun.WinStage1.Remove(HostRun.WinStage1.LastIndexOf(HostRun.Section));
+        string[] steps = HostRun.Run(first + Play + "frames 320\nquit\n").Split("\n> ");
         string combo = @"(?s).*\n  combo \[Component\]\n    coinTxt \[TextField\] ""x{0}""\n    timeImage \[Image\]\n    timeTxt \[TextField\] ""{1}""";
-        Assert.Matches(string.Format("^frames 25\n\\[Log\\] coinTxt\\.text:x1\n" + combo, 1, 5), steps[12]);
         Assert.DoesNotContain("  combo [Component]", steps[16]);
-        Assert.Matches(string.Format("^frames 200\n\\[Log\\] coinTxt\\.text:x1\n\\[Log\\] coinTxt\\.text:x2\n" + combo, 2, 4), steps[22]);
-        Assert.DoesNotContain("  combo [Component]", steps[23]);
+        Assert.Matches(string.Format("^frames 25\n\\[Log\\] coinTxt\\.text:x1\n\\[Log\\] coinTxt\\.text:x2\n" + combo, 2, 5), steps[24]);
+        Assert.DoesNotContain("  combo [Component]", steps[25]);
     }
 
     static readonly List<int> Added = new List<int>(), Removed = new List<int>();

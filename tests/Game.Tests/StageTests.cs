@@ -39,6 +39,28 @@ public class StageTests
         Assert.Contains("level2Btn [Button] status=2", next);
         Assert.DoesNotContain("GameEndWindow [Window]", next);
         Assert.Contains("1000,2|", File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
+        // The host prints no camera: the win's turn to the end bridge's winCamera and nextBtn's start turn are played
+        // here on a camera set as in the boot scene; it frames the player at the win and faces the stage again after.
+        GameObject cam = new GameObject("stageCamera"), target = new GameObject("stageTarget");
+        (cam.transform.position, cam.transform.eulerAngles) = (new Vector3(0, 9, -8), new Vector3(48, 0, 0));
+        CameraCtr camera = cam.AddComponent<CameraCtr>();
+        (camera.enabled, camera.target, camera.offset, camera.originRotateX) = (false, target.transform, cam.transform.position, 48);
+        PushGameCtr.Singleton.endBridge = Object.Instantiate(Resources.Load<GameObject>("level/endBridge"));
+        target.transform.position = PushGameCtr.Singleton.endBridge.transform.Find("gamePassCheck").position;
+        try
+        {
+            camera.PlayWinAnim();
+            Frames(40);
+            Vector3 seen = cam.AddComponent<Camera>().WorldToScreenPoint(target.transform.position);
+            Assert.True(seen.z > 0 && seen.x > 0 && seen.x < 750 && seen.y > 0 && seen.y < 1334);
+            camera.PlayStartAnim();
+            Frames(40);
+            Assert.InRange(Vector3.Angle(Quaternion.Euler(48, 0, 0) * Vector3.forward, cam.transform.forward), 0f, 0.1f);
+        }
+        finally
+        {
+            System.Array.ForEach(new[] { cam, target, PushGameCtr.Singleton.endBridge }, Object.DestroyImmediate);
+        }
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 // Stand-in for the physics engine's fixed step (hooked on EngineLoop.FixedStep): moves non-kinematic Rigidbodies by
 // velocity (gravity when useGravity), rests them on the top of solid colliders below them (slowing them there by the
-// default friction), then sends OnTrigger/OnCollision Enter, Stay and Exit for the pairs of boxes that start, keep or
-// stop touching where one side has a Rigidbody (collisions: a non-kinematic one), as Unity does.
+// default friction), pushes them out of the sides of solid colliders without a moving body that stand in their way,
+// then sends OnTrigger/OnCollision Enter, Stay and Exit for the pairs of boxes that start, keep or stop touching where
+// one side has a Rigidbody (collisions: a non-kinematic one), as Unity does.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -158,6 +159,19 @@ namespace UnityEngine
                 }
             }
             rb.transform.position += move;
+            own.center += move;
+            foreach (Entry e in entries)
+            {
+                // A solid collider without a moving body, standing above a step: pushed out across its nearer side face.
+                if (!e.c.isTrigger && !Dynamic(e.rb) && e.box.max.y > own.min.y + StepUp && Overlap(own, e.box, 0f))
+                {
+                    float x = own.center.x < e.box.center.x ? e.box.min.x - own.max.x : e.box.max.x - own.min.x;
+                    float z = own.center.z < e.box.center.z ? e.box.min.z - own.max.z : e.box.max.z - own.min.z;
+                    Vector3 push = Mathf.Abs(x) < Mathf.Abs(z) ? new Vector3(x, 0f, 0f) : new Vector3(0f, 0f, z);
+                    rb.transform.position += push;
+                    own.center += push;
+                }
+            }
             if (grounded && rb.useGravity)
             {
                 Vector3 h = new Vector3(rb.velocity.x, 0f, rb.velocity.z);
