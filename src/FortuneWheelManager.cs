@@ -134,9 +134,8 @@ public class FortuneWheelManager : MonoBehaviour
     public Sprite[] CustomBackgrounds;
 
     //小黄鸭解锁初始化
-    private List<int> skinNumList = new List<int>
-        { 2, 3, 4, 5, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
-    // weaponImages keeps the order of skinNumList's first form; grantedImage is the granted item's place in it.
+    private List<int> skinNumList = new List<int>(weaponImageNums);
+    // skinNumList starts as weaponImageNums, whose order weaponImages keeps; grantedImage is the granted item's place in it.
     private static readonly int[] weaponImageNums = { 2, 3, 4, 5, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
     private int grantedImage;
 
