@@ -6,6 +6,7 @@ using System.Linq;
 /// <summary>
 /// Runs the built host (example/Host) in a child process, a fresh game each time, with a command script on its
 /// stdin and its save folder in GAME_DATA_DIR (hostDir: a copy of the host with a layout variant; tz: its time zone); returns all that it printed.
+/// Also the helpers the tests share: save seeds, a command's output, host copies and in-process frames.
 /// </summary>
 public static class HostRun
 {
@@ -77,6 +78,15 @@ public static class HostRun
     public static string Step(string output, string command, int nth = 0)
     {
         return output.Split("\n> ").Where(s => s.StartsWith(command)).ElementAt(nth);
+    }
+
+    // For the tests that run the game in-process: n frames of 1/60 s.
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            UnityEngine.EngineLoop.Frame(1f / 60);
+        }
     }
 
     public static string NewDataDir()

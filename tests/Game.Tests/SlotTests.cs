@@ -56,14 +56,6 @@ public class SlotTests
         Frames(2);
     }
 
-    static void Frames(int n)
-    {
-        for (int i = 0; i < n; i++)
-        {
-            EngineLoop.Frame(1f / 60);
-        }
-    }
-
     static void Close()
     {
         UnityEngine.Object.DestroyImmediate(GameObject.Find("Launch"));

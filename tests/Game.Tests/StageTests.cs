@@ -174,12 +174,4 @@ public class StageTests
             (Player.Singleton, ctr.state) = (old, state);
         }
     }
-
-    static void Frames(int n)
-    {
-        for (int i = 0; i < n; i++)
-        {
-            EngineLoop.Frame(1f / 60);
-        }
-    }
 }

@@ -2,19 +2,12 @@ using System.Collections.Generic;
 using FairyGUI;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 // GRoot, UIManager and the other singletons are shared: these tests run in one collection, each from a known state.
 [Collection("UI")]
 public class UITests
 {
-    static void Frames(int n)
-    {
-        for (int i = 0; i < n; i++)
-        {
-            EngineLoop.Frame(1f / 60);
-        }
-    }
-
     [Fact]
     public void VideoAdRewardComesThroughLaunchVideoCallBack()
     {
