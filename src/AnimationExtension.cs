@@ -56,8 +56,8 @@ public static class AnimationExtension
             length = loopDelay;
 
         // Remaining delay: for example, a 2 s clip with normalizedTime 0 and endFade 0.3 gives 1.7
-        // s.
-        length = length - anim[name].normalizedTime - endFade;
+        // s, and with normalizedTime 0.5 it gives 0.7 s.
+        length = length * (1.0f - anim[name].normalizedTime) - endFade;
         // A negative delay is clamped so the callback fires at once. The returned id identifies
         // the LeanTween call, and -1 means nothing was scheduled.
         return LeanTween.delayedCall(Mathf.Max(0.0f, length), action).uniqueId;

@@ -101,12 +101,21 @@ public class AudioHelper : SingletonTemplate<AudioHelper> {
             bgm.Stop();
         }
 
-        // Only one BGM source is ever fetched.
+        // Another track: the old source stops and goes back to the pool, and the new one is fetched.
+        if (bgm != null && name != bgm.name) {
+            bgm.Stop();
+            PutAudioSource(bgm.name, bgm);
+            bgm = null;
+        }
+
         if (bgm == null) {
             bgm = GetAudioSource(name);
         }
 
-        bgm.Play();
+        // A track with no prefab plays nothing.
+        if (bgm != null) {
+            bgm.Play();
+        }
     }
 
     public void StopBGM() {

@@ -10,15 +10,19 @@ public class BaseMono : MonoBehaviour {
     
     /// <summary>
     /// Records the handler per event id so RemoveAll can unsubscribe it on destroy; a second
-    /// handler for the same id replaces the recorded one.
+    /// handler for the same id is recorded beside the first.
     /// </summary>
     public void AddEvtOnce(int evtType, EventAction handler) {
-        evts[evtType] = handler;
+        EventAction old;
+        evts.TryGetValue(evtType, out old);
+        evts[evtType] = old + handler;
         EventDispatcher.Singleton.AddListenerOnce(evtType, handler);
     }
 
     public void AddEvt(int evtType, EventAction handler) {
-        evts[evtType] = handler;
+        EventAction old;
+        evts.TryGetValue(evtType, out old);
+        evts[evtType] = old + handler;
         EventDispatcher.Singleton.AddListener(evtType, handler);
     }
 
@@ -27,7 +31,12 @@ public class BaseMono : MonoBehaviour {
     /// </summary>
     public void RemoveEvt(int evtType, EventAction handler) {
         if (evts.ContainsKey(evtType)) {
-            evts.Remove(evtType);
+            EventAction rest = evts[evtType] - handler;
+            if (rest == null) {
+                evts.Remove(evtType);
+            } else {
+                evts[evtType] = rest;
+            }
         }
 
         EventDispatcher.Singleton.RemoveListener(evtType, handler);
@@ -44,7 +53,9 @@ public class BaseMono : MonoBehaviour {
     public void RemoveAll() {
         if (evts!=null) {
             foreach (var evtObj in evts) {
-                EventDispatcher.Singleton.RemoveListener(evtObj.Key, evtObj.Value);
+                foreach (EventAction handler in evtObj.Value.GetInvocationList()) {
+                    EventDispatcher.Singleton.RemoveListener(evtObj.Key, handler);
+                }
             }
         }
     }

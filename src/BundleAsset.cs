@@ -124,8 +124,8 @@ public class BundleAsset
     // Load the asset at sync mode.
     public virtual void Load()
     {
-        // Cancels a pending async load. If the load stopped after the dependencies but before the
-        // main bundle, the dependency references taken so far are released.
+        // Cancels a pending async load and loads here instead. If the load stopped after the
+        // dependencies but before the main bundle, the dependency references taken so far are released.
         if (state == AssetLoadingState.Loading)
         {
             CoroutineManager.Singleton.RemoveCoroutine(asyncCoroId);
@@ -139,6 +139,7 @@ public class BundleAsset
 
                 refAssets.Clear();
             }
+            state = AssetLoadingState.Unload;
         }
 
         if (state == AssetLoadingState.Unload)
@@ -160,13 +161,18 @@ public class BundleAsset
                 bundle = LoadBundle(bundleName + IOTools.abSuffix);
             }
 
-            // On failure, pending callbacks are dropped without being invoked and the state
-            // returns to Unload, so a later call can retry.
+            // On failure, pending callbacks are dropped without being invoked, the dependency
+            // references are released and the state returns to Unload, so a later call can retry.
             if (bundle == null)
             {
                 // Reset the callbacks.
                 onLoadCmpCall0 = null;
                 onLoadCmpCall1 = null;
+                for (int i = 0; i < refAssets.Count; i++)
+                {
+                    refAssets[i].RemoveRef();
+                }
+                refAssets.Clear();
 
                 state = AssetLoadingState.Unload;
                 return;
@@ -460,9 +466,14 @@ public class BundleAsset
             if (req == null || req.assetBundle == null)
             {
                 Debug.LogError("加载bundle出错:" + bundleName + IOTools.abSuffix);
-                // Reset the callbacks.
+                // Reset the callbacks and release the dependency references.
                 onLoadCmpCall0 = null;
                 onLoadCmpCall1 = null;
+                for (int i = 0; i < refAssets.Count; i++)
+                {
+                    refAssets[i].RemoveRef();
+                }
+                refAssets.Clear();
 
                 state = AssetLoadingState.Unload;
                 yield break;

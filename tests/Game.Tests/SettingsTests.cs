@@ -46,4 +46,19 @@ public class SettingsTests
         AudioHelper.Singleton.Play("sound_skill_1");
         Assert.True(GameObject.Find("sound_skill_1").GetComponent<AudioSource>().isPlaying);
     }
+
+    [Fact]
+    public void AnotherBackgroundTrackReplacesThePlayingOne()
+    {
+        GameData.toggleAudio = true;
+        var bgm = typeof(AudioHelper).GetField("bgm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        AudioHelper.Singleton.PlayBGM("sound_skill_1");
+        AudioSource first = (AudioSource)bgm.GetValue(AudioHelper.Singleton);
+        AudioHelper.Singleton.PlayBGM("sound_skill_2");
+        AudioSource second = (AudioSource)bgm.GetValue(AudioHelper.Singleton);
+        Assert.Equal("sound_skill_2", second.name);
+        Assert.True(second.isPlaying);
+        Assert.False(first.isPlaying);
+        AudioHelper.Singleton.StopBGM();
+    }
 }

@@ -114,4 +114,21 @@ public class SkillTests
         loaded.DispathAllBuff();
         Assert.Equal(new[] { 3 }, Added);
     }
+
+    [Fact]
+    public void AnAnimationCallbackWaitsForTheRestOfAClipAlreadyPartway()
+    {
+        Animation anim = new GameObject("animProbe").AddComponent<Animation>();
+        anim.clips = new[] { "attack:2" };
+        anim.Play("attack");
+        HostRun.Frames(60);
+        // Half of the 2 s clip is left: the callback comes 0.3 s before its end, 0.7 s on.
+        bool called = false;
+        anim.PlayAnim("attack", () => called = true);
+        HostRun.Frames(36);
+        Assert.False(called);
+        HostRun.Frames(12);
+        Assert.True(called);
+        Object.DestroyImmediate(anim.gameObject);
+    }
 }
