@@ -71,6 +71,7 @@ public class Bullet : MonoBehaviour
         }
         else
         {
+            StopTimer();
             EnableCollider(true);
             HandleLive();
         }

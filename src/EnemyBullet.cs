@@ -66,6 +66,7 @@ public class EnemyBullet : MonoBehaviour
         }
         else
         {
+            StopTimer();
             EnableCollider(true);
         }
     }

@@ -303,7 +303,7 @@ public class LevelConfig : SingletonTemplate<LevelConfig>
                 // The picked zone loses 30 and every other eligible zone gains 5, so repeats
                 // become less likely. Example: with weights 50 and 50 and a roll of 30, the first
                 // zone is picked and the weights become 20 and 55.
-                if (result == null && randomWeight <= weight)
+                if (result == null && randomWeight < weight)
                 {
                     item.weight -= 30;
                     result = item;

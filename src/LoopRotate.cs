@@ -26,6 +26,6 @@ public class LoopRotate : MonoBehaviour
         rot.x = rotateX ? speedX * Time.deltaTime : 0;
         rot.y = rotateY ? speedY * Time.deltaTime : 0;
         rot.z = rotateZ ? speedZ * Time.deltaTime : 0;
-        transform.Rotate(rot);
+        transform.Rotate(rot, isLocal ? Space.Self : Space.World);
     }
 }

@@ -69,9 +69,9 @@ public class MoveBridgeMono : MonoBehaviour
     public void Play(bool toEnd = true)
     {
 
-        // Snaps to the end the current direction starts from. A zero countdown starts moving on
+        // Snaps to the end the requested direction starts from. A zero countdown starts moving on
         // the next step.
-        if (isToEnd)
+        if (toEnd)
         {
             ResetAtStart();
         }

@@ -37,7 +37,7 @@ public class RescueFollowTarget : MonoBehaviour
     private Vector3 prePos;
     private float curSpeed;
     private bool isRandomMove;
-    private bool isIdle = true;
+    private bool isIdle;
     private float addSpeed;
     // 每帧刷新
     void FixedUpdate()
@@ -136,8 +136,6 @@ public class RescueFollowTarget : MonoBehaviour
             curTime += Time.fixedDeltaTime;
             return;
         }
-        // isIdle starts true and is never cleared in this class, so the drift and bob lines below
-        // are skipped as written.
         if (isIdle)
         {
             return;

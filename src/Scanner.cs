@@ -33,7 +33,7 @@ public class Scanner : MonoBehaviour
     /// </summary>
     void OnTriggerExit(Collider other)
     {
-        if (other.tag == targetTag)
+        if (other.tag == targetTag && unit.ai != null)
         {
             unit.ai.SetTarget(null);
             unit.ai.SetState(EnemyAI.EnemyAIState.invalid);

@@ -160,6 +160,8 @@ public class TrapTrigger : MonoBehaviour
     public void Close()
     {
         isOn = false;
+        // A pending auto-close is dropped, so it cannot fire on a trap that is already closed.
+        LeanTween.cancel(timer);
         HideTrap();
     }
 
@@ -182,8 +184,7 @@ public class TrapTrigger : MonoBehaviour
             // stacking closes.
             LeanTween.cancel(timer);
             timer = LeanTween.delayedCall(autoCloseTime, () => {
-                // Reads isOn when the delay fires, so this toggles the current state rather than
-                // always closing.
+                // Close cancels this call, so the trap is still open when it fires and is closed here.
                 SwitchTrap(!isOn);
                 timer = 0;
             }).uniqueId;

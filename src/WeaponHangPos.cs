@@ -17,6 +17,7 @@ public class WeaponHangPos : MonoBehaviour
     /// </summary>
     public void UpdateHangPos(Transform trans)
     {
+        hang.Clear();
         Transform[] tr = trans.GetComponentsInChildren<Transform>();
         foreach (Transform t in tr)
         {

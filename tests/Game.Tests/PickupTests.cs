@@ -110,4 +110,21 @@ public class PickupTests
             UIManager.Singleton.CloseWindow(typeof(SlotSpy));
         }
     }
+
+    // A companion settled behind a target that stands still drifts and bobs about its spot.
+    [Fact]
+    public void ACompanionSettledBehindAStillTargetDriftsAboutItsSpot()
+    {
+        var target = new UnityEngine.GameObject("rescueTarget").transform;
+        target.position = new UnityEngine.Vector3(0, 0, 800);
+        var companion = new UnityEngine.GameObject("rescueCompanion").AddComponent<RescueFollowTarget>();
+        companion.transform.position = new UnityEngine.Vector3(0, 0, 799);
+        companion.SetTarget(target, new UnityEngine.Vector3(0, 0, -1));
+        Frames(30);
+        UnityEngine.Vector3 settled = companion.transform.position;
+        Frames(90);
+        Assert.InRange((companion.transform.position - settled).magnitude, 0.001f, 1.2f);
+        UnityEngine.Object.DestroyImmediate(companion.gameObject);
+        UnityEngine.Object.DestroyImmediate(target.gameObject);
+    }
 }

@@ -180,4 +180,27 @@ public class PropTests
         }
         Gone(door, player);
     }
+
+    // A gate that closes itself 2 s after it opens, closed by an entry before then: it stays closed until the
+    // cooldown lets an entry reopen it, and that open closes itself again.
+    [Fact]
+    public void ATrapClosedByAnEntryBeforeItsAutoCloseStaysClosed()
+    {
+        GameObject fire = new GameObject("trapFire");
+        TrapTrigger trap = new GameObject("trapGate").AddComponent<TrapTrigger>();
+        (trap.trapBox, trap.autoCloseTime, trap.interval) = (fire, 2f, 4f);
+        GameObject walker = Box("trapWalker", new Vector3(0, 0, 700), Vector3.one);
+        walker.AddComponent<DataComponent>().SetIntData(DataKey.id, 100);
+        Frames(0.1f);
+        Assert.True(fire.activeSelf);
+        trap.OnTriggerEnter(walker.GetComponent<Collider>());
+        Frames(3f);
+        Assert.Equal((false, false), (trap.isOn, fire.activeSelf));
+        Frames(2f);
+        trap.OnTriggerEnter(walker.GetComponent<Collider>());
+        Assert.True(fire.activeSelf);
+        Frames(2.5f);
+        Assert.Equal((false, false), (trap.isOn, fire.activeSelf));
+        Gone(trap, fire, walker);
+    }
 }
