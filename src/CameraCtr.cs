@@ -49,6 +49,12 @@ public class CameraCtr : MonoBehaviour
         SingletonTemplate<EventDispatcher>.Singleton.AddListener(EventType.ON_GAME_OVER, OnGameOver);
     }
 
+    void OnDestroy()
+    {
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(EventType.ON_GAME_HIT_BACK, OnPlayerStartMove);
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(EventType.ON_GAME_OVER, OnGameOver);
+    }
+
     public void OnPlayerStartMove(int evtId, object para)
     {
         isWait = false;

@@ -351,6 +351,7 @@ public class InputManager : SingletonTemplate<InputManager>
     /// </summary>
     private void UITouchBegin(EventContext context)
     {
+        OldTouchObj = null;
         Stage.inst.onTouchMove.Add(handleUITouch);
     }
 
@@ -359,7 +360,7 @@ public class InputManager : SingletonTemplate<InputManager>
     GObject OldTouchObj = null;
     /// <summary>
     /// Fires each matching callback only when the touched object changes, so moving within one
-    /// object raises it once.
+    /// object raises it once a touch.
     /// </summary>
     void handleUITouch()
     {
@@ -625,7 +626,8 @@ public class InputManager : SingletonTemplate<InputManager>
         if (onZoom != null)
         {
             // Pinch delta divided by 100 and clamped: a 50 px spread gives 0.5, which is clamped
-            // to 0.3.
+            // to 0.3. A frame with no pinch move gives 0.
+            scrollValue = 0f;
             if (Input.touchCount == 2)
             {
                 touch0 = Input.GetTouch(0);
@@ -633,9 +635,13 @@ public class InputManager : SingletonTemplate<InputManager>
 
                 if (touch0.phase == TouchPhase.Moved || touch1.phase == TouchPhase.Moved)
                 {
-                    // On the first Moved frame oldDistance is 0, so the full finger distance is
-                    // used and the value is clamped to 0.3.
+                    // On the first Moved frame oldDistance is 0, so the change counts from the
+                    // current finger distance.
                     newDistance = Vector2.Distance(touch0.position, touch1.position);
+                    if (oldDistance == 0f)
+                    {
+                        oldDistance = newDistance;
+                    }
                     scrollValue = (newDistance - oldDistance) /100f;
                     scrollValue = Mathf.Clamp(scrollValue,-0.3f,0.3f);
                     oldDistance = newDistance;
@@ -646,8 +652,7 @@ public class InputManager : SingletonTemplate<InputManager>
                 oldDistance = 0f;
                 newDistance = 0f;
             }
-            // Called every frame; scrollValue keeps its last value after fingers lift, because
-            // only the distances are reset.
+            // Called every frame, with 0 once the fingers stop or lift.
             onZoom(scrollValue,deltaTime);
         }
         if (onKeyDown != null)

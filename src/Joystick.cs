@@ -128,6 +128,7 @@ public class Joystick : MonoBehaviour
             uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(nvec - areaSize * 0.5f);
         }
         isDrag = false;
+        curDelta = Vector3.zero;
     }
 
     public void Update()

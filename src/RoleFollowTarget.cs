@@ -100,6 +100,7 @@ public class RoleFollowTarget : MonoBehaviour
     }
     private void AdquireTarget()
     {
+        m_localTargetOffset = Vector3.zero;
         if (followCenterOfMass && target != null)
         {
             m_targetRigidbody = target.GetComponent<Rigidbody>();
@@ -112,7 +113,6 @@ public class RoleFollowTarget : MonoBehaviour
         {
             m_targetRigidbody = null;
         }
-        m_localTargetOffset = Vector3.zero;
 
         ResetCamera();
     }

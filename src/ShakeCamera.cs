@@ -17,6 +17,7 @@ public class ShakeCamera : MonoBehaviour
     private Vector3 originalPos;
 
     private float cufFrequency;
+    private int shakeTimer = -1;
 
 
     // Use this for initialization
@@ -56,10 +57,18 @@ public class ShakeCamera : MonoBehaviour
     {
         if (frequency > 0)
         {
-            // Captures the current position so the shake starts and ends where the camera is now.
+            // Captures the current position so the shake starts and ends where the camera is now; a
+            // shake still running is cancelled and its start position kept, not its shaken offset.
             // With frequency at 0 or below nothing runs and the component stays enabled.
-            originalPos = camTransform.localPosition;
-            LeanTweenExt.Value(0, shakeTime, shakeTime, 1f - frequency, ShakeRandom, ShakeEnd);
+            if (shakeTimer != -1)
+            {
+                LeanTween.cancel(shakeTimer);
+            }
+            else
+            {
+                originalPos = camTransform.localPosition;
+            }
+            shakeTimer = LeanTweenExt.Value(0, shakeTime, shakeTime, 1f - frequency, ShakeRandom, ShakeEnd);
         }
     }
 
@@ -85,6 +94,8 @@ public class ShakeCamera : MonoBehaviour
     //抖动结束
     public void ShakeEnd()
     {
+        shakeTimer = -1;
+        shakeTime = 0;
         camTransform.localPosition = originalPos;
         this.enabled = false;
     }

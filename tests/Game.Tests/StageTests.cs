@@ -174,4 +174,79 @@ public class StageTests
             (Player.Singleton, ctr.state) = (old, state);
         }
     }
+
+    // A drag steers by the joystick's delta; once the finger lifts and the drag stops, the delta is gone.
+    [Fact]
+    public void AReleasedJoystickStopsSteering()
+    {
+        Joystick joy = new GameObject("stageJoystick").AddComponent<Joystick>();
+        (joy.area, joy.center) = (new GameObject("area").transform, new GameObject("center").transform);
+        try
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                joy.UpdatePos(new Vector2(375, 400), new Vector2(275, 400));
+                Frames(1);
+            }
+            Assert.True(joy.curDelta.x < -50);
+            joy.StopDrag();
+            Frames(10);
+            Assert.Equal(Vector3.zero, joy.curDelta);
+        }
+        finally
+        {
+            System.Array.ForEach(new[] { joy.gameObject, joy.area.gameObject, joy.center.gameObject }, Object.DestroyImmediate);
+        }
+    }
+
+    // Two fingers down 150 px apart, then spread to 170 and 190: the zoom gets the change of each move only, from the
+    // first move on, and nothing once the fingers lift.
+    [Fact]
+    public void APinchZoomsByTheFingersMoveOnly()
+    {
+        var input = new InputManager();
+        typeof(InputManager).GetField("isInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(input, true);
+        var zooms = new System.Collections.Generic.List<float>();
+        input.RegisterZoomHandle((delta, dt) => zooms.Add(delta));
+        foreach ((float gap, TouchPhase phase) in new[] { (150f, TouchPhase.Began), (170f, TouchPhase.Moved), (190f, TouchPhase.Moved), (190f, TouchPhase.Ended) })
+        {
+            Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(375 - gap / 2, 600), phase = phase },
+                             new Touch { fingerId = 1, position = new Vector2(375 + gap / 2, 600), phase = phase });
+            input.HandleInput(1f / 60);
+        }
+        Frames(1);
+        input.HandleInput(1f / 60);
+        Assert.Equal(new[] { 0f, 0f, 0.2f, 0f, 0f }, zooms);
+    }
+
+    // A shake started while one still runs ends where the camera rested before both; a follow camera given a new
+    // target with a Rigidbody aims at its center of mass.
+    [Fact]
+    public void TheCameraRestsAfterTwoShakesAndFollowsANewTargetsCenterOfMass()
+    {
+        GameObject cam = new GameObject("shakeCamera"), follow = new GameObject("followCamera"), first = new GameObject("first"), second = new GameObject("second");
+        cam.transform.position = new Vector3(0, 9, -8);
+        ShakeCamera shake = cam.AddComponent<ShakeCamera>();
+        second.transform.position = new Vector3(4, 0, 0);
+        Rigidbody body = second.AddComponent<Rigidbody>();
+        (body.useGravity, body.centerOfMass) = (false, new Vector3(0, 2, 0));
+        RoleFollowTarget rig = follow.AddComponent<RoleFollowTarget>();
+        rig.Init(first.transform);
+        try
+        {
+            shake.Shake(0.5f, Vector3.one, 1f);
+            Frames(3);
+            shake.Shake(0.5f, Vector3.one, 1f);
+            Frames(60);
+            Assert.Equal(new Vector3(0, 9, -8), cam.transform.position);
+            rig.target = second.transform;
+            Frames(1);
+            // Height 6 and distance 8 from the target's center of mass, 2 above its pivot.
+            Assert.Equal(new Vector3(4, 8, -8), follow.transform.position);
+        }
+        finally
+        {
+            System.Array.ForEach(new[] { cam, follow, first, second }, Object.DestroyImmediate);
+        }
+    }
 }

@@ -35,4 +35,30 @@ public class UITests
             Object.DestroyImmediate(go);
         }
     }
+
+    // A scene-wide touch-move handler for objects whose name holds a keyword fires once a touch as the finger moves
+    // over one; lifting the finger and touching the same object again fires it again.
+    [Fact]
+    public void AUITouchMoveHandlerFiresAgainOnANewTouchOfTheSameObject()
+    {
+        var input = new InputManager();
+        GObject item = GRoot.inst.AddChild(new GObject { name = "slotItem0" });
+        int fired = 0;
+        OnUITouchCallBack handle = target => fired++;
+        EventCallback0 move = () => Stage.inst.onTouchMove.Call();
+        input.RegisterUITouchMoveHandle("slotItem", handle);
+        Stage.inst.onTouchBegin.Add(move);
+        try
+        {
+            item.SimulateClick();
+            item.SimulateClick();
+            Assert.Equal(2, fired);
+        }
+        finally
+        {
+            Stage.inst.onTouchBegin.Remove(move);
+            input.UnRegisterUITouchMoveHandle("slotItem", handle);
+            GRoot.inst.RemoveChild(item, true);
+        }
+    }
 }
