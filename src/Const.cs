@@ -22,10 +22,10 @@ public class Const
     /// -&gt; "2".
     /// </summary>
     public static string decimal2 = "0.##";
-    public static Color ColorBlue = new Color(0, 118, 41);
-    public static Color ColorGold = new Color(217, 159, 26);
-    public static Color ColorTxtGrayWhite = new Color(154, 149, 152);
-    public static Color ColorTitleGold = new Color(211, 197, 160);
-    public static Color ColorGrayWhite = new Color(232, 238, 236);
-    public static Color GoldRed = new Color(240, 77, 67);
+    public static Color ColorBlue = new Color32(0, 118, 41, 255);
+    public static Color ColorGold = new Color32(217, 159, 26, 255);
+    public static Color ColorTxtGrayWhite = new Color32(154, 149, 152, 255);
+    public static Color ColorTitleGold = new Color32(211, 197, 160, 255);
+    public static Color ColorGrayWhite = new Color32(232, 238, 236, 255);
+    public static Color GoldRed = new Color32(240, 77, 67, 255);
 }

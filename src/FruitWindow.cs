@@ -317,10 +317,10 @@ public class FruitWindow : BaseWindow
         {
             totalWeight += validWeaponPool[i].weight;
         }
-        // Draws from 0 to totalWeight inclusive and takes the first weapon whose running total
-        // reaches the draw. With weights 3 and 5, draws 0–3 pick the first weapon and 4–8 pick the
-        // second.
-        int weight = UnityEngine.Random.Range(0, totalWeight+1);
+        // Draws from 1 to totalWeight inclusive (0 when every weight is 0) and takes the first weapon
+        // whose running total reaches the draw. With weights 3 and 5, draws 1–3 pick the first weapon
+        // and 4–8 pick the second.
+        int weight = UnityEngine.Random.Range(Mathf.Min(1, totalWeight), totalWeight+1);
         int weightCount = 0;
         for(int i=0;i< validWeaponPool.Count;i++)
         {
@@ -338,12 +338,12 @@ public class FruitWindow : BaseWindow
     {
         weaponPool = new List<t_weaponBean>();
         List<t_weaponBean> list = GameDataManager.Instance.t_weaponContainer.getList();
-        // Only weapons unlocked at the player's current level enter the pool, and the pool is
-        // rebuilt on every show.
+        // Only weapons unlocked at the player's current level enter the pool, no more than the
+        // board has slots, so every prize is on a slot; the pool is rebuilt on every show.
         int level = SingletonTemplate<GameData>.Singleton.GetValue((int)DataKeyIndex.UserLevel);
         foreach (var item in list)
         {
-            if (item.unlockLevel <= level)
+            if (item.unlockLevel <= level && weaponPool.Count < items.Count)
             {
                 weaponPool.Add(item);
             }

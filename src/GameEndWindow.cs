@@ -155,7 +155,7 @@ public class GameEndWindow : BaseWindow
             // The bar starts one step back and tweens up to weaponCur, so the gain from this level
             // is animated.
             uis.weaponProgress.value = weaponCur - 1;
-            uis.weaponProgress.text = ((weaponCur - 1) / weaponMax) + "%";
+            uis.weaponProgress.text = Mathf.FloorToInt((weaponCur - 1) * 100 / weaponMax) + "%";
             // The next button is hidden when the bar fills, because the weapon-unlock window takes
             // over in that case.
             uis.nextBtn.visible = weaponCur < weaponMax;
@@ -164,6 +164,7 @@ public class GameEndWindow : BaseWindow
             LeanTween.value(uis.root.displayObject.gameObject, weaponCur - 1, weaponCur, Mathf.Max((1f/weaponMax) * 3.0f, 1.0f)).setOnUpdate((float value) =>
             {
                 uis.weaponProgress.value = value;
+                uis.weaponProgress.text = Mathf.FloorToInt(value * 100 / weaponMax) + "%";
             }).setOnComplete(() =>
             {
                 if (weaponCur >= weaponMax)

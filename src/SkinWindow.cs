@@ -205,7 +205,7 @@ public class SkinWindow : BaseWindow
             curUseId = curSelectId;
             Debug.LogError("refresh:" + oldUseId);
             // Only the old row is redrawn here; onClickItem then refreshes the full list.
-            RefreshSkinItem(oldUseId);
+            RefreshSkinItem(oldUseId - 1);
         }
 
         uis.unlockTxt.visible = false;
@@ -255,7 +255,7 @@ public class SkinWindow : BaseWindow
 
             int oldUseId = curUseId;
             curUseId = curSelectId;
-            RefreshWeaponItem(oldUseId);
+            RefreshWeaponItem(oldUseId - 1);
 
         }
         else
@@ -311,7 +311,7 @@ public class SkinWindow : BaseWindow
             GameData.Singleton.SetValue(GameDataID.Motion, curSelectId);
             int oldUseId = curUseId;
             curUseId = curSelectId;
-            RefreshMotionItem(oldUseId);
+            RefreshMotionItem(oldUseId - 1);
         }
 
         // 显示解锁/广告

@@ -229,19 +229,19 @@ public class SlotColumnComp
         LeanTween.value(root.displayObject.gameObject, 0, dis, time).setOnUpdate(
             delegate (float value)
             {
-                // Only the change since the last update is applied; easeOutBack overshoots past
-                // dis before settling.
+                // Only the change since the last update is applied, in moveDir toward endPosY;
+                // easeOutBack overshoots past dis before settling.
                 var moveValue = value - preValue;
                 preValue = value;
 
-                scroll.posY -= moveValue;
+                scroll.posY += moveValue * this.moveDir;
             }
             ).setEase(LeanTweenType.easeOutBack).setOnComplete(delegate ()
             {
                 // The remainder is applied so the total move equals dis exactly, and the end is
                 // reported only after that.
                 var moveValue = dis - preValue;
-                scroll.posY -= moveValue;
+                scroll.posY += moveValue * this.moveDir;
                 HandleStopData();
 
             });

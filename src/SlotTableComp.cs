@@ -126,7 +126,10 @@ public class SlotTableComp
     {
         foreach (var item in items)
         {
-            item.onColumnEnd = onColumnEnd;
+            if (item.zhouIndex == index)
+            {
+                item.onColumnEnd = onColumnEnd;
+            }
         }
     }
 

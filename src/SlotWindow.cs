@@ -436,7 +436,7 @@ public class SlotWindow : BaseWindow
 
     public int GetThirdReward()
     {
-        return 2;
+        return 3;
     }
 
     public void GetMostReward()

@@ -152,8 +152,10 @@ public class UIAnimTool
             {
                 Vector3 startScale = obj.scale;
                 float startAlpha = obj.alpha;
-                // Only scale is tweened. On completion the object is hidden and its start scale
-                // and alpha are restored, so a later show begins from its normal state.
+                // Scale and fade run in parallel over scaleTime. On completion the object is
+                // hidden and its start scale and alpha are restored, so a later show begins from
+                // its normal state.
+                obj.TweenFade(toAlpha, scaleTime).SetEase(fadeEase);
                 obj.TweenScale(Vector2.one * toScale, scaleTime).SetEase(scaleEase).OnComplete(()=>
                 {
                     obj.visible = false;

@@ -36,6 +36,7 @@ public class light : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.X))
         {
+           StopAllCoroutines();
            StartCoroutine(twoFlash());
             
         }

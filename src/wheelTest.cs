@@ -82,7 +82,7 @@ public class wheelTest : MonoBehaviour
             }
             else if (151 <= n && n <= 200)
             {
-                three = three;
+                three += 5888;
                 five_num++;
             }
             else if (201 <= n && n <= 230)

@@ -146,4 +146,24 @@ public class SlotTests
         Assert.Equal(("5/5", true), (Get(win, "remainCountTxt").text, Get(win, "adSpinBtn").enabled));
         Close();
     }
+
+    [Fact]
+    public void AReelRollingUpwardStopsOnARow()
+    {
+        SlotWindow win = Open(0, 0);
+        var table = (SlotTableComp)typeof(SlotWindow).GetField("table", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(win);
+        SlotColumnComp column = table.items[0];
+        column.SetSlotConfig(new SlotConfig { isMoveToDown = false });
+        column.StartRoll();
+        Frames(40);
+        column.Stop();
+        for (int i = 0; i < 600 && column.state != SlotColumnState.end; i++)
+        {
+            EngineLoop.Frame(1f / 60);
+        }
+        // Rows are 100 high with a gap of 10: the reel comes to rest on a row.
+        Assert.Equal(SlotColumnState.end, column.state);
+        Assert.InRange((column.scroll.posY + 0.5f) % 110, 0.4f, 0.6f);
+        Close();
+    }
 }

@@ -35,4 +35,11 @@ public class UITests
             Object.DestroyImmediate(go);
         }
     }
+
+    [Fact]
+    public void TheColourConstantsAreTheirByteShades()
+    {
+        Assert.Equal(new Color(217 / 255f, 159 / 255f, 26 / 255f), Const.ColorGold);
+        Assert.Equal(new Color(240 / 255f, 77 / 255f, 67 / 255f), Const.GoldRed);
+    }
 }

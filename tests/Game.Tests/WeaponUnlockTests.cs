@@ -105,12 +105,12 @@ public class WeaponUnlockTests
             }
             return c;
         };
-        // Weights 50, 30, 20 and a draw of 0..100: 51, 30 and 20 draws in 101.
+        // Weights 50, 30, 20 and a draw of 1..100: 50, 30 and 20 draws in 100.
         Dictionary<int, int> all = counts();
         Assert.InRange(all[1], 1420, 1640);
         Assert.InRange(all[2], 800, 1000);
         Assert.InRange(all[3], 510, 690);
-        // Weapon 1 left out: a draw of 0..50 gives weapon 2 for 0..30.
+        // Weapon 1 left out: a draw of 1..50 gives weapon 2 for 1..30.
         win.HandleMessage((int)MsgID.Msg_Fruit_InvalidRewardId, 1);
         Dictionary<int, int> rest = counts();
         Assert.Equal(0, rest[1]);
@@ -124,5 +124,37 @@ public class WeaponUnlockTests
         win.rewardId = -1;
         draw.Invoke(win, null);
         Assert.Equal(1, win.rewardId);
+    }
+
+    [Fact]
+    public void EveryPrizeOfTheRouletteIsOnASlotOfTheBoard()
+    {
+        GameDataManager.Instance.loadAll(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "data.bytes")));
+        if (FairyGUI.GRoot.inst.GetChild("UILayer") == null)
+        {
+            UIManager.Singleton.Init();
+        }
+        var win = new FruitWindow();
+        typeof(FruitWindow).GetMethod("OnInit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(win, null);
+        // At stage 11 all three weapons are unlocked; the board has two slots.
+        win.items = win.items.GetRange(0, 2);
+        int level = GameData.Singleton.GetValue((int)DataKeyIndex.UserLevel);
+        GameData.Singleton.SetValue((int)DataKeyIndex.UserLevel, 11);
+        try
+        {
+            typeof(FruitWindow).GetMethod("HandleValidWeaponPool", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(win, null);
+            MethodInfo draw = typeof(FruitWindow).GetMethod("CaculateRewardId", BindingFlags.NonPublic | BindingFlags.Instance);
+            var onBoard = new HashSet<int> { (int)win.items[0].root.data, (int)win.items[1].root.data };
+            for (int i = 0; i < 200; i++)
+            {
+                win.rewardId = -1;
+                draw.Invoke(win, null);
+                Assert.Contains(win.rewardId, onBoard);
+            }
+        }
+        finally
+        {
+            GameData.Singleton.SetValue((int)DataKeyIndex.UserLevel, level);
+        }
     }
 }

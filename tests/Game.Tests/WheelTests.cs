@@ -151,4 +151,33 @@ public class WheelTests : IDisposable
         FramesUntil(() => wheel.Coin != 1200);
         Assert.Equal((1500, false), (wheel.Coin, wheel.popupPanel.gameObject.activeSelf));
     }
+
+    // The editor's draw simulation (wheelTest): one run of 10001 draws, each paid 5888 unless it gave a ticket.
+    [Fact]
+    public void TheDrawSimulationCreditsEveryGoldBucketItCounts()
+    {
+        string cwd = Environment.CurrentDirectory;
+        var go = new GameObject("wheelTest");
+        wheelTest sim = go.AddComponent<wheelTest>();
+        // It writes its tallies to a file named D:\ak.txt in the working folder.
+        Environment.CurrentDirectory = HostRun.NewDataDir();
+        try
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var run = (System.Collections.IEnumerator)typeof(wheelTest).GetMethod("test", flags).Invoke(sim, null);
+            while (run.MoveNext())
+            {
+            }
+            // Gold, tickets, nothing, jackpots, then the draws of 3888, 5888, 8888, 16888 and 28888 gold.
+            int[] n = Regex.Matches((string)typeof(wheelTest).GetField("str", flags).GetValue(sim), @"[:：](-?\d+)")
+                .Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+            Assert.True(n[5] > 0);
+            Assert.Equal(5888 - 5888 * (10001 - n[1]) + 3888 * n[4] + 5888 * n[5] + 8888 * n[6] + 16888 * n[7] + 28888 * n[8], n[0]);
+        }
+        finally
+        {
+            Environment.CurrentDirectory = cwd;
+            UnityEngine.Object.DestroyImmediate(go);
+        }
+    }
 }
