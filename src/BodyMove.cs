@@ -80,11 +80,10 @@ public class BodyMove : MonoBehaviour
             Debug.LogError("speed:" + velocity + " " + velocity.magnitude);
             body.velocity = velocity;
 
-        } else {
-            if (jump && !crouch) {
-                body.velocity = new Vector3(body.velocity.x, m_JumpPower, body.velocity.z);
-            }
-        } 
+        }
+        if (jump && !crouch) {
+            body.velocity = new Vector3(body.velocity.x, m_JumpPower, body.velocity.z);
+        }
     }
 
     void moveAir() {
@@ -97,6 +96,10 @@ public class BodyMove : MonoBehaviour
     /// </summary>
     public void ApplyExtraTurnRotation(Vector3 move)
     {
+        // A zero input has no direction to turn to, so the facing is kept.
+        if (move == Vector3.zero) {
+            return;
+        }
         if (move.magnitude > 1f) {
             move.Normalize();
         }

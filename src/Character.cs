@@ -182,6 +182,11 @@ public class Character : MonoBehaviour
     public void ApplyExtraTurnRotation(Vector3 move)
     {
         // help the character turn faster (this is in addition to root rotation in the animation)
+        // A zero direction has no facing to turn to, so the facing is kept.
+        if (move == Vector3.zero)
+        {
+            return;
+        }
         if (move.magnitude > 1f)
             move.Normalize();
 
@@ -327,7 +332,7 @@ public class Character : MonoBehaviour
             if (curSpeed <= 0.01f)
             {
                 isSlowDown = false;
-                if (anim.IsPlaying("walk"))
+                if (anim != null && anim.IsPlaying("walk"))
                     StopAnim();
             }
             // Coasts at half curSpeed through the transform, not the Rigidbody, using the frame

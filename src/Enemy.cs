@@ -255,9 +255,12 @@ public class Enemy : Character
             else
             {
                 SetSlowDownSpeed();
-                // Below slowSpeed, body velocity is scaled each step by the walk speed, which
-                // SetSlowDownSpeed holds at 0.5 or more.
-                this.body.velocity = this.body.velocity * moveState.speed;
+                // Below slowSpeed, the horizontal body velocity is scaled each step by the walk
+                // speed up to 1, which SetSlowDownSpeed holds at 0.5 or more; the vertical part
+                // is kept so gravity still applies.
+                vel *= Mathf.Min(moveState.speed, 1);
+                vel.y = this.body.velocity.y;
+                this.body.velocity = vel;
             }
 
         }
@@ -698,7 +701,6 @@ public class Enemy : Character
         {
             return;
         }
-        isInit = false;
         LeanTween.cancel(deadTimer);
         deadTimer = -1;
         if (insHolder != null && insHolder.isDestroy) return;

@@ -812,7 +812,7 @@ public partial class GameData : SingletonTemplate<GameData>
     }
 
     public void SetCombo(int combo) {
-        this.energy = combo;
+        this.comboCount = combo;
     }
 
    

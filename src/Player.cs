@@ -445,7 +445,10 @@ public class Player : Character
 		isDrag = false;
 		move.x = 0;
 		move.z = 0;
-		joy.curDelta = Vector2.zero;
+		if (joy != null)
+		{
+			joy.curDelta = Vector2.zero;
+		}
 		curGesture = null;
 	}
 
@@ -527,10 +530,11 @@ public class Player : Character
 		{
 			return;
 		}
-		if (joy != null)
+		if (joy == null)
 		{
-			joy.UpdatePos(curGesture.StartPosition, curGesture.Position);
+			return;
 		}
+		joy.UpdatePos(curGesture.StartPosition, curGesture.Position);
 
 		// The joystick deflection scales speed between 30% and 100% of movingSpeed + addSpeed. For
 		// example, with a speed of 10, a radius of 100 and a delta of 20, the result is 10 * 0.3 =
@@ -744,9 +748,6 @@ public class Player : Character
 			return;
 		}
 		int skillId = energy >= 100 ? weapon.weaponConfig.skill1 : weapon.weaponConfig.skill2;
-		// skillId is overwritten with skill2 here, so the energy-based choice on the line above
-		// never reaches the skill lookup or weapon.UseSkill.
-		skillId = weapon.weaponConfig.skill2;
 		
 		t_skillBean bean = GameDataManager.Instance.t_skillContainer.GetBean(skillId);
 		if (bean != null)

@@ -137,11 +137,16 @@ public class Weapon : MonoBehaviour {
         }
         // Turns colliders off before clearing the list so bullets that are still flying stop
         // hitting. Holders in bulletList are tween-cancelled before they are destroyed so their
-        // completion callbacks never run.
+        // completion callbacks never run; the weapon and drag animation that a running skill
+        // timer would restore are restored here.
         foreach (var item in bullets) {
             item.EnableCollider(false);
         }
         bullets.Clear();
+        if (skillTimer != -1) {
+            Player.Singleton.SetDragMoveAnim(1, true);
+            weaponObj.gameObject.SetActive(true);
+        }
         LeanTween.cancel(skillTimer);
         skillTimer = -1;
         foreach (var item in bulletList) {
@@ -336,9 +341,7 @@ public class Weapon : MonoBehaviour {
         LeanTweenExtension.LeanMoveLocalZ(weaponObj.transform, bullet.bulletMoveDis, bullet.goOutTime).setEase(LeanTweenType.linear).setOnComplete(() => {
             bullet.EnableCollider(true);
             bullet.gameObject.SetActive(false);
-            // The return leg reuses goOutTime rather than goBackTime, while the sweep above lasts
-            // goOutTime + goBackTime.
-            LeanTweenExtension.LeanMoveLocalZ(weaponObj.transform, 0f, bullet.goOutTime).setEase(LeanTweenType.linear).setOnComplete(() => {
+            LeanTweenExtension.LeanMoveLocalZ(weaponObj.transform, 0f, bullet.goBackTime).setEase(LeanTweenType.linear).setOnComplete(() => {
                 bullet.EnableCollider(false);
                 bullet.gameObject.SetActive(false);
                 TransformExtensionOrigin.ResetParent(weaponObj.transform, Player.Singleton.weaponHangPos);
@@ -376,8 +379,8 @@ public class Weapon : MonoBehaviour {
         // restores the weapon and the normal drag animation. The uniqueId is stored so StopSkill
         // can cancel this.
         skillTimer = LeanTweenExtension.LeanRotateAroundLocal(emptyObj, Vector3.up, -1440f, 5f).setOnComplete(() => {
-            while (emptyObj.transform.childCount > 0) {
-                ResHelper.DestroyGameObjectNoRef(emptyObj.transform.GetChild(0).gameObject, true);
+            for (int i = 0; i < emptyObj.transform.childCount; i++) {
+                ResHelper.DestroyGameObjectNoRef(emptyObj.transform.GetChild(i).gameObject, true);
             }
             bulletList.Remove(emptyObj);
             ResHelper.DestroyGameObjectNoRef(emptyObj, true);
@@ -553,10 +556,6 @@ public class Weapon : MonoBehaviour {
                 // the value then stays at or below 0.9; without energyObj a raw energy of 0 gives
                 // 1.
                 energyTimer = LeanTween.value(weaponRender.gameObject, weaponRender.material.GetFloat("_FlowValue"), (100 - energy) / 100, 1).setOnUpdate((float t) => {
-                    // This runs on every tween update, so energyTimer drops to -1 after the first
-                    // frame. A later cancel then cannot stop this tween by id; it only ends by
-                    // finishing or through a cancel on the renderer's object.
-                    energyTimer = -1;
                     weaponRender.material.SetFloat("_FlowValue", t);
                 }).uniqueId;
             } else {
@@ -598,7 +597,6 @@ public class Weapon : MonoBehaviour {
             attackEftMono = weaponObj.GetComponent<AttackEffect>();
             attackBullet = weaponObj.GetOrAddComponent<AttackBulletManager>();
             skillShake = weaponObj.GetOrAddComponent<SkillShake>();
-            HandleWeaponInfo(weaponObj.transform.Find("weaponInfo"));
             // The first child of the model is taken to be the mesh used for both the collider and
             // the renderer.
             weaponCol = weaponObj.transform.GetChild(0).gameObject.GetOrAddComponent<MeshCollider>();
@@ -610,6 +608,7 @@ public class Weapon : MonoBehaviour {
                     normalSkillEft = eftNode.gameObject;
                 }
             }
+            HandleWeaponInfo(weaponObj.transform.Find("weaponInfo"));
             BreakFixedJoint();
         }
         // oldWeaponId is updated even when creation failed, so ResetDefaultWeapon can return to

@@ -41,6 +41,63 @@ public class SkillTests
         Assert.StartsWith("click MainWindow/buffComp/adBtn\n[Host] MainWindow/buffComp/adBtn cannot be touched now", steps[4]);
     }
 
+    [Fact]
+    public void ReleasingAtFullEnergyCastsTheFirstSkillAndSetComboSetsTheCount()
+    {
+        StageTests.LoadData();
+        Player old = Player.Singleton;
+        Player player = Player.Singleton = StageTests.MakePlayer();
+        player.weapon.weaponConfig = Data.Containers.GameDataManager.Instance.t_weaponContainer.GetBean(1);
+        // isSkilling keeps the weapon's own part out: only the skill's table row (cd 1 for skill1, 2 for skill2) counts.
+        player.isSkilling = true;
+        try
+        {
+            player.energy = 50;
+            player.UseSkill();
+            float regular = player.skillCD;
+            player.ResetSkillCD();
+            player.energy = 100;
+            player.UseSkill();
+            Assert.Equal((2f, 1f), (regular, player.skillCD));
+        }
+        finally
+        {
+            player.energy = 0;
+            Object.DestroyImmediate(player.gameObject);
+            Player.Singleton = old;
+        }
+        float energy = GameData.Singleton.energy;
+        GameData.Singleton.SetCombo(7);
+        Assert.Equal((7, energy), (GameData.Singleton.comboCount, GameData.Singleton.energy));
+        GameData.Singleton.ResetCombo();
+    }
+
+    // The three-weapon spin hides the weapon and sets drag animation 2 for 5 s; stopped after 2 s, both come back.
+    [Fact]
+    public void StoppingTheThreeWeaponSpinShowsTheWeaponAgain()
+    {
+        StageTests.LoadData();
+        Player old = Player.Singleton;
+        Player player = Player.Singleton = StageTests.MakePlayer();
+        Weapon weapon = player.weapon;
+        (weapon.weaponConfig, weapon.bullets, weapon.weaponObj) = (Data.Containers.GameDataManager.Instance.t_weaponContainer.GetBean(1), new List<Bullet>(), new GameObject("spinWeapon"));
+        Bullet bullet = new GameObject("spinBullet").AddComponent<Bullet>();
+        bullet.bulletInfo = new SkillInfo { bInfo = new BulletInfo { name = "spinBullet" } };
+        try
+        {
+            weapon.UseSkill_ThreeWeaponRotateFollow(bullet, 0, 0, true);
+            Assert.Equal((false, 2), (weapon.weaponObj.activeSelf, player.dragMoveAnim));
+            HostRun.Frames(120);
+            weapon.StopSkill();
+            Assert.Equal((true, 1), (weapon.weaponObj.activeSelf, player.dragMoveAnim));
+        }
+        finally
+        {
+            System.Array.ForEach(new[] { player.gameObject, weapon.weaponObj, bullet.gameObject }, Object.DestroyImmediate);
+            Player.Singleton = old;
+        }
+    }
+
     static readonly List<int> Added = new List<int>(), Removed = new List<int>();
 
     static BuffList Buffs(params int[] weights)

@@ -75,14 +75,14 @@ public class StageTests
         Assert.Equal((1, 2, 3), (hard[l16.small1], hard[l16.small2], hard[l16.small3]));
     }
 
-    static void LoadData()
+    internal static void LoadData()
     {
         Data.Containers.GameDataManager.Instance.loadAll(File.ReadAllBytes(Path.Combine(System.AppContext.BaseDirectory, "Resources", "Data", "data.bytes")));
         LevelConfig.Singleton.InitConfig();
     }
 
     // A stand-in player at the origin (its component off, so only its transform and fields count).
-    static Player MakePlayer()
+    internal static Player MakePlayer()
     {
         GameObject go = new GameObject("stagePlayer"), follow = new GameObject("followNode");
         new GameObject("weapon").transform.SetParent(go.transform);
@@ -172,6 +172,65 @@ public class StageTests
         {
             System.Array.ForEach(new[] { go, player.gameObject }, Object.DestroyImmediate);
             (Player.Singleton, ctr.state) = (old, state);
+        }
+    }
+
+    // Movers without a walk clip: a Character coasting to a stop, a BodyMove that jumps and holds its facing on no input.
+    [Fact]
+    public void ACharacterStopsWithoutAnimationAndABodyMoveJumpsAndKeepsItsFacing()
+    {
+        DebugTool.Singleton ??= new GameObject("debugTool").AddComponent<DebugTool>();
+        GameObject go = new GameObject("mover");
+        Character character = go.AddComponent<Character>();
+        character.enabled = false;
+        character.SetCurSpeed(0.02f);
+        character.SlowDown();
+        character.Update();
+        Assert.Equal(0f, character.curSpeed);
+
+        BodyMove body = go.AddComponent<BodyMove>();
+        (body.enabled, body.body) = (false, go.AddComponent<Rigidbody>());
+        go.transform.eulerAngles = new Vector3(0, 90, 0);
+        character.ApplyExtraTurnRotation(Vector3.zero);
+        body.Move(Vector3.zero, false, false);
+        Assert.InRange(Vector3.Angle(Vector3.right, go.transform.forward), 0f, 0.1f);
+        body.Move(Vector3.right, false, true);
+        Assert.Equal(10f, body.body.velocity.y);
+        Object.DestroyImmediate(go);
+    }
+
+    // An enemy of the stage's kind, set up as the stage does (in zone 3, past the generator's lists that only a booted
+    // game makes): below slowSpeed it slows, not speeds up (gravity kept); its death counts once and takes it away.
+    [Fact]
+    public void ASlowEnemyComesToRestAndADeadOneIsCountedOnceAndTakenAway()
+    {
+        DebugTool.Singleton ??= new GameObject("debugTool").AddComponent<DebugTool>();
+        Enemy enemy = ResHelper.CreateModel("Enemy/enemy_1", Vector3.zero, null).GetComponent<Enemy>();
+        enemy.enabled = false;
+        enemy.Init(1, 3, true, false);
+        int kills = 0;
+        EventAction record = (evt, para) => kills++;
+        EventDispatcher.Singleton.AddListener(EventID.enemyDead, record);
+        try
+        {
+            enemy.body.velocity = new Vector3(0.05f, -1, 0);
+            enemy.UpdateWalkAnim();
+            Assert.InRange(enemy.body.velocity.x, 0f, 0.05f);
+            Assert.Equal(-1f, enemy.body.velocity.y);
+
+            enemy.HandleDeadState();
+            enemy.HandleDeadUI();
+            enemy.HandleDeadUI();
+            Frames(1);
+            Assert.Equal((1, true), (kills, enemy == null));
+        }
+        finally
+        {
+            EventDispatcher.Singleton.RemoveListener(EventID.enemyDead, record);
+            if (enemy != null)
+            {
+                Object.DestroyImmediate(enemy.gameObject);
+            }
         }
     }
 }
