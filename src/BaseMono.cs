@@ -13,16 +13,12 @@ public class BaseMono : MonoBehaviour {
     /// handler for the same id is recorded beside the first.
     /// </summary>
     public void AddEvtOnce(int evtType, EventAction handler) {
-        EventAction old;
-        evts.TryGetValue(evtType, out old);
-        evts[evtType] = old + handler;
+        evts[evtType] = evts.GetValueOrDefault(evtType) + handler;
         EventDispatcher.Singleton.AddListenerOnce(evtType, handler);
     }
 
     public void AddEvt(int evtType, EventAction handler) {
-        EventAction old;
-        evts.TryGetValue(evtType, out old);
-        evts[evtType] = old + handler;
+        evts[evtType] = evts.GetValueOrDefault(evtType) + handler;
         EventDispatcher.Singleton.AddListener(evtType, handler);
     }
 

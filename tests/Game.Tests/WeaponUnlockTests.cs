@@ -34,6 +34,9 @@ public class WeaponUnlockTests
         return "|";
     }
 
+    // The roulette's draw of its prize.
+    static readonly MethodInfo Draw = typeof(FruitWindow).GetMethod("CaculateRewardId", BindingFlags.NonPublic | BindingFlags.Instance);
+
     static string LastScreen(string output) => output.Substring(output.LastIndexOf("--- screen ---"));
 
     // The host as the inspector would set it: the boot scene's DebugTool with UseOldUnlockWeapon off.
@@ -93,14 +96,13 @@ public class WeaponUnlockTests
     {
         GameDataManager.Instance.loadAll(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "data.bytes")));
         var win = new FruitWindow { weaponPool = GameDataManager.Instance.t_weaponContainer.getList() };
-        MethodInfo draw = typeof(FruitWindow).GetMethod("CaculateRewardId", BindingFlags.NonPublic | BindingFlags.Instance);
         Func<Dictionary<int, int>> counts = () =>
         {
             var c = new Dictionary<int, int> { [1] = 0, [2] = 0, [3] = 0 };
             for (int i = 0; i < 3030; i++)
             {
                 win.rewardId = -1;
-                draw.Invoke(win, null);
+                Draw.Invoke(win, null);
                 c[win.rewardId]++;
             }
             return c;
@@ -117,12 +119,12 @@ public class WeaponUnlockTests
         Assert.InRange(rest[2], 1740, 1950);
         // A named prize is kept, even the excluded one.
         win.HandleMessage((int)MsgID.Msg_Fruit_RewardId, 1);
-        draw.Invoke(win, null);
+        Draw.Invoke(win, null);
         Assert.Equal(1, win.rewardId);
         // When the excluded weapon is the only one, it is drawn all the same.
         win.weaponPool = new List<Data.Beans.t_weaponBean> { GameDataManager.Instance.t_weaponContainer.GetBean(1) };
         win.rewardId = -1;
-        draw.Invoke(win, null);
+        Draw.Invoke(win, null);
         Assert.Equal(1, win.rewardId);
     }
 
@@ -143,12 +145,11 @@ public class WeaponUnlockTests
         try
         {
             typeof(FruitWindow).GetMethod("HandleValidWeaponPool", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(win, null);
-            MethodInfo draw = typeof(FruitWindow).GetMethod("CaculateRewardId", BindingFlags.NonPublic | BindingFlags.Instance);
             var onBoard = new HashSet<int> { (int)win.items[0].root.data, (int)win.items[1].root.data };
             for (int i = 0; i < 200; i++)
             {
                 win.rewardId = -1;
-                draw.Invoke(win, null);
+                Draw.Invoke(win, null);
                 Assert.Contains(win.rewardId, onBoard);
             }
         }
