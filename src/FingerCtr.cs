@@ -118,7 +118,7 @@ public class FingerCtr : MonoBehaviour
 
     }
 
-    private void OnLongPress(LongPressGesture est)
+    private void OnLongPress(LongPressGesture gesture)
     {
     }
 
