@@ -9,7 +9,7 @@ using StarkSDKSpace;
 public class InputManager : SingletonTemplate<InputManager>
 {
     public delegate void SceneDragEvent(DragGesture dg);
-    public delegate void ScenePinchEvent(PinchGesture dg);
+    public delegate void ScenePinchEvent(PinchGesture pg);
     public delegate void SceneTapEvent(TapGesture tg);
     public delegate void SceneLongPressEvent(LongPressGesture lpr);
 
@@ -21,7 +21,7 @@ public class InputManager : SingletonTemplate<InputManager>
     /// <summary>
     /// 产生缩放事件;
     /// </summary>
-    public ScenePinchEvent pinchEvt = (dg) => { };
+    public ScenePinchEvent pinchEvt = (pg) => { };
     /// <summary>
     /// 产生点击事件
     /// </summary>
