@@ -584,9 +584,9 @@ public class InputManager : SingletonTemplate<InputManager>
         // The KeyCode list is built once and reused, since every frame scans it for pressed keys.
         if (keyList == null)
         {
-            Array a =  Enum.GetValues(typeof(KeyCode));
+            Array keyCodes =  Enum.GetValues(typeof(KeyCode));
             keyList = new List<KeyCode>();
-            foreach (KeyCode key in a)
+            foreach (KeyCode key in keyCodes)
             {
                 keyList.Add(key);
             }
