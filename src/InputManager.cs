@@ -395,17 +395,17 @@ public class InputManager : SingletonTemplate<InputManager>
         if (uiNameKeyWords == null)
             return;
 
-        int key = uiNameKeyWords.IndexOf(name);
-        if (key != -1)
+        int index = uiNameKeyWords.IndexOf(name);
+        if (index != -1)
         {
-            uiTouchCallBacks[key] -= handle;
+            uiTouchCallBacks[index] -= handle;
 
             // When the last handler goes, the name and its slot are removed together so both lists
             // keep the same indexes.
-            if (uiTouchCallBacks[key] == null || uiTouchCallBacks[key].GetInvocationList().Length == 0)
+            if (uiTouchCallBacks[index] == null || uiTouchCallBacks[index].GetInvocationList().Length == 0)
             {
-                uiNameKeyWords.RemoveAt(key);
-                uiTouchCallBacks.RemoveAt(key);
+                uiNameKeyWords.RemoveAt(index);
+                uiTouchCallBacks.RemoveAt(index);
             }
         }
         // With no names left, the stage listeners and the last target are cleared so the next
