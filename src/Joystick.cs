@@ -48,12 +48,12 @@ public class Joystick : MonoBehaviour
         // Example: radius 100 gives uiRadius 150, thumb size 75, radius 81.25, area 300, then
         // uiRadius 127.5.
         this.uiRadius = radius + 50;
-        var wVec = Vector2.one * this.uiRadius * 0.5f;
-        this.radius = radius - wVec.x * 0.5f;
-        center.GetComponent<RectTransform>().sizeDelta = wVec;
+        var centerSize = Vector2.one * this.uiRadius * 0.5f;
+        this.radius = radius - centerSize.x * 0.5f;
+        center.GetComponent<RectTransform>().sizeDelta = centerSize;
         areaSize = Vector2.one * (this.uiRadius - 0) * 2;
         area.GetComponent<RectTransform>().sizeDelta = areaSize;
-        this.uiRadius -= wVec.x * 0.3f;
+        this.uiRadius -= centerSize.x * 0.3f;
 
         if (uiJoystick != null)
         {
