@@ -79,9 +79,9 @@ public class Joystick : MonoBehaviour
         {
             // Flips y because screen space starts at the bottom and FairyGUI at the top.
             TempStartPos.y = Screen.height - TempStartPos.y;
-            var nvec = FairyGUI.GRoot.inst.GlobalToLocal(TempStartPos);
+            var localPos = FairyGUI.GRoot.inst.GlobalToLocal(TempStartPos);
             // Offsets by half the area so the joystick centre sits at the touch.
-            uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(nvec - areaSize * 0.5f);
+            uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(localPos - areaSize * 0.5f);
         }
 
 
@@ -124,8 +124,8 @@ public class Joystick : MonoBehaviour
         if (uiJoystick != null)
         {
             TempStartPos.y = Screen.height - TempStartPos.y;
-            var nvec = FairyGUI.GRoot.inst.GlobalToLocal(TempStartPos);
-            uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(nvec - areaSize * 0.5f);
+            var localPos = FairyGUI.GRoot.inst.GlobalToLocal(TempStartPos);
+            uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(localPos - areaSize * 0.5f);
         }
         isDrag = false;
         curDelta = Vector3.zero;
