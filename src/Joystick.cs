@@ -45,7 +45,7 @@ public class Joystick : MonoBehaviour
 
     public void SetRadius(float radius)
     {
-        // Example: radius 100 gives uiRadius 150, thumb size 75, radius 81.25, area 300, then
+        // Example: radius 100 gives uiRadius 150, thumb size 75, radius 62.5, area 300, then
         // uiRadius 127.5.
         this.uiRadius = radius + 50;
         var centerSize = Vector2.one * this.uiRadius * 0.5f;
