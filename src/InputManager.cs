@@ -9,7 +9,7 @@ using StarkSDKSpace;
 public class InputManager : SingletonTemplate<InputManager>
 {
     public delegate void SceneDragEvent(DragGesture dg);
-    public delegate void ScenePinchEvent(PinchGesture dg);
+    public delegate void ScenePinchEvent(PinchGesture pg);
     public delegate void SceneTapEvent(TapGesture tg);
     public delegate void SceneLongPressEvent(LongPressGesture lpr);
 
@@ -21,7 +21,7 @@ public class InputManager : SingletonTemplate<InputManager>
     /// <summary>
     /// 产生缩放事件;
     /// </summary>
-    public ScenePinchEvent pinchEvt = (dg) => { };
+    public ScenePinchEvent pinchEvt = (pg) => { };
     /// <summary>
     /// 产生点击事件
     /// </summary>
@@ -395,17 +395,17 @@ public class InputManager : SingletonTemplate<InputManager>
         if (uiNameKeyWords == null)
             return;
 
-        int key = uiNameKeyWords.IndexOf(name);
-        if (key != -1)
+        int index = uiNameKeyWords.IndexOf(name);
+        if (index != -1)
         {
-            uiTouchCallBacks[key] -= handle;
+            uiTouchCallBacks[index] -= handle;
 
             // When the last handler goes, the name and its slot are removed together so both lists
             // keep the same indexes.
-            if (uiTouchCallBacks[key] == null || uiTouchCallBacks[key].GetInvocationList().Length == 0)
+            if (uiTouchCallBacks[index] == null || uiTouchCallBacks[index].GetInvocationList().Length == 0)
             {
-                uiNameKeyWords.RemoveAt(key);
-                uiTouchCallBacks.RemoveAt(key);
+                uiNameKeyWords.RemoveAt(index);
+                uiTouchCallBacks.RemoveAt(index);
             }
         }
         // With no names left, the stage listeners and the last target are cleared so the next
@@ -584,9 +584,9 @@ public class InputManager : SingletonTemplate<InputManager>
         // The KeyCode list is built once and reused, since every frame scans it for pressed keys.
         if (keyList == null)
         {
-            Array a =  Enum.GetValues(typeof(KeyCode));
+            Array keyCodes =  Enum.GetValues(typeof(KeyCode));
             keyList = new List<KeyCode>();
-            foreach (KeyCode key in a)
+            foreach (KeyCode key in keyCodes)
             {
                 keyList.Add(key);
             }

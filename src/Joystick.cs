@@ -45,15 +45,15 @@ public class Joystick : MonoBehaviour
 
     public void SetRadius(float radius)
     {
-        // Example: radius 100 gives uiRadius 150, thumb size 75, radius 81.25, area 300, then
+        // Example: radius 100 gives uiRadius 150, thumb size 75, radius 62.5, area 300, then
         // uiRadius 127.5.
         this.uiRadius = radius + 50;
-        var wVec = Vector2.one * this.uiRadius * 0.5f;
-        this.radius = radius - wVec.x * 0.5f;
-        center.GetComponent<RectTransform>().sizeDelta = wVec;
+        var centerSize = Vector2.one * this.uiRadius * 0.5f;
+        this.radius = radius - centerSize.x * 0.5f;
+        center.GetComponent<RectTransform>().sizeDelta = centerSize;
         areaSize = Vector2.one * (this.uiRadius - 0) * 2;
         area.GetComponent<RectTransform>().sizeDelta = areaSize;
-        this.uiRadius -= wVec.x * 0.3f;
+        this.uiRadius -= centerSize.x * 0.3f;
 
         if (uiJoystick != null)
         {
@@ -79,9 +79,9 @@ public class Joystick : MonoBehaviour
         {
             // Flips y because screen space starts at the bottom and FairyGUI at the top.
             TempStartPos.y = Screen.height - TempStartPos.y;
-            var nvec = FairyGUI.GRoot.inst.GlobalToLocal(TempStartPos);
+            var localPos = FairyGUI.GRoot.inst.GlobalToLocal(TempStartPos);
             // Offsets by half the area so the joystick centre sits at the touch.
-            uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(nvec - areaSize * 0.5f);
+            uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(localPos - areaSize * 0.5f);
         }
 
 
@@ -124,8 +124,8 @@ public class Joystick : MonoBehaviour
         if (uiJoystick != null)
         {
             TempStartPos.y = Screen.height - TempStartPos.y;
-            var nvec = FairyGUI.GRoot.inst.GlobalToLocal(TempStartPos);
-            uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(nvec - areaSize * 0.5f);
+            var localPos = FairyGUI.GRoot.inst.GlobalToLocal(TempStartPos);
+            uiJoystick.root.xy = uiJoystick.root.parent.GlobalToLocal(localPos - areaSize * 0.5f);
         }
         isDrag = false;
         curDelta = Vector3.zero;
