@@ -8,17 +8,17 @@ public static class StringExtension
         if (str == null) return str;
         // Only ASCII A–Z is checked. With none found, the same instance returns without
         // allocating.
-        bool big = true;
+        bool isLower = true;
         int length = str.Length;
         for (int i = 0; i < length; i++)
         {
             char c = str[i];
             if (c >= 'A' && c <= 'Z')
             {
-                big = false;
+                isLower = false;
                 break;
             }
         }
-        return big ? str : str.ToLower();
+        return isLower ? str : str.ToLower();
     }
 }
