@@ -55,81 +55,81 @@ namespace Data.Containers
                 // The byte length is only used for skipping, and skipping starts after all three
                 // header ints. A recognised table is read row by row instead, so its rows must use
                 // up exactly that many bytes or the next tag is read from the wrong place.
-                int flag = dis.ReadInt();
+                int tag = dis.ReadInt();
                 int allLength = dis.ReadInt();
                 int rowCount = dis.ReadInt();
                 // Tag 0 marks an empty table. It is skipped without touching any container.
-                if (flag == 0) {
+                if (tag == 0) {
                     dis.Skip(allLength);
                     continue;
                 }
 				// Each tag routes to exactly one container. A tag that appears twice replaces the
 				// earlier rows, because loadDataFromBin clears the container first.
-				if(flag == 1086628090) {
+				if(tag == 1086628090) {
 					this.t_adornContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1902935773) {
+				else if(tag == 1902935773) {
 					this.t_adContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 2122126387) {
+				else if(tag == 2122126387) {
 					this.t_motionContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 298191637) {
+				else if(tag == 298191637) {
 					this.t_eftContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1899972006) {
+				else if(tag == 1899972006) {
 					this.t_propContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 2055453880) {
+				else if(tag == 2055453880) {
 					this.t_slotIconContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1828203611) {
+				else if(tag == 1828203611) {
 					this.t_slotGroupContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 2005938690) {
+				else if(tag == 2005938690) {
 					this.t_slotRewardContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1963277387) {
+				else if(tag == 1963277387) {
 					this.t_anythingContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1299384343) {
+				else if(tag == 1299384343) {
 					this.t_envColorContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 670122293) {
+				else if(tag == 670122293) {
 					this.t_languageContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1308269664) {
+				else if(tag == 1308269664) {
 					this.t_skinContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 202027745) {
+				else if(tag == 202027745) {
 					this.t_weaponContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1987753268) {
+				else if(tag == 1987753268) {
 					this.t_skillContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1122672959) {
+				else if(tag == 1122672959) {
 					this.t_monsterContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 791787592) {
+				else if(tag == 791787592) {
 					this.t_levelContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
-				else if(flag == 1133221491) {
+				else if(tag == 1133221491) {
 					this.t_zoneContainer.loadDataFromBin(dis, rowCount);
 					loaded = true;
 				}
