@@ -232,7 +232,7 @@ public class BundleAsset
                         mat.SetTexture(matTexsName.matTexInfos[j].attribute, texture);
                         textureRes.AddRef();
 
-                        refAssets.Add((BundleAsset)textureRes);
+                        refAssets.Add(textureRes);
                     }
                 }
             }
@@ -328,7 +328,7 @@ public class BundleAsset
                         mat.SetTexture(matTexs.matTexInfos[j].attribute, texture);
                         textureRes.AddRef();
 
-                        refAssets.Add((BundleAsset)textureRes);
+                        refAssets.Add(textureRes);
 
                         UpdateAsyncLoadProcess(1);
                         yield return null;

@@ -54,7 +54,7 @@ public class DataComponent : MonoBehaviour
         {
             if (datas[i].id == id)
             {
-                return (int)(datas[i].value1);
+                return datas[i].value1;
             }
         }
         return -1;               

@@ -614,7 +614,7 @@ public partial class GameData : SingletonTemplate<GameData>
         // Each value is written back so the key exists in intData and its listeners fire.
         // DebugTool values only seed keys that have no saved value, and the weapon id is at least
         // 1.
-        SetValue((int)EVENT.CUR_WEAPON, GetValue((int)EVENT.CUR_WEAPON, (int)Mathf.Max(1, DebugTool.Singleton.weaponId)));
+        SetValue((int)EVENT.CUR_WEAPON, GetValue((int)EVENT.CUR_WEAPON, Mathf.Max(1, DebugTool.Singleton.weaponId)));
         SetValue((int)EVENT.CUR_SKIN, GetValue((int)EVENT.CUR_SKIN, DebugTool.Singleton.skinId));
         SetValue((int)EVENT.CUR_MOTION, GetValue((int)EVENT.CUR_MOTION, DebugTool.Singleton.motionId));
         SetValue((int)EVENT.CUR_WEAPON_UNLOCK_LEVEL, GetValue((int)EVENT.CUR_WEAPON_UNLOCK_LEVEL, 1));
