@@ -970,7 +970,6 @@ public partial class GameData : SingletonTemplate<GameData>
     public void UnlockAllWeapon()
     {
         var alllist = GameDataManager.Instance.t_weaponContainer.getList();
-        var curMaxUnlockLevel = SingletonTemplate<GameData>.Singleton.GetValue((int)EVENT.TAP_NUM, 0);
         notUnlockWeaponList = new List<t_weaponBean>();
         for (int i = 0; i < alllist.Count; i++)
         {
