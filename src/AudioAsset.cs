@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AudioAsset : BundleAsset
 {
-    AudioClip ac = null;
+    AudioClip clip = null;
 
     public AudioAsset(AssetManager rmgr, string name) : base(rmgr, "snd_" + name.toLower() + IOTools.abSuffix, "")
     {
@@ -11,7 +11,7 @@ public class AudioAsset : BundleAsset
 
     public AudioClip GetAsset()
     {
-        return ac;
+        return clip;
     }
 
     /// <summary>
@@ -21,7 +21,7 @@ public class AudioAsset : BundleAsset
     public override void OnLoadCmp()
     {
         // This throws if the bundle holds no AudioClip.
-        ac = bundle.LoadAllAssets<AudioClip>()[0];
+        clip = bundle.LoadAllAssets<AudioClip>()[0];
         bundle.Unload(false);
         bundle = null;
 
@@ -36,10 +36,10 @@ public class AudioAsset : BundleAsset
 
         base.Unload();
 
-        if (ac != null)
+        if (clip != null)
         {
-            GameObject.DestroyImmediate(ac, true);
-            ac = null;
+            GameObject.DestroyImmediate(clip, true);
+            clip = null;
         }
 
         state = AssetLoadingState.Unload;

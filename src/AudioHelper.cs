@@ -28,10 +28,10 @@ public class AudioHelper : SingletonTemplate<AudioHelper> {
         if (audios.Count == 0) {
             // Pool empty: loads the prefab from Resources/Audio; a missing prefab yields null,
             // which callers treat as "play nothing".
-            var temp = Resources.Load<GameObject>("Audio/" + name);
+            var prefab = Resources.Load<GameObject>("Audio/" + name);
 
-            if (temp != null) {
-                retAudio = GameObject.Instantiate(temp).GetComponent<AudioSource>();
+            if (prefab != null) {
+                retAudio = GameObject.Instantiate(prefab).GetComponent<AudioSource>();
 
                 // The instance takes the request name so PlayBGM can match it against later
                 // requests.
