@@ -7,14 +7,14 @@ public static class GameDataManagerExtension
     static string curLaung = "cn";
     public static string getLanguage(this GameDataManager gdm, int id)
     {
-        var tb = gdm.t_languageContainer.GetBean(id);
-        if (tb == null) return "";
+        var bean = gdm.t_languageContainer.GetBean(id);
+        if (bean == null) return "";
 
         // Only "cn" and "en" are handled. Other languages or unknown ids give an empty string.
         if (curLaung == "cn")
-            return tb.ch;
+            return bean.ch;
         if (curLaung == "en")
-            return tb.en;
+            return bean.en;
         return "";
     }
 
