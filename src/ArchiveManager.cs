@@ -55,8 +55,8 @@ public class ArchiveManager : SingletonTemplate<ArchiveManager>
         }
 
         // JsonUtility can't serialize dictionaries, hence the list of pairs.
-        string str = JsonUtility.ToJson(tempList);
-        PlayerPrefs.SetString(userId + "_allcfg_raw", str);
+        string json = JsonUtility.ToJson(tempList);
+        PlayerPrefs.SetString(userId + "_allcfg_raw", json);
         PlayerPrefs.Save();
 
     }
@@ -68,18 +68,18 @@ public class ArchiveManager : SingletonTemplate<ArchiveManager>
         {
             return;
         }
-        string str = PlayerPrefs.GetString(allcfg_raw);
-        parseData(str);
+        string json = PlayerPrefs.GetString(allcfg_raw);
+        parseData(json);
     }
 
-    private bool parseData(string str)
+    private bool parseData(string json)
     {
-        if (string.IsNullOrEmpty(str))
+        if (string.IsNullOrEmpty(json))
         {
             return false;
         }
 
-        KeyValues kv = JsonUtility.FromJson<KeyValues>(str);
+        KeyValues kv = JsonUtility.FromJson<KeyValues>(json);
         // Cleared only after parsing succeeds; duplicate keys keep the last value.
         valuesMap.Clear();
         foreach (var item in kv.list)
