@@ -210,23 +210,23 @@ public partial class GameData : SingletonTemplate<GameData>
     /// </summary>
     private List<int> deserializeIntArray(string data)
     {
-        List<int> array = new List<int>();
+        List<int> list = new List<int>();
         if (string.IsNullOrEmpty(data))
         {
-            return array;
+            return list;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
                 continue;
             }
 
-            array.Add(int.Parse(v));
+            list.Add(int.Parse(v));
 
         }
-        return array;
+        return list;
     }
     /// <summary>
     /// A repeated key keeps its last value. A piece without a comma throws at pair[1].
@@ -238,8 +238,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return map;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -258,8 +258,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return map;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -278,8 +278,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return map;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -299,8 +299,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return list;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -327,8 +327,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return map;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
