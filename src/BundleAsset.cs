@@ -218,18 +218,18 @@ public class BundleAsset
             int len = dependciesInfo.allMatDepInfos.Count;
             for (int i = 0; i < len; i++)
             {
-                DependciesInfo.MaterialAllTextureInfo matTexsName = dependciesInfo.allMatDepInfos[i];
+                DependciesInfo.MaterialAllTextureInfo matTexs = dependciesInfo.allMatDepInfos[i];
 
-                Material mat = matTexsName.material;
+                Material mat = matTexs.material;
 
-                for (int j = 0; j < matTexsName.matTexInfos.Length; j++)
+                for (int j = 0; j < matTexs.matTexInfos.Length; j++)
                 {
-                    TextureAsset textureRes = TextureAssetManager.Singleton.Load(matTexsName.matTexInfos[j].texName);
+                    TextureAsset textureRes = TextureAssetManager.Singleton.Load(matTexs.matTexInfos[j].texName);
                     // A texture that does not resolve is neither bound nor referenced.
                     Texture texture = textureRes.GetMainAsset() as Texture;
                     if (texture != null)
                     {
-                        mat.SetTexture(matTexsName.matTexInfos[j].attribute, texture);
+                        mat.SetTexture(matTexs.matTexInfos[j].attribute, texture);
                         textureRes.AddRef();
 
                         refAssets.Add(textureRes);
