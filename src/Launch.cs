@@ -140,13 +140,13 @@ public class Launch : MonoBehaviour
     /// <summary>
     /// Only "success" and "failed" are handled; any other string does nothing.
     /// </summary>
-    public void VideoCallBack(string isRewarded)
+    public void VideoCallBack(string result)
     {
-        if (isRewarded == "success")
+        if (result == "success")
         {
             Tools.RewardSuccess();
         }
-        else if (isRewarded == "failed")
+        else if (result == "failed")
         {
             Tools.RewardFailed();
         }
