@@ -4,14 +4,14 @@ using System.Text;
 
 public class URL
 {
-    public string base1;
+    public string baseUrl;
     public string path;
     public Dictionary<string, string> query;
 
-    public URL(string path, string base1)
+    public URL(string path, string baseUrl)
     {
         this.path = path;
-        this.base1 = base1;
+        this.baseUrl = baseUrl;
         query = new Dictionary<string, string>();
     }
 
