@@ -23,10 +23,10 @@ public class DataComponent : MonoBehaviour
                 return;
             }
         }
-        Data d = new Data();
-        d.id = id;
-        d.value1 = value;
-        datas.Add(d);
+        Data data = new Data();
+        data.id = id;
+        data.value1 = value;
+        datas.Add(data);
     }
 
     public void SetFloatData(int id, double value)
@@ -39,10 +39,10 @@ public class DataComponent : MonoBehaviour
                 return;
             }
         }
-        Data d = new Data();
-        d.id = id;
-        d.value2 = value;
-        datas.Add(d);
+        Data data = new Data();
+        data.id = id;
+        data.value2 = value;
+        datas.Add(data);
     }
 
     //获取int型值（没有则返回-1）（会自动判断是否已含有键id)
