@@ -48,9 +48,9 @@ public class BaseMono : MonoBehaviour {
     /// </summary>
     public void RemoveAll() {
         if (evts!=null) {
-            foreach (var evtObj in evts) {
-                foreach (EventAction handler in evtObj.Value.GetInvocationList()) {
-                    EventDispatcher.Singleton.RemoveListener(evtObj.Key, handler);
+            foreach (var entry in evts) {
+                foreach (EventAction handler in entry.Value.GetInvocationList()) {
+                    EventDispatcher.Singleton.RemoveListener(entry.Key, handler);
                 }
             }
         }
