@@ -166,8 +166,8 @@ public class BundleAsset
             if (bundle == null)
             {
                 // Reset the callbacks.
-                onLoadCmpCall0 = null;
-                onLoadCmpCall1 = null;
+                onLoadCmpAssetCall = null;
+                onLoadCmpObjectCall = null;
                 for (int i = 0; i < refAssets.Count; i++)
                 {
                     refAssets[i].RemoveRef();
@@ -374,20 +374,20 @@ public class BundleAsset
     /// </summary>
     public virtual void OnLoadCmp()
     {
-        if (onLoadCmpCall0 != null)
+        if (onLoadCmpAssetCall != null)
         {
-            onLoadCmpCall0(this);
-            onLoadCmpCall0 = null;
+            onLoadCmpAssetCall(this);
+            onLoadCmpAssetCall = null;
         }
 
-        if (onLoadCmpCall1 != null)
+        if (onLoadCmpObjectCall != null)
         {
-            onLoadCmpCall1(GetMainAsset());
-            onLoadCmpCall1 = null;
+            onLoadCmpObjectCall(GetMainAsset());
+            onLoadCmpObjectCall = null;
         }
     }
-    protected Action<BundleAsset> onLoadCmpCall0;
-    protected Action<UnityEngine.Object> onLoadCmpCall1;
+    protected Action<BundleAsset> onLoadCmpAssetCall;
+    protected Action<UnityEngine.Object> onLoadCmpObjectCall;
 
 
     protected Action<float> asyncLoadProcess;
@@ -400,10 +400,10 @@ public class BundleAsset
     {
         if (cmpCall != null)
         {
-            if (onLoadCmpCall1 == null)
-                onLoadCmpCall1 = cmpCall;
+            if (onLoadCmpObjectCall == null)
+                onLoadCmpObjectCall = cmpCall;
             else
-                onLoadCmpCall1 += cmpCall;
+                onLoadCmpObjectCall += cmpCall;
         }
 
         if (state == AssetLoadingState.Unload)
@@ -420,10 +420,10 @@ public class BundleAsset
     {
         if (cmpCall != null)
         {
-            if (onLoadCmpCall0 == null)
-                onLoadCmpCall0 = cmpCall;
+            if (onLoadCmpAssetCall == null)
+                onLoadCmpAssetCall = cmpCall;
             else
-                onLoadCmpCall0 += cmpCall;
+                onLoadCmpAssetCall += cmpCall;
         }
 
         if (state == AssetLoadingState.Unload)
@@ -467,8 +467,8 @@ public class BundleAsset
             {
                 Debug.LogError("加载bundle出错:" + bundleName + IOTools.abSuffix);
                 // Reset the callbacks and release the dependency references.
-                onLoadCmpCall0 = null;
-                onLoadCmpCall1 = null;
+                onLoadCmpAssetCall = null;
+                onLoadCmpObjectCall = null;
                 for (int i = 0; i < refAssets.Count; i++)
                 {
                     refAssets[i].RemoveRef();
