@@ -4,12 +4,12 @@
 class LogEvent
 {
     public string eventName;
-    public string params1;
+    public string param;
 
-    public LogEvent(string eventName, string params1)
+    public LogEvent(string eventName, string param)
     {
         this.eventName = eventName;
-        this.params1 = params1;
+        this.param = param;
     }
 
 }
