@@ -210,23 +210,23 @@ public partial class GameData : SingletonTemplate<GameData>
     /// </summary>
     private List<int> deserializeIntArray(string data)
     {
-        List<int> array = new List<int>();
+        List<int> list = new List<int>();
         if (string.IsNullOrEmpty(data))
         {
-            return array;
+            return list;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
                 continue;
             }
 
-            array.Add(int.Parse(v));
+            list.Add(int.Parse(v));
 
         }
-        return array;
+        return list;
     }
     /// <summary>
     /// A repeated key keeps its last value. A piece without a comma throws at pair[1].
@@ -238,8 +238,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return map;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -258,8 +258,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return map;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -278,8 +278,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return map;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -299,8 +299,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return list;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -327,8 +327,8 @@ public partial class GameData : SingletonTemplate<GameData>
         {
             return map;
         }
-        string[] packages = data.Split('|');
-        foreach (string v in packages)
+        string[] pieces = data.Split('|');
+        foreach (string v in pieces)
         {
             if (string.IsNullOrEmpty(v))
             {
@@ -614,7 +614,7 @@ public partial class GameData : SingletonTemplate<GameData>
         // Each value is written back so the key exists in intData and its listeners fire.
         // DebugTool values only seed keys that have no saved value, and the weapon id is at least
         // 1.
-        SetValue((int)EVENT.CUR_WEAPON, GetValue((int)EVENT.CUR_WEAPON, (int)Mathf.Max(1, DebugTool.Singleton.weaponId)));
+        SetValue((int)EVENT.CUR_WEAPON, GetValue((int)EVENT.CUR_WEAPON, Mathf.Max(1, DebugTool.Singleton.weaponId)));
         SetValue((int)EVENT.CUR_SKIN, GetValue((int)EVENT.CUR_SKIN, DebugTool.Singleton.skinId));
         SetValue((int)EVENT.CUR_MOTION, GetValue((int)EVENT.CUR_MOTION, DebugTool.Singleton.motionId));
         SetValue((int)EVENT.CUR_WEAPON_UNLOCK_LEVEL, GetValue((int)EVENT.CUR_WEAPON_UNLOCK_LEVEL, 1));
@@ -970,7 +970,6 @@ public partial class GameData : SingletonTemplate<GameData>
     public void UnlockAllWeapon()
     {
         var alllist = GameDataManager.Instance.t_weaponContainer.getList();
-        var curMaxUnlockLevel = SingletonTemplate<GameData>.Singleton.GetValue((int)EVENT.TAP_NUM, 0);
         notUnlockWeaponList = new List<t_weaponBean>();
         for (int i = 0; i < alllist.Count; i++)
         {
