@@ -191,20 +191,20 @@ public class MainWindow : BaseWindow
         {
             RefreshUI();
         }
-        if (msgId == 3)
+        if (msgId == (int)MainWindowMsg.HIDE_BOTTOM)
         {
             uis.pageCtrCtr.SetSelectedIndex(3);
             UpdateSlotBtn();
             RefreshUI();
         }
-        else if(msgId == 1)
+        else if(msgId == (int)MainWindowMsg.REFRESH_UI)
         {
             RefreshUI();
             uis.pageCtrCtr.SetSelectedIndex(1);
             UpdateSlotBtn();
             StarkUI.instance.CloseSpinButton();
         }
-        else if (msgId == 0)
+        else if (msgId == (int)MainWindowMsg.INIT)
         {
             uis.pageCtrCtr.SetSelectedIndex(0);
             UpdateSlotBtn();
@@ -214,7 +214,7 @@ public class MainWindow : BaseWindow
             StarkUI.instance.ShowSpinButton();
             StarkUI.instance.RefreshProgressUI();
         }
-        if (msgId == 10)
+        if (msgId == (int)LayoutCommand.LayoutCommand_ComboUpdate)
         {
             uis.combo.coinTxt.text = "x" + para.ToString();
             Debug.Log("coinTxt.text:" + uis.combo.coinTxt.text);
@@ -243,7 +243,7 @@ public class MainWindow : BaseWindow
                 }
             }).uniqueId;
         }
-        if (msgId == 12)
+        if (msgId == (int)LayoutCommand.LayoutCommand_ShowDiamond)
         {
             uis.goldBtn.text = para.ToString();
         }
@@ -259,16 +259,16 @@ public class MainWindow : BaseWindow
         {
             DoGoldTxtAnim();
         }
-        if (msgId == 24)
+        if (msgId == (int)LayoutCommand.LayoutCommand_ShowGreenCoin)
         {
             RefreshGreenCoin();
         }
-        if (msgId == 25)
+        if (msgId == (int)MainWindowMsg.UPDATE_WEAPON)
         {
             UpdateSlotBtn();
             UpdateFruitBtn();
         }
-        if (msgId == 27)
+        if (msgId == (int)MainWindowMsg.SHOW_BUFF)
         {
             // A buff is offered only from BuffStartLevel onward and never on gold levels. It is
             // shown when a roll of 0..99 is at most ShowBuffWeight.

@@ -30,7 +30,7 @@ public class SkinWindow : BaseWindow
         // Closing tells the main window first, then hides this one, clears the preview models and
         // resumes the game paused in OnInit and RefreshWeaponUI.
         uis.closeBtn.onClick.Set(() => {
-            UIManager.Singleton.SendWindowMessage(WinResConfig.MainWindow.comName, 0, null);
+            UIManager.Singleton.SendWindowMessage(WinResConfig.MainWindow.comName, (int)MainWindowMsg.INIT, null);
             UIManager.Singleton.HideWindow(WinResConfig.SkinWindow.comName);
             Player.Singleton.CheckSwitchSkinOrWeapon(-1);
             ModelCtr.Singleton.HideAll();
