@@ -261,12 +261,12 @@ public class GameEndWindow : BaseWindow
 
     public override void HandleMessage(int msgId, object para)
     {
-        if (msgId == 0)
+        if (msgId == (int)GameEndEvent.WIN)
         {
             uis.stateCtr.SetSelectedIndex(0);
             ShowSuccess();
         }
-        if (msgId == 1)
+        if (msgId == (int)GameEndEvent.IDLE)
         {
             uis.stateCtr.SetSelectedIndex(1);
             ShowFail();

@@ -41,13 +41,13 @@ public class OverWindow : BaseWindow
     }
     public override void HandleMessage(int msgId, object para)
     {
-        if (msgId == 1)
+        if (msgId == (int)UIManager.ENotifyType.FlyGoldToBagPoint)
         {
-            // Message 1 flies a single gold coin. Message 2 flies one gold or green coin,
-            // depending on the prop id. Messages 3 and 4 fly golfFlyCount coins.
+            // FlyGoldToBagPoint flies a single gold coin, FlyGoldToBag_PropInfo one gold or green
+            // coin, depending on the prop id. The two FlyMultGold messages fly golfFlyCount coins.
             FlyGold((Vector2)para, 1);
         }
-        if (msgId == 2)
+        if (msgId == (int)UIManager.ENotifyType.FlyGoldToBag_PropInfo)
         {
             PropInfo info = para as PropInfo;
             if (info != null)
@@ -63,11 +63,11 @@ public class OverWindow : BaseWindow
             }
         }
 
-        if (msgId == 3)
+        if (msgId == (int)UIManager.ENotifyType.FlyMultGoldToBagPoint)
         {
             FlyMultGold((Vector2)para);
         }
-        if (msgId == 4)
+        if (msgId == (int)UIManager.ENotifyType.FlyMultGoldToBag_PropInfo)
         {
             PropInfo info = para as PropInfo;
             FlyMultGold(info.uiPos);
