@@ -76,7 +76,7 @@ public class MainWindow : BaseWindow
             Singleton<Stark>.Instance.ShowVideoAd(() =>
             {
                 UIManager.Singleton.OpenWindow(WinResConfig.FruitWindow.comName, UILayer.HUD, true);
-                UIManager.Singleton.SendWindowMessage(WinResConfig.FruitWindow.comName, 2, GameData.Singleton.GetValue(DataKey.isCurBoss));
+                UIManager.Singleton.SendWindowMessage(WinResConfig.FruitWindow.comName, (int)MsgID.Msg_Fruit_InvalidRewardId, GameData.Singleton.GetValue(DataKey.isCurBoss));
             });
         }, TapAnim.scale, 0.95f, 0.1f, 1.05f, 0.1f);
 

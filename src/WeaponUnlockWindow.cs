@@ -146,13 +146,13 @@ public class WeaponUnlockWindow : BaseWindow
         UIManager.DestroyUIEft(uis.effectGraph);
 
         // In the new flow, hiding also grants the weapon and hands its id to FruitWindow as
-        // message 1.
+        // Msg_Fruit_RewardId.
         if (!DebugTool.Singleton.UseOldUnlockWeapon)
         {
             //发放水果
             SingletonTemplate<GameData>.Singleton.SetUnlockWeapon(nextWeapon.t_id);
             SingletonTemplate<UIManager>.Singleton.OpenWindow(WinResConfig.FruitWindow.comName, UILayer.HUD);
-            SingletonTemplate<UIManager>.Singleton.SendWindowMessage(WinResConfig.FruitWindow.comName, 1, nextWeapon.t_id);
+            SingletonTemplate<UIManager>.Singleton.SendWindowMessage(WinResConfig.FruitWindow.comName, (int)MsgID.Msg_Fruit_RewardId, nextWeapon.t_id);
         }
     }
 
