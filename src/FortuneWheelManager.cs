@@ -219,7 +219,7 @@ public class FortuneWheelManager : MonoBehaviour
             if (skinNum < 10)
             {
                 SingletonTemplate<GameData>.Singleton.SetUnlockSkin(skinNum);
-                SingletonTemplate<GameData>.Singleton.SetValue(1012, skinNum);
+                SingletonTemplate<GameData>.Singleton.SetValue((int)EVENT.CUR_SKIN, skinNum);
             }
             else
             {

@@ -84,7 +84,7 @@ public class StarkUI : MonoBehaviour
         for (int i = 0; i < barImages.Count; i++)
         {
         	// Lit bars cycle every 5: stored values 1, 5 and 6 light 0, 4 and 0 bars.
-        	int value = (GameData.Singleton.GetValue(1000,1)-1)%5;
+        	int value = (GameData.Singleton.GetValue(DataKey.curLevel,1)-1)%5;
             if (i < value)
             {
                 barImages[i].color = new Color(0.264f, 0.887f, 0.395f, 1f);

@@ -108,7 +108,7 @@ public class WeaponUnlockWindow : BaseWindow
         SingletonTemplate<GameData>.Singleton.DataCurWeaponUnlockIndex--;
         if (this.nextWeapon != null)
         {
-            SingletonTemplate<GameData>.Singleton.SetValue(1013, nextWeapon.t_id);
+            SingletonTemplate<GameData>.Singleton.SetValue((int)EVENT.CUR_WEAPON, nextWeapon.t_id);
             SingletonTemplate<GameData>.Singleton.SetUnlockWeapon(nextWeapon.t_id);
             SingletonTemplate<GameData>.Singleton.SetCurWeaponUnlockLevel(nextWeapon.unlockLevel);
         }
@@ -168,9 +168,9 @@ public class WeaponUnlockWindow : BaseWindow
     public void LoadWeaponModel(string modelName, string anim, string weaponAnim)
     {
         Debug.LogError("LoadWeaponModel : " + modelName);
-        // The previewed character uses the skin id stored under key 1012, default 0. With no
+        // The previewed character uses the skin id stored under CUR_SKIN, default 0. With no
         // matching skin, nothing is shown.
-        t_skinBean skinBean = Data.Containers.GameDataManager.Instance.t_skinContainer.GetBean(SingletonTemplate<GameData>.Singleton.GetValue(1012, 0));
+        t_skinBean skinBean = Data.Containers.GameDataManager.Instance.t_skinContainer.GetBean(SingletonTemplate<GameData>.Singleton.GetValue((int)EVENT.CUR_SKIN, 0));
         if (skinBean == null)
         { return; }
         // Old models are destroyed before new ones are created, so repeated shows do not stack
