@@ -374,7 +374,7 @@ public class SlotWindow : BaseWindow
         var totalWeight = 0;
         for (int i = 0; i < list.Count; i++)
         {
-            totalWeight += (int) rewardConfig.weight[i];
+            totalWeight += rewardConfig.weight[i];
         }
 
         // The int Range excludes its upper bound, hence +1. The result is 0..total, and a roll of
@@ -386,7 +386,7 @@ public class SlotWindow : BaseWindow
         // sum, so the pick stays within the allowed tiers when weights are non-negative.
         for (int i = 0; i < rewardConfig.weight.Count; i++)
         {
-            curWeight += (int) rewardConfig.weight[i];
+            curWeight += rewardConfig.weight[i];
             if (curWeight >= randomWeight)
             {
                 finalIndex = i;
