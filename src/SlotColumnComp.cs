@@ -205,16 +205,16 @@ public class SlotColumnComp
 
         // The target snaps to the nearest row, then 3 rows further. Height 100, gap 10, posY 545:
         // 4.95 rounds to 5, and moveDir -1 gives (5 - 3) * 110 = 220, so dis is 325.
-        var num = form / (itemHeight + list.lineGap);
+        var rowPos = form / (itemHeight + list.lineGap);
         endPosY = 0;
         // 根据最近的格子来确定定点位置；
         if (this.moveDir > 0)
         {
-            endPosY = (Mathf.RoundToInt(num) + 3) * (itemHeight + list.lineGap) * 1f;
+            endPosY = (Mathf.RoundToInt(rowPos) + 3) * (itemHeight + list.lineGap);
         }
         else
         {
-            endPosY = (Mathf.RoundToInt(num) - 3) * (itemHeight + list.lineGap) * 1f;
+            endPosY = (Mathf.RoundToInt(rowPos) - 3) * (itemHeight + list.lineGap);
         }
 
         CancelTween();
@@ -222,7 +222,7 @@ public class SlotColumnComp
 
         float dis = Mathf.Abs(endPosY - form);
         // 0.6 s for each item height of travel: dis 325 with height 100 gives 1.95 s.
-        var time = (dis / itemHeight) * 0.6f + 0;
+        var time = (dis / itemHeight) * 0.6f;
 
         Debug.LogError($"{(int)form} - {(int)endPosY}" + $" time:{time} local:" + dis);
         float preValue = 0;
