@@ -50,10 +50,10 @@ public class ModelCtr : MonoBehaviour
             curModel.SetLayer("Default", true);
             // Hang point 1 on the body is preferred. Without it, the weapon is only moved to the
             // position of the "weapon" child and turned 180 degrees.
-            Transform tempTransform = RoleHangPos.FindWeaponPos(1, playerModel.transform);
-            if (tempTransform != null)
+            Transform hangPoint = RoleHangPos.FindWeaponPos(1, playerModel.transform);
+            if (hangPoint != null)
             {
-                curModel.transform.ResetParent(tempTransform);
+                curModel.transform.ResetParent(hangPoint);
             }
             else
             {
@@ -170,7 +170,7 @@ public class ModelCtr : MonoBehaviour
         ApplyExtraTurnRotation(modelNode, move);
     }
 
-    private void ApplyExtraTurnRotation(Transform ts, Vector3 move)
+    private void ApplyExtraTurnRotation(Transform node, Vector3 move)
     {
         // Drag length is capped at 1 cm.
         if (move.magnitude > 1)
@@ -178,14 +178,12 @@ public class ModelCtr : MonoBehaviour
             move.Normalize();
         }
         move = transform.InverseTransformDirection(move);
-        float num = Mathf.Atan2(move.x, move.z);
+        float turnAngle = Mathf.Atan2(move.x, move.z);
         float z = move.z;
-        float num2 = 10f;
-        float num3 = 45f;
         // Lerp clamps z to 0..1, so the turn factor runs from 10 to 45.
-        float d = Mathf.Lerp(num2, num3, z);
+        float turnFactor = Mathf.Lerp(10f, 45f, z);
         // 57.29578 turns radians into degrees. Example: a sideways drag with z 0 gives atan2(1,0)
         // = 90 degrees, and 90 × 10 × 0.01 = 9, applied as -9.
-        ts.Rotate(0f, -num * 57.29578f * d * 0.01f, 0f);
+        node.Rotate(0f, -turnAngle * 57.29578f * turnFactor * 0.01f, 0f);
     }
 }
