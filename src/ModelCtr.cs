@@ -182,8 +182,8 @@ public class ModelCtr : MonoBehaviour
         float z = move.z;
         // Lerp clamps z to 0..1, so the turn factor runs from 10 to 45.
         float turnFactor = Mathf.Lerp(10f, 45f, z);
-        // 57.29578 turns radians into degrees. Example: a sideways drag with z 0 gives atan2(1,0)
+        // Rad2Deg turns radians into degrees. Example: a sideways drag with z 0 gives atan2(1,0)
         // = 90 degrees, and 90 × 10 × 0.01 = 9, applied as -9.
-        node.Rotate(0f, -turnAngle * 57.29578f * turnFactor * 0.01f, 0f);
+        node.Rotate(0f, -turnAngle * Mathf.Rad2Deg * turnFactor * 0.01f, 0f);
     }
 }
