@@ -68,8 +68,8 @@ public class FortuneWheelManager : MonoBehaviour
     public GameObject Confetti2;
     public float ColorAlpha = 0.9f;
     public float speed = 0.01f;
-    private float temp;
-    private float temp2;
+    private float blinkTime;
+    private float blinkStep;
     public Button ui_close;
     public bool isStarted = false;
 
@@ -842,11 +842,11 @@ public class FortuneWheelManager : MonoBehaviour
 
     void Update()
     {
-        // Over time temp grows by 2 per second, so floor(temp) changes parity every 0.5 s. The
-        // stop image fades out on even values and in on odd ones, which produces the blink.
-        temp += Time.deltaTime * 2.0f;
-        temp2 = (float)Math.Floor(temp);
-        if (temp2 % 2.0 == 0.0)
+        // Over time blinkTime grows by 2 per second, so its floor, blinkStep, changes parity every
+        // 0.5 s. The stop image fades out on even steps and in on odd ones, which produces the blink.
+        blinkTime += Time.deltaTime * 2.0f;
+        blinkStep = (float)Math.Floor(blinkTime);
+        if (blinkStep % 2.0 == 0.0)
         {
             ColorAlpha -= speed * 2;
             stopImage.GetComponent<Image>().color = new Color(255, 255, 255, ColorAlpha);
@@ -984,12 +984,12 @@ public class FortuneWheelManager : MonoBehaviour
 
     IEnumerator flashLight(bool _switch)
     {
-        temp = 0;
+        blinkTime = 0;
         while (_switch)
         {
-            temp += Time.deltaTime * 2.0f;
-            temp2 = (float)Math.Floor(temp);
-            if (temp2 % 2.0 == 0.0)
+            blinkTime += Time.deltaTime * 2.0f;
+            blinkStep = (float)Math.Floor(blinkTime);
+            if (blinkStep % 2.0 == 0.0)
             {
                 ColorAlpha -= speed * 2;
                 stopImage.GetComponent<Image>().color = new Color(255, 255, 255, ColorAlpha);
