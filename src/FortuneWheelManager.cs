@@ -433,7 +433,7 @@ public class FortuneWheelManager : MonoBehaviour
     {
         // Each piece is turned 45° further than the one before, so eight pieces cover the full
         // circle. Piece index 1 also activates child 4 of the prefab.
-        float temp = 0;
+        float pieceAngle = 0;
         for (int i = 0; i < PiecesOfWheel.Length; i++)
         {
             // Passing an all-zero quaternion is not a valid rotation, and localPosition and Rotate
@@ -443,9 +443,9 @@ public class FortuneWheelManager : MonoBehaviour
                  piece.transform.GetChild(4).gameObject.SetActive(true);
             piece.name = "Piece " + (i + 1);
             piece.transform.localPosition = new Vector3(0, 0, 0);
-            piece.transform.Rotate(0, 0f, Mathf.Abs(temp), Space.Self);
+            piece.transform.Rotate(0, 0f, Mathf.Abs(pieceAngle), Space.Self);
             piece.GetComponent<PieceObject>().SetValues(i);
-            temp = temp + 45;
+            pieceAngle = pieceAngle + 45;
         }
     }
 
@@ -453,26 +453,26 @@ public class FortuneWheelManager : MonoBehaviour
     //概率计算
     public int WheelChance(int _a, int _b, int _c, int _d, int _e)
     {
-        int temp;
+        int draw;
 
         // The result lies in 0..sum-1. Bucket 1 covers 0.._a inclusive, and each later bucket
         // starts at the previous cumulative total plus one. Anything past a+b+c+d returns 5. For
         // 58,47,36,25,10 the sum is 176: 0..58 returns 1 and 59..105 returns 2.
-        temp = UnityEngine.Random.Range(0, (_a + _b + _c + _d + _e));
+        draw = UnityEngine.Random.Range(0, (_a + _b + _c + _d + _e));
 
-        if (temp >= 0 && temp <= _a)
+        if (draw >= 0 && draw <= _a)
         {
             return 1;
         }
-        else if (temp >= _a + 1 && temp <= _a + _b)
+        else if (draw >= _a + 1 && draw <= _a + _b)
         {
             return 2;
         }
-        else if (temp >= _a + _b + 1 && temp <= _a + _b + _c)
+        else if (draw >= _a + _b + 1 && draw <= _a + _b + _c)
         {
             return 3;
         }
-        else if (temp >= _a + _b + _c + 1 && temp <= _a + _b + _c + _d)
+        else if (draw >= _a + _b + _c + 1 && draw <= _a + _b + _c + _d)
         {
             return 4;
         }
