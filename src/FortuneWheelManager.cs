@@ -488,13 +488,13 @@ public class FortuneWheelManager : MonoBehaviour
         // the weights 22,20,0,30,25,15,5,40 the sum is 157, giving 0..156.
         randomPercent = UnityEngine.Random.Range(0, (_a + _b + _c + _d + _e + _f + _g + _h));
         DateTime dt = System.DateTime.Now;
-        var tt = dt.ToFileTimeUtc();
+        var fileTime = dt.ToFileTimeUtc();
         var random = new System.Random();
         // The number of extra redraws is mixed from the clock and System.Random. The loop below
         // then draws again that many times modulo the weight sum, so only the last draw is used.
-        var tt2 = Math.Floor(1e6 * random.Next());
-        var tt3 = tt + (long)tt2;
-        for (int i = 0; i < tt3 % (_a + _b + _c + _d + _e + _f + _g + _h); i++)
+        var randomPart = Math.Floor(1e6 * random.Next());
+        var redrawSeed = fileTime + (long)randomPart;
+        for (int i = 0; i < redrawSeed % (_a + _b + _c + _d + _e + _f + _g + _h); i++)
         {
             randomPercent = UnityEngine.Random.Range(0, (_a + _b + _c + _d + _e + _f + _g + _h));
         }
