@@ -920,7 +920,6 @@ public class FortuneWheelManager : MonoBehaviour
                     // not change which piece is paid out.
                     WheelParent.transform.DOLocalRotate(new Vector3(0, 0, (finalAngle % 360) - 360 * 3), 10f).OnComplete(() =>
                     {
-                        var tt = WheelParent.transform.localEulerAngles;
                         Stopper._ins.lastRotate = true;
 
                         currentLerpRotationTime = maxLerpRotationTime + 1;
@@ -936,7 +935,6 @@ public class FortuneWheelManager : MonoBehaviour
                 {
                     WheelParent.transform.DOLocalRotate(new Vector3(0, 0, (finalAngle % 360) - 360 * 3 - 13), 10f).OnComplete(() =>
                     {
-                        var tt = WheelParent.transform.localEulerAngles;
                         Stopper._ins.lastRotate = true;
 
                         currentLerpRotationTime = maxLerpRotationTime + 1;
@@ -950,9 +948,9 @@ public class FortuneWheelManager : MonoBehaviour
                 {
                     WheelParent.transform.DOLocalRotate(new Vector3(0, 0, (finalAngle % 360) - 360 * 3 - 30), 10f).OnComplete(() =>
                     {
-                        var tt = WheelParent.transform.localEulerAngles;
+                        var overshootAngles = WheelParent.transform.localEulerAngles;
                         Stopper._ins.lastRotate = true;
-                        WheelParent.transform.DOLocalRotate(tt + new Vector3(0, 0, 15), 1.8f).OnComplete(() =>
+                        WheelParent.transform.DOLocalRotate(overshootAngles + new Vector3(0, 0, 15), 1.8f).OnComplete(() =>
                         {
                             AngleTem = (finalAngle % 360) - 15;
                             currentLerpRotationTime = maxLerpRotationTime + 1;
@@ -1070,9 +1068,9 @@ public class FortuneWheelManager : MonoBehaviour
             var one = GoldIcons.transform.GetChild(i).gameObject;
 
             one.transform.localPosition = fromPos;
-            float a = UnityEngine.Random.Range(fromPos.x-300, fromPos.x+300);
-            float b = UnityEngine.Random.Range(fromPos.y-300, fromPos.y+300);
-            one.transform.DOLocalMove(new Vector3(a, b, 0), 0.4f).onComplete += () =>
+            float x = UnityEngine.Random.Range(fromPos.x-300, fromPos.x+300);
+            float y = UnityEngine.Random.Range(fromPos.y-300, fromPos.y+300);
+            one.transform.DOLocalMove(new Vector3(x, y, 0), 0.4f).onComplete += () =>
             {
                 one.transform.DOMove(GoldIconPositon.transform.position, 0.2f + (0.005f * index)).SetEase(Ease.InQuad).onComplete += () =>
                 {
