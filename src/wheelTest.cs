@@ -35,9 +35,9 @@ public class wheelTest : MonoBehaviour
         int none = 0;
         //券
         int bodan = 0;
-        int gold = 0;
+        int ticketsWon = 0;
         // The starting balance equals the cost of one draw.
-        int three = 5888;
+        int coins = 5888;
         //大奖
         int superjiang = 0;
         int three_num = 0;
@@ -49,9 +49,9 @@ public class wheelTest : MonoBehaviour
         int n = UnityEngine.Random.Range(0, 272);
         for (int j = 0; j <= 10000; j++)
         {
-            System.DateTime JAN_1_1970 = DateTime.Now;
+            System.DateTime now = DateTime.Now;
 
-            long time1 = JAN_1_1970.ToFileTimeUtc();
+            long time1 = now.ToFileTimeUtc();
 
             long minsec = (long)Math.Floor(1000000.0 * new System.Random().Next());
 
@@ -72,40 +72,40 @@ public class wheelTest : MonoBehaviour
             if (0 <= n && n <= 50)
             {
                 bodan++;
-                gold++;
+                ticketsWon++;
             }
             else if (51 <= n && n <= 150)
             {
 
-                three += 3888;
+                coins += 3888;
                 three_num++;
             }
             else if (151 <= n && n <= 200)
             {
-                three += 5888;
+                coins += 5888;
                 five_num++;
             }
             else if (201 <= n && n <= 230)
             {
 
-                three += 8888;
+                coins += 8888;
                 eight_num++;
             }
             else if (231 <= n && n <= 240)
             {
 
-                three += 16888;
+                coins += 16888;
                 six_num++;
             }
             else if (241 <= n && n <= 245)
             {
 
-                three += 28888;
+                coins += 28888;
                 two_num++;
             }
             else if (246 <= n && n <= 246)
             {
-                three = three;
+                coins = coins;
                 superjiang++;
             }
             else
@@ -124,7 +124,7 @@ public class wheelTest : MonoBehaviour
             else
             {
 
-                three -= 5888;
+                coins -= 5888;
 
             }
 
@@ -138,7 +138,7 @@ public class wheelTest : MonoBehaviour
 
 
         // str is shared by all ten runs, so each write holds every line produced so far.
-        str += "金币:" + three + "        券:" + gold + "        武器:" + none + "        大奖:" + superjiang + "        3888金币次数："+ three_num + "        5888金币次数：" + five_num + "        8888金币次数：" + eight_num + "        16888金币次数：" + six_num + "        28888金币次数：" + two_num + "\r\n";
+        str += "金币:" + coins + "        券:" + ticketsWon + "        武器:" + none + "        大奖:" + superjiang + "        3888金币次数："+ three_num + "        5888金币次数：" + five_num + "        8888金币次数：" + eight_num + "        16888金币次数：" + six_num + "        28888金币次数：" + two_num + "\r\n";
         // FileMode.Create truncates the file, so only the last write survives.
         FileStream fs = new FileStream("D:\\ak.txt", FileMode.Create);
 
