@@ -9,16 +9,16 @@ public class CSWindowRegister
 		var mgr = SingletonTemplate<UIManager>.Singleton;
 		// Every static PackageComNamePair field whose comName resolves through Type.GetType is
 		// registered as a window type. Names that do not resolve are skipped.
-		FieldInfo[] properties = typeof(WinResConfig).GetFields();
-		foreach (FieldInfo pro in properties)
+		FieldInfo[] fields = typeof(WinResConfig).GetFields();
+		foreach (FieldInfo field in fields)
 		{
-			var _value = pro.GetValue(null);
-			if (_value.GetType() == typeof(PackageComNamePair))
+			var value = field.GetValue(null);
+			if (value.GetType() == typeof(PackageComNamePair))
 			{
-				var _type = Type.GetType(((PackageComNamePair)_value).comName);
-				if (_type != null)
+				var type = Type.GetType(((PackageComNamePair)value).comName);
+				if (type != null)
 				{
-					mgr.ReqisterWindowType(_type);
+					mgr.ReqisterWindowType(type);
 				}
 			}
 		}
