@@ -217,8 +217,8 @@ public class WeaponUnlockWindow : BaseWindow
         if (role == null)
         { return; }
 
-        Animation a = role.GetComponentInChildren<Animation>();
-        a.playAutomatically = false;
+        Animation animation = role.GetComponentInChildren<Animation>();
+        animation.playAutomatically = false;
         if (!String.IsNullOrEmpty(weaponAnim))
         {
             // The clip name is the base anim plus the weapon suffix, so "idle" + "Gun" plays
@@ -229,12 +229,12 @@ public class WeaponUnlockWindow : BaseWindow
         UIManager.ShowObj(role, uis.effectGraph, 500, true);
 
         playerModel.transform.setLocalRotationY(180);
-        AnimationClip ac = a.GetClip(anim);
+        AnimationClip clip = animation.GetClip(anim);
         // A missing clip is skipped, and the model stays static.
-        if (ac != null)
+        if (clip != null)
         {
-            a.Play(anim);
-            Debug.LogError("clip:" + ac);
+            animation.Play(anim);
+            Debug.LogError("clip:" + clip);
         }
     }
 
