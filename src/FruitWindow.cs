@@ -98,9 +98,9 @@ public class FruitWindow : BaseWindow
         int j = 0;
         foreach (var item in items)
         {
-            t_weaponBean b = weaponPool[j];
-            item.root.data = b.t_id;
-            item.iconLoader.url = SingletonTemplate<UIManager>.Singleton.GetItemUrl("Skin", b.icon);
+            t_weaponBean weapon = weaponPool[j];
+            item.root.data = weapon.t_id;
+            item.iconLoader.url = SingletonTemplate<UIManager>.Singleton.GetItemUrl("Skin", weapon.icon);
             // Weapons repeat around the board when there are fewer weapons than slots, so the pool
             // needs at least one entry.
             j = j + 1 >= weaponPool.Count ? 0 : j + 1;
