@@ -80,10 +80,10 @@ public class DebugComp
                 PushGameCtr.Singleton.curLevelId = startLv;
                 break;
             case "武器解锁":
-                int st = 0;
-                int.TryParse(item.valueInTxt.text, out st);
+                int unlockAll = 0;
+                int.TryParse(item.valueInTxt.text, out unlockAll);
                 // Only 1 unlocks. Any other value does nothing.
-                if (st == 1)
+                if (unlockAll == 1)
                 {
                     GameData.Singleton.UnlockAllWeapon();
                 }
