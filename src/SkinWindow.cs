@@ -365,9 +365,9 @@ public class SkinWindow : BaseWindow
         }
     }
 
-    public void RefreshWeaponItem(int id, GButton btn)
+    public void RefreshWeaponItem(int index, GButton btn)
     {
-        int itemId = id + 1;
+        int itemId = index + 1;
         // State indexes: 0 no data, 1 locked, 2 unlocked, 3 in use.
         Controller ctr = btn.GetController("state");
         
@@ -411,9 +411,9 @@ public class SkinWindow : BaseWindow
         }
     }
 
-    public void RefreshSkinItem(int id, GButton btn)
+    public void RefreshSkinItem(int index, GButton btn)
     {
-        int itemId = id + 1;
+        int itemId = index + 1;
 
         // 更改为选中状态
         btn.GetController("select").SetSelectedIndex(curSelectId == itemId ? 0 : 1);
@@ -438,19 +438,19 @@ public class SkinWindow : BaseWindow
         }
         else
         {
-            Debug.LogError("skin id:"+id+" curUseId:"+ curUseId);
+            Debug.LogError("skin id:"+index+" curUseId:"+ curUseId);
             ctr.SetSelectedIndex(isUnlock ? 2 : 1);
         }
 
     }
-    public void RefreshMotionItem(int id, GButton btn)
+    public void RefreshMotionItem(int index, GButton btn)
     {
-        int itemId = id + 1;
+        int itemId = index + 1;
 
         // 更改为选中状态
         btn.GetController("select").SetSelectedIndex(curSelectId == itemId ? 0 : 1);
 
-        Debug.LogError("Refresh motion"+id);
+        Debug.LogError("Refresh motion"+index);
         Controller ctr = btn.GetController("state");
         var bean = Data.Containers.GameDataManager.Instance.t_motionContainer.GetBean(itemId);
 
@@ -480,33 +480,33 @@ public class SkinWindow : BaseWindow
     /// <summary>
     /// Redraws one row by list index; rows scrolled out of view have no child and are skipped.
     /// </summary>
-    public void RefreshWeaponItem(int id)
+    public void RefreshWeaponItem(int index)
     {
         // Virtual lists reuse child objects, so the item index must be converted to a child index
         // first.
-        GObject itemObj = uis.itemList.GetChildAt(uis.itemList.ItemIndexToChildIndex(id));
+        GObject itemObj = uis.itemList.GetChildAt(uis.itemList.ItemIndexToChildIndex(index));
 
         if (itemObj != null)
         {
-            RefreshWeaponItem(id, itemObj.asButton);
+            RefreshWeaponItem(index, itemObj.asButton);
         }
     }
-    public void RefreshSkinItem(int id)
+    public void RefreshSkinItem(int index)
     {
-        GObject itemObj = uis.itemList.GetChildAt(uis.itemList.ItemIndexToChildIndex(id));
+        GObject itemObj = uis.itemList.GetChildAt(uis.itemList.ItemIndexToChildIndex(index));
 
         if (itemObj != null)
         {
-            RefreshSkinItem(id, itemObj.asButton);
+            RefreshSkinItem(index, itemObj.asButton);
         }
     }
-    public void RefreshMotionItem(int id)
+    public void RefreshMotionItem(int index)
     {
-        GObject itemObj = uis.itemList.GetChildAt(uis.itemList.ItemIndexToChildIndex(id));
+        GObject itemObj = uis.itemList.GetChildAt(uis.itemList.ItemIndexToChildIndex(index));
 
         if (itemObj != null)
         {
-            RefreshMotionItem(id, itemObj.asButton);
+            RefreshMotionItem(index, itemObj.asButton);
         }
     }
 
