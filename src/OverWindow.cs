@@ -125,8 +125,8 @@ public class OverWindow : BaseWindow
     {
 
         float space = 200;
-        Vector2 randParam = Random.insideUnitCircle * space;
-        Vector2 randParam2 = from + randParam;
+        Vector2 burstOffset = Random.insideUnitCircle * space;
+        Vector2 burstPos = from + burstOffset;
 
         uis.root.AddChild(uiobj);
         uiobj.xy = from;
@@ -134,7 +134,7 @@ public class OverWindow : BaseWindow
         uiobj.TweenFade(1, 0.3f);
         // The coin first bursts up to 200 px in a random direction, then curves to the target. On
         // arrival it is disposed and tells MainWindow to bounce the gold text.
-        uiobj.MoveFGUIObj(from, randParam2, 0.3f, LeanTweenType.easeOutCirc, () => {
+        uiobj.MoveFGUIObj(from, burstPos, 0.3f, LeanTweenType.easeOutCirc, () => {
             uiobj.MoveFGUIBezier(to, speed, LeanTweenType.easeInQuad, () =>
             {
                 uis.root.RemoveChild(uiobj, true);
