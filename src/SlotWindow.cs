@@ -479,13 +479,13 @@ public class SlotWindow : BaseWindow
         var to = Vector2.zero;
         if (type == 0)
         {
-            var toto = uis.slotScroll.coinBtn.GetChild("n0").LocalToGlobal(Vector2.zero);
-            to = uis.root.GlobalToLocal(toto);
+            var globalTo = uis.slotScroll.coinBtn.GetChild("n0").LocalToGlobal(Vector2.zero);
+            to = uis.root.GlobalToLocal(globalTo);
         }
         else if (type == 1)
         {
-            var toto = uis.slotScroll.coinBtn.GetChild("n0").LocalToGlobal(Vector2.zero);
-            to = uis.root.GlobalToLocal(toto);
+            var globalTo = uis.slotScroll.coinBtn.GetChild("n0").LocalToGlobal(Vector2.zero);
+            to = uis.root.GlobalToLocal(globalTo);
         }
 
         Fly(goldItem, from, to, time);
