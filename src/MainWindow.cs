@@ -298,12 +298,12 @@ public class MainWindow : BaseWindow
     {
         // Shows five levels starting two before the current one, but never below level 1. For
         // example, curLevel 7 shows 5..9, and curLevel 1 shows 1..5.
-        var mid = Mathf.Clamp(curLevel - 2 , 1, curLevel);
-        SetLevelBtn(uis.subLevel.level1Btn, mid + 0, curLevel);
-        SetLevelBtn(uis.subLevel.level2Btn, mid + 1, curLevel);
-        SetLevelBtn(uis.subLevel.level3Btn, mid + 2, curLevel);
-        SetLevelBtn(uis.subLevel.level4Btn, mid + 3, curLevel);
-        SetLevelBtn(uis.subLevel.level5Btn, mid + 4, curLevel);
+        var firstLevel = Mathf.Clamp(curLevel - 2 , 1, curLevel);
+        SetLevelBtn(uis.subLevel.level1Btn, firstLevel + 0, curLevel);
+        SetLevelBtn(uis.subLevel.level2Btn, firstLevel + 1, curLevel);
+        SetLevelBtn(uis.subLevel.level3Btn, firstLevel + 2, curLevel);
+        SetLevelBtn(uis.subLevel.level4Btn, firstLevel + 3, curLevel);
+        SetLevelBtn(uis.subLevel.level5Btn, firstLevel + 4, curLevel);
     }
 
     public void SetLevelBtn(GButton levelButton, int level, int curLevel)
