@@ -197,19 +197,19 @@ public class GameEndWindow : BaseWindow
     public void ShowFail()
     {
         StarkUI.instance.ShowShareButton();
-        var gold = PushGameCtr.Singleton.IsGoldLevel();
+        var isGoldLevel = PushGameCtr.Singleton.IsGoldLevel();
         uis.comingSoonImage.visible = false;
         uis.comingTitleImage.visible = false; 
         // On a gold level curLevelId is already one ahead, so the displayed level is reduced by
         // one. Otherwise it is shown as is.
-        var curLevel = PushGameCtr.Singleton.curLevelId - (gold?1:0);
+        var curLevel = PushGameCtr.Singleton.curLevelId - (isGoldLevel?1:0);
         uis.levelCmpTxt.text = "Level " + curLevel;
         uis.levelFailTxt.text = "Level " + curLevel;
         uis.goldTxt.text = "+" + GameData.Singleton.oneGameGold;
 		uis.diamondBtn.title = GameData.Singleton.GetValue(DataKey.oneGameTotal).ToString();
         var boss = GameData.Singleton.GetValue(DataKey.isCurBoss);
         var zone = PushGameCtr.Singleton.GetCurZoneName(PushGameCtr.Singleton.curLevelIndex);
-        uis.isGoldLevelCtr.SetSelectedPage(gold? "yes" : "no");
+        uis.isGoldLevelCtr.SetSelectedPage(isGoldLevel? "yes" : "no");
         Tools.ShowInterstitial(2);
     }
 
