@@ -68,8 +68,8 @@ public class FortuneWheelManager : MonoBehaviour
     public GameObject Confetti2;
     public float ColorAlpha = 0.9f;
     public float speed = 0.01f;
-    private float temp;
-    private float temp2;
+    private float blinkTime;
+    private float blinkStep;
     public Button ui_close;
     public bool isStarted = false;
 
@@ -219,7 +219,7 @@ public class FortuneWheelManager : MonoBehaviour
             if (skinNum < 10)
             {
                 SingletonTemplate<GameData>.Singleton.SetUnlockSkin(skinNum);
-                SingletonTemplate<GameData>.Singleton.SetValue(1012, skinNum);
+                SingletonTemplate<GameData>.Singleton.SetValue((int)EVENT.CUR_SKIN, skinNum);
             }
             else
             {
@@ -433,7 +433,7 @@ public class FortuneWheelManager : MonoBehaviour
     {
         // Each piece is turned 45° further than the one before, so eight pieces cover the full
         // circle. Piece index 1 also activates child 4 of the prefab.
-        float temp = 0;
+        float pieceAngle = 0;
         for (int i = 0; i < PiecesOfWheel.Length; i++)
         {
             // Passing an all-zero quaternion is not a valid rotation, and localPosition and Rotate
@@ -443,9 +443,9 @@ public class FortuneWheelManager : MonoBehaviour
                  piece.transform.GetChild(4).gameObject.SetActive(true);
             piece.name = "Piece " + (i + 1);
             piece.transform.localPosition = new Vector3(0, 0, 0);
-            piece.transform.Rotate(0, 0f, Mathf.Abs(temp), Space.Self);
+            piece.transform.Rotate(0, 0f, Mathf.Abs(pieceAngle), Space.Self);
             piece.GetComponent<PieceObject>().SetValues(i);
-            temp = temp + 45;
+            pieceAngle = pieceAngle + 45;
         }
     }
 
@@ -453,26 +453,26 @@ public class FortuneWheelManager : MonoBehaviour
     //概率计算
     public int WheelChance(int _a, int _b, int _c, int _d, int _e)
     {
-        int temp;
+        int draw;
 
         // The result lies in 0..sum-1. Bucket 1 covers 0.._a inclusive, and each later bucket
         // starts at the previous cumulative total plus one. Anything past a+b+c+d returns 5. For
         // 58,47,36,25,10 the sum is 176: 0..58 returns 1 and 59..105 returns 2.
-        temp = UnityEngine.Random.Range(0, (_a + _b + _c + _d + _e));
+        draw = UnityEngine.Random.Range(0, (_a + _b + _c + _d + _e));
 
-        if (temp >= 0 && temp <= _a)
+        if (draw >= 0 && draw <= _a)
         {
             return 1;
         }
-        else if (temp >= _a + 1 && temp <= _a + _b)
+        else if (draw >= _a + 1 && draw <= _a + _b)
         {
             return 2;
         }
-        else if (temp >= _a + _b + 1 && temp <= _a + _b + _c)
+        else if (draw >= _a + _b + 1 && draw <= _a + _b + _c)
         {
             return 3;
         }
-        else if (temp >= _a + _b + _c + 1 && temp <= _a + _b + _c + _d)
+        else if (draw >= _a + _b + _c + 1 && draw <= _a + _b + _c + _d)
         {
             return 4;
         }
@@ -488,13 +488,13 @@ public class FortuneWheelManager : MonoBehaviour
         // the weights 22,20,0,30,25,15,5,40 the sum is 157, giving 0..156.
         randomPercent = UnityEngine.Random.Range(0, (_a + _b + _c + _d + _e + _f + _g + _h));
         DateTime dt = System.DateTime.Now;
-        var tt = dt.ToFileTimeUtc();
+        var fileTime = dt.ToFileTimeUtc();
         var random = new System.Random();
         // The number of extra redraws is mixed from the clock and System.Random. The loop below
         // then draws again that many times modulo the weight sum, so only the last draw is used.
-        var tt2 = Math.Floor(1e6 * random.Next());
-        var tt3 = tt + (long)tt2;
-        for (int i = 0; i < tt3 % (_a + _b + _c + _d + _e + _f + _g + _h); i++)
+        var randomPart = Math.Floor(1e6 * random.Next());
+        var redrawSeed = fileTime + (long)randomPart;
+        for (int i = 0; i < redrawSeed % (_a + _b + _c + _d + _e + _f + _g + _h); i++)
         {
             randomPercent = UnityEngine.Random.Range(0, (_a + _b + _c + _d + _e + _f + _g + _h));
         }
@@ -842,11 +842,11 @@ public class FortuneWheelManager : MonoBehaviour
 
     void Update()
     {
-        // Over time temp grows by 2 per second, so floor(temp) changes parity every 0.5 s. The
-        // stop image fades out on even values and in on odd ones, which produces the blink.
-        temp += Time.deltaTime * 2.0f;
-        temp2 = (float)Math.Floor(temp);
-        if (temp2 % 2.0 == 0.0)
+        // Over time blinkTime grows by 2 per second, so its floor, blinkStep, changes parity every
+        // 0.5 s. The stop image fades out on even steps and in on odd ones, which produces the blink.
+        blinkTime += Time.deltaTime * 2.0f;
+        blinkStep = (float)Math.Floor(blinkTime);
+        if (blinkStep % 2.0 == 0.0)
         {
             ColorAlpha -= speed * 2;
             stopImage.GetComponent<Image>().color = new Color(255, 255, 255, ColorAlpha);
@@ -920,7 +920,6 @@ public class FortuneWheelManager : MonoBehaviour
                     // not change which piece is paid out.
                     WheelParent.transform.DOLocalRotate(new Vector3(0, 0, (finalAngle % 360) - 360 * 3), 10f).OnComplete(() =>
                     {
-                        var tt = WheelParent.transform.localEulerAngles;
                         Stopper._ins.lastRotate = true;
 
                         currentLerpRotationTime = maxLerpRotationTime + 1;
@@ -936,7 +935,6 @@ public class FortuneWheelManager : MonoBehaviour
                 {
                     WheelParent.transform.DOLocalRotate(new Vector3(0, 0, (finalAngle % 360) - 360 * 3 - 13), 10f).OnComplete(() =>
                     {
-                        var tt = WheelParent.transform.localEulerAngles;
                         Stopper._ins.lastRotate = true;
 
                         currentLerpRotationTime = maxLerpRotationTime + 1;
@@ -950,9 +948,9 @@ public class FortuneWheelManager : MonoBehaviour
                 {
                     WheelParent.transform.DOLocalRotate(new Vector3(0, 0, (finalAngle % 360) - 360 * 3 - 30), 10f).OnComplete(() =>
                     {
-                        var tt = WheelParent.transform.localEulerAngles;
+                        var overshootAngles = WheelParent.transform.localEulerAngles;
                         Stopper._ins.lastRotate = true;
-                        WheelParent.transform.DOLocalRotate(tt + new Vector3(0, 0, 15), 1.8f).OnComplete(() =>
+                        WheelParent.transform.DOLocalRotate(overshootAngles + new Vector3(0, 0, 15), 1.8f).OnComplete(() =>
                         {
                             AngleTem = (finalAngle % 360) - 15;
                             currentLerpRotationTime = maxLerpRotationTime + 1;
@@ -984,12 +982,12 @@ public class FortuneWheelManager : MonoBehaviour
 
     IEnumerator flashLight(bool _switch)
     {
-        temp = 0;
+        blinkTime = 0;
         while (_switch)
         {
-            temp += Time.deltaTime * 2.0f;
-            temp2 = (float)Math.Floor(temp);
-            if (temp2 % 2.0 == 0.0)
+            blinkTime += Time.deltaTime * 2.0f;
+            blinkStep = (float)Math.Floor(blinkTime);
+            if (blinkStep % 2.0 == 0.0)
             {
                 ColorAlpha -= speed * 2;
                 stopImage.GetComponent<Image>().color = new Color(255, 255, 255, ColorAlpha);
@@ -1070,9 +1068,9 @@ public class FortuneWheelManager : MonoBehaviour
             var one = GoldIcons.transform.GetChild(i).gameObject;
 
             one.transform.localPosition = fromPos;
-            float a = UnityEngine.Random.Range(fromPos.x-300, fromPos.x+300);
-            float b = UnityEngine.Random.Range(fromPos.y-300, fromPos.y+300);
-            one.transform.DOLocalMove(new Vector3(a, b, 0), 0.4f).onComplete += () =>
+            float x = UnityEngine.Random.Range(fromPos.x-300, fromPos.x+300);
+            float y = UnityEngine.Random.Range(fromPos.y-300, fromPos.y+300);
+            one.transform.DOLocalMove(new Vector3(x, y, 0), 0.4f).onComplete += () =>
             {
                 one.transform.DOMove(GoldIconPositon.transform.position, 0.2f + (0.005f * index)).SetEase(Ease.InQuad).onComplete += () =>
                 {

@@ -76,7 +76,7 @@ public class MainWindow : BaseWindow
             Singleton<Stark>.Instance.ShowVideoAd(() =>
             {
                 UIManager.Singleton.OpenWindow(WinResConfig.FruitWindow.comName, UILayer.HUD, true);
-                UIManager.Singleton.SendWindowMessage(WinResConfig.FruitWindow.comName, 2, GameData.Singleton.GetValue(DataKey.isCurBoss));
+                UIManager.Singleton.SendWindowMessage(WinResConfig.FruitWindow.comName, (int)MsgID.Msg_Fruit_InvalidRewardId, GameData.Singleton.GetValue(DataKey.isCurBoss));
             });
         }, TapAnim.scale, 0.95f, 0.1f, 1.05f, 0.1f);
 
@@ -191,20 +191,20 @@ public class MainWindow : BaseWindow
         {
             RefreshUI();
         }
-        if (msgId == 3)
+        if (msgId == (int)MainWindowMsg.HIDE_BOTTOM)
         {
             uis.pageCtrCtr.SetSelectedIndex(3);
             UpdateSlotBtn();
             RefreshUI();
         }
-        else if(msgId == 1)
+        else if(msgId == (int)MainWindowMsg.REFRESH_UI)
         {
             RefreshUI();
             uis.pageCtrCtr.SetSelectedIndex(1);
             UpdateSlotBtn();
             StarkUI.instance.CloseSpinButton();
         }
-        else if (msgId == 0)
+        else if (msgId == (int)MainWindowMsg.INIT)
         {
             uis.pageCtrCtr.SetSelectedIndex(0);
             UpdateSlotBtn();
@@ -214,7 +214,7 @@ public class MainWindow : BaseWindow
             StarkUI.instance.ShowSpinButton();
             StarkUI.instance.RefreshProgressUI();
         }
-        if (msgId == 10)
+        if (msgId == (int)LayoutCommand.LayoutCommand_ComboUpdate)
         {
             uis.combo.coinTxt.text = "x" + para.ToString();
             Debug.Log("coinTxt.text:" + uis.combo.coinTxt.text);
@@ -243,7 +243,7 @@ public class MainWindow : BaseWindow
                 }
             }).uniqueId;
         }
-        if (msgId == 12)
+        if (msgId == (int)LayoutCommand.LayoutCommand_ShowDiamond)
         {
             uis.goldBtn.text = para.ToString();
         }
@@ -259,16 +259,16 @@ public class MainWindow : BaseWindow
         {
             DoGoldTxtAnim();
         }
-        if (msgId == 24)
+        if (msgId == (int)LayoutCommand.LayoutCommand_ShowGreenCoin)
         {
             RefreshGreenCoin();
         }
-        if (msgId == 25)
+        if (msgId == (int)MainWindowMsg.UPDATE_WEAPON)
         {
             UpdateSlotBtn();
             UpdateFruitBtn();
         }
-        if (msgId == 27)
+        if (msgId == (int)MainWindowMsg.SHOW_BUFF)
         {
             // A buff is offered only from BuffStartLevel onward and never on gold levels. It is
             // shown when a roll of 0..99 is at most ShowBuffWeight.
@@ -298,12 +298,12 @@ public class MainWindow : BaseWindow
     {
         // Shows five levels starting two before the current one, but never below level 1. For
         // example, curLevel 7 shows 5..9, and curLevel 1 shows 1..5.
-        var mid = Mathf.Clamp(curLevel - 2 , 1, curLevel);
-        SetLevelBtn(uis.subLevel.level1Btn, mid + 0, curLevel);
-        SetLevelBtn(uis.subLevel.level2Btn, mid + 1, curLevel);
-        SetLevelBtn(uis.subLevel.level3Btn, mid + 2, curLevel);
-        SetLevelBtn(uis.subLevel.level4Btn, mid + 3, curLevel);
-        SetLevelBtn(uis.subLevel.level5Btn, mid + 4, curLevel);
+        var firstLevel = Mathf.Clamp(curLevel - 2 , 1, curLevel);
+        SetLevelBtn(uis.subLevel.level1Btn, firstLevel + 0, curLevel);
+        SetLevelBtn(uis.subLevel.level2Btn, firstLevel + 1, curLevel);
+        SetLevelBtn(uis.subLevel.level3Btn, firstLevel + 2, curLevel);
+        SetLevelBtn(uis.subLevel.level4Btn, firstLevel + 3, curLevel);
+        SetLevelBtn(uis.subLevel.level5Btn, firstLevel + 4, curLevel);
     }
 
     public void SetLevelBtn(GButton levelButton, int level, int curLevel)

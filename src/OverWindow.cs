@@ -41,13 +41,13 @@ public class OverWindow : BaseWindow
     }
     public override void HandleMessage(int msgId, object para)
     {
-        if (msgId == 1)
+        if (msgId == (int)UIManager.ENotifyType.FlyGoldToBagPoint)
         {
-            // Message 1 flies a single gold coin. Message 2 flies one gold or green coin,
-            // depending on the prop id. Messages 3 and 4 fly golfFlyCount coins.
+            // FlyGoldToBagPoint flies a single gold coin, FlyGoldToBag_PropInfo one gold or green
+            // coin, depending on the prop id. The two FlyMultGold messages fly golfFlyCount coins.
             FlyGold((Vector2)para, 1);
         }
-        if (msgId == 2)
+        if (msgId == (int)UIManager.ENotifyType.FlyGoldToBag_PropInfo)
         {
             PropInfo info = para as PropInfo;
             if (info != null)
@@ -63,11 +63,11 @@ public class OverWindow : BaseWindow
             }
         }
 
-        if (msgId == 3)
+        if (msgId == (int)UIManager.ENotifyType.FlyMultGoldToBagPoint)
         {
             FlyMultGold((Vector2)para);
         }
-        if (msgId == 4)
+        if (msgId == (int)UIManager.ENotifyType.FlyMultGoldToBag_PropInfo)
         {
             PropInfo info = para as PropInfo;
             FlyMultGold(info.uiPos);
@@ -125,8 +125,8 @@ public class OverWindow : BaseWindow
     {
 
         float space = 200;
-        Vector2 randParam = Random.insideUnitCircle * space;
-        Vector2 randParam2 = from + randParam;
+        Vector2 burstOffset = Random.insideUnitCircle * space;
+        Vector2 burstPos = from + burstOffset;
 
         uis.root.AddChild(uiobj);
         uiobj.xy = from;
@@ -134,7 +134,7 @@ public class OverWindow : BaseWindow
         uiobj.TweenFade(1, 0.3f);
         // The coin first bursts up to 200 px in a random direction, then curves to the target. On
         // arrival it is disposed and tells MainWindow to bounce the gold text.
-        uiobj.MoveFGUIObj(from, randParam2, 0.3f, LeanTweenType.easeOutCirc, () => {
+        uiobj.MoveFGUIObj(from, burstPos, 0.3f, LeanTweenType.easeOutCirc, () => {
             uiobj.MoveFGUIBezier(to, speed, LeanTweenType.easeInQuad, () =>
             {
                 uis.root.RemoveChild(uiobj, true);

@@ -374,7 +374,7 @@ public class SlotWindow : BaseWindow
         var totalWeight = 0;
         for (int i = 0; i < list.Count; i++)
         {
-            totalWeight += (int) rewardConfig.weight[i];
+            totalWeight += rewardConfig.weight[i];
         }
 
         // The int Range excludes its upper bound, hence +1. The result is 0..total, and a roll of
@@ -386,7 +386,7 @@ public class SlotWindow : BaseWindow
         // sum, so the pick stays within the allowed tiers when weights are non-negative.
         for (int i = 0; i < rewardConfig.weight.Count; i++)
         {
-            curWeight += (int) rewardConfig.weight[i];
+            curWeight += rewardConfig.weight[i];
             if (curWeight >= randomWeight)
             {
                 finalIndex = i;
@@ -479,13 +479,13 @@ public class SlotWindow : BaseWindow
         var to = Vector2.zero;
         if (type == 0)
         {
-            var toto = uis.slotScroll.coinBtn.GetChild("n0").LocalToGlobal(Vector2.zero);
-            to = uis.root.GlobalToLocal(toto);
+            var globalTo = uis.slotScroll.coinBtn.GetChild("n0").LocalToGlobal(Vector2.zero);
+            to = uis.root.GlobalToLocal(globalTo);
         }
         else if (type == 1)
         {
-            var toto = uis.slotScroll.coinBtn.GetChild("n0").LocalToGlobal(Vector2.zero);
-            to = uis.root.GlobalToLocal(toto);
+            var globalTo = uis.slotScroll.coinBtn.GetChild("n0").LocalToGlobal(Vector2.zero);
+            to = uis.root.GlobalToLocal(globalTo);
         }
 
         Fly(goldItem, from, to, time);

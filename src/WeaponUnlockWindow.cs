@@ -108,7 +108,7 @@ public class WeaponUnlockWindow : BaseWindow
         SingletonTemplate<GameData>.Singleton.DataCurWeaponUnlockIndex--;
         if (this.nextWeapon != null)
         {
-            SingletonTemplate<GameData>.Singleton.SetValue(1013, nextWeapon.t_id);
+            SingletonTemplate<GameData>.Singleton.SetValue((int)EVENT.CUR_WEAPON, nextWeapon.t_id);
             SingletonTemplate<GameData>.Singleton.SetUnlockWeapon(nextWeapon.t_id);
             SingletonTemplate<GameData>.Singleton.SetCurWeaponUnlockLevel(nextWeapon.unlockLevel);
         }
@@ -146,13 +146,13 @@ public class WeaponUnlockWindow : BaseWindow
         UIManager.DestroyUIEft(uis.effectGraph);
 
         // In the new flow, hiding also grants the weapon and hands its id to FruitWindow as
-        // message 1.
+        // Msg_Fruit_RewardId.
         if (!DebugTool.Singleton.UseOldUnlockWeapon)
         {
             //发放水果
             SingletonTemplate<GameData>.Singleton.SetUnlockWeapon(nextWeapon.t_id);
             SingletonTemplate<UIManager>.Singleton.OpenWindow(WinResConfig.FruitWindow.comName, UILayer.HUD);
-            SingletonTemplate<UIManager>.Singleton.SendWindowMessage(WinResConfig.FruitWindow.comName, 1, nextWeapon.t_id);
+            SingletonTemplate<UIManager>.Singleton.SendWindowMessage(WinResConfig.FruitWindow.comName, (int)MsgID.Msg_Fruit_RewardId, nextWeapon.t_id);
         }
     }
 
@@ -168,9 +168,9 @@ public class WeaponUnlockWindow : BaseWindow
     public void LoadWeaponModel(string modelName, string anim, string weaponAnim)
     {
         Debug.LogError("LoadWeaponModel : " + modelName);
-        // The previewed character uses the skin id stored under key 1012, default 0. With no
+        // The previewed character uses the skin id stored under CUR_SKIN, default 0. With no
         // matching skin, nothing is shown.
-        t_skinBean skinBean = Data.Containers.GameDataManager.Instance.t_skinContainer.GetBean(SingletonTemplate<GameData>.Singleton.GetValue(1012, 0));
+        t_skinBean skinBean = Data.Containers.GameDataManager.Instance.t_skinContainer.GetBean(SingletonTemplate<GameData>.Singleton.GetValue((int)EVENT.CUR_SKIN, 0));
         if (skinBean == null)
         { return; }
         // Old models are destroyed before new ones are created, so repeated shows do not stack
@@ -217,8 +217,8 @@ public class WeaponUnlockWindow : BaseWindow
         if (role == null)
         { return; }
 
-        Animation a = role.GetComponentInChildren<Animation>();
-        a.playAutomatically = false;
+        Animation animation = role.GetComponentInChildren<Animation>();
+        animation.playAutomatically = false;
         if (!String.IsNullOrEmpty(weaponAnim))
         {
             // The clip name is the base anim plus the weapon suffix, so "idle" + "Gun" plays
@@ -229,12 +229,12 @@ public class WeaponUnlockWindow : BaseWindow
         UIManager.ShowObj(role, uis.effectGraph, 500, true);
 
         playerModel.transform.setLocalRotationY(180);
-        AnimationClip ac = a.GetClip(anim);
+        AnimationClip clip = animation.GetClip(anim);
         // A missing clip is skipped, and the model stays static.
-        if (ac != null)
+        if (clip != null)
         {
-            a.Play(anim);
-            Debug.LogError("clip:" + ac);
+            animation.Play(anim);
+            Debug.LogError("clip:" + clip);
         }
     }
 
