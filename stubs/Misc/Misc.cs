@@ -1,7 +1,7 @@
 // Stand-in for the Vibration plugin (the bare type that src names) and the Unity Logs Viewer's Reporter (logs only, draws nothing).
 using UnityEngine;
 
-/// <summary>src only names the type (Player.2.cs aliases it); no member is called.</summary>
+/// <summary>src only names the type (RoleAnim.cs aliases it); no member is called.</summary>
 public static class Vibration
 {
 }
