@@ -9,7 +9,7 @@ public class BuffList
 
     /// <summary>
     /// The list stores the shared config item itself, so endTime is written on that item and its
-    /// type can appear at most once. Event 427 announces the buff.
+    /// type can appear at most once. EventID.OnAddBuff announces the buff.
     /// </summary>
     public void AddBuff(BuffType type)
     {
@@ -25,14 +25,14 @@ public class BuffList
 
         items.Add(buff);
 
-        SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(427, buff.type);
+        SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(EventID.OnAddBuff, buff.type);
     }
 
     public void DispathAllBuff()
     {
         foreach (BuffItem item in items)
         {
-            SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(427, item.type);
+            SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(EventID.OnAddBuff, item.type);
         }
     }
 
@@ -47,7 +47,7 @@ public class BuffList
                 // The break right after the removal keeps the enumerator from failing on the
                 // changed list.
                 items.Remove(item);
-                SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(428, item.type);
+                SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(EventID.OnRemoveBuff, item.type);
                 break;
             }
         }

@@ -2,7 +2,7 @@ using Data;
 using UnityEngine;
 
 /// <summary>
-/// Hides itself when event 2002 reports all monsters killed in its levelIndex zone.
+/// Hides itself when EventID.KillAllMonster reports all monsters killed in its levelIndex zone.
 /// </summary>
 public class EndDoorMono : MonoBehaviour
 {
@@ -31,12 +31,12 @@ public class EndDoorMono : MonoBehaviour
 
     public void AddListeners()
     {
-        EventDispatcher.Singleton.AddListener(2002, OnKillAllMonster);
+        EventDispatcher.Singleton.AddListener(EventID.KillAllMonster, OnKillAllMonster);
     }
 
     public void RemoveListeners()
     {
-        EventDispatcher.Singleton.RemoveListener(2002, OnKillAllMonster);
+        EventDispatcher.Singleton.RemoveListener(EventID.KillAllMonster, OnKillAllMonster);
     }
 
 

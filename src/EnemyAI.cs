@@ -261,9 +261,9 @@ public class EnemyAI : MonoBehaviour
     void Start()
     {
         radius = GetComponent<CapsuleCollider>().radius;
-        // Event 420 triggers OnGameOver; OnDestroy removes the same pairing, and the two must stay
+        // EventID.GameOver triggers OnGameOver; OnDestroy removes the same pairing, and the two must stay
         // matched.
-        SingletonTemplate<EventDispatcher>.Singleton.AddListener(420, OnGameOver);
+        SingletonTemplate<EventDispatcher>.Singleton.AddListener(EventID.GameOver, OnGameOver);
     }
 
     public void OnGameOver(int evtId, object para)
@@ -463,7 +463,7 @@ public class EnemyAI : MonoBehaviour
     private void OnDestroy()
     {
         LeanTween.cancel(gameObject);
-        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(420, OnGameOver);
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(EventID.GameOver, OnGameOver);
     }
 
     private void OnEnable()

@@ -23,7 +23,7 @@ public class EnemyGenerator : SingletonTemplate<EnemyGenerator>
         dict.Add(1, new List<Enemy>());
         dict.Add(2, new List<Enemy>());
 
-        EventDispatcher.Singleton.AddListener(422, OnPlayerStartMove);
+        EventDispatcher.Singleton.AddListener(EventID.StartMove, OnPlayerStartMove);
 
         // The cap comes from DebugTool, replacing the default 200.
         this.maxEnemyCount = DebugTool.Singleton.maxEnemyCount;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Floor tile that shakes when the player touches it and falls under physics after delayFall. It is
-/// hidden 5 s after the touch, and event 426 restores it.
+/// hidden 5 s after the touch, and EventID.GameContinue restores it.
 /// </summary>
 public class OnceFloorTrigger : MonoBehaviour
 {
@@ -34,7 +34,7 @@ public class OnceFloorTrigger : MonoBehaviour
         body.collisionDetectionMode = CollisionDetectionMode.ContinuousSpeculative;
         // Kinematic until the fall so the tile holds its place.
         body.isKinematic = true;
-        SingletonTemplate<EventDispatcher>.Singleton.AddListener(426, OnGameContinue);
+        SingletonTemplate<EventDispatcher>.Singleton.AddListener(EventID.GameContinue, OnGameContinue);
     }
     public void OnGameContinue(int evtId, object para)
     {
@@ -100,8 +100,8 @@ public class OnceFloorTrigger : MonoBehaviour
     }
     public void OnDestroy()
     {
-        // Removing the listener stops event 426 from reaching a destroyed component.
-        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(426, OnGameContinue);
+        // Removing the listener stops EventID.GameContinue from reaching a destroyed component.
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(EventID.GameContinue, OnGameContinue);
         LeanTween.cancel(gameObject);
     }
 }

@@ -320,7 +320,7 @@ public class PushGameCtr
         isPlayCamera = false;
         state = BattleState.End;
         CameraCtr.Singleton.SetFollow(false);
-        SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(420, null);
+        SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(EventID.GameOver, null);
         // A gold stage counts as passed even on game over.
         if (IsGoldLevel())
             GameBigLevelPass(curLevelId);
