@@ -24,18 +24,18 @@ public class PlayerAddProp : MonoBehaviour {
         gameObject.SetActive(false);
         foreach(var data in dataComp.datas)
         {
-            // For a gold level, the current level id is stored under key 1018 once for each data
+            // For a gold level, the current level id is stored under EventID.DataGreenCoinLevel once for each data
             // entry.
             if (PushGameCtr.Singleton.IsGoldLevel())
             {
-                GameData.Singleton.SetValue(1018, PushGameCtr.Singleton.curLevelId);
+                GameData.Singleton.SetValue(EventID.DataGreenCoinLevel, PushGameCtr.Singleton.curLevelId);
             }
-            // Id 5 adds to gold through AddGold; id 6 adds straight to greenCoin. The sound and
+            // PropType.Gold adds to gold through AddGold; PropType.GreenCoin adds straight to greenCoin. The sound and
             // the fly effect play for every entry, whatever its id.
-            if (data.id==5)
+            if (data.id==(int)PropType.Gold)
             {
                 GameData.Singleton.AddGold(data.value1);
-            }else if (data.id == 6)
+            }else if (data.id == (int)PropType.GreenCoin)
             {
                 GameData.Singleton.greenCoin += data.value1;
             }
