@@ -20,8 +20,8 @@ public class ChangeMatMono : MonoBehaviour
 
         // Removing before adding stops a duplicate subscription if Start runs again on the same
         // component.
-        EventDispatcher.Singleton.RemoveListener((int)EventID.ON_CHANGE_ENVCOLOR, OnChangeEnvColor);
-        EventDispatcher.Singleton.AddListener((int)EventID.ON_CHANGE_ENVCOLOR, OnChangeEnvColor);
+        EventDispatcher.Singleton.RemoveListener(EventID.ON_CHANGE_ENVCOLOR, OnChangeEnvColor);
+        EventDispatcher.Singleton.AddListener(EventID.ON_CHANGE_ENVCOLOR, OnChangeEnvColor);
         SetMat();
     }
 
@@ -65,6 +65,6 @@ public class ChangeMatMono : MonoBehaviour
     /// Unsubscribes so the dispatcher does not call back into a destroyed object.
     /// </summary>
     public void OnDestroy() {
-        EventDispatcher.Singleton.RemoveListener((int)EventID.ON_CHANGE_ENVCOLOR, OnChangeEnvColor);
+        EventDispatcher.Singleton.RemoveListener(EventID.ON_CHANGE_ENVCOLOR, OnChangeEnvColor);
     }
 }

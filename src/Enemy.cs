@@ -192,8 +192,8 @@ public class Enemy : Character
 
         // Removing before adding keeps a pooled enemy from registering the leave-battle listener
         // twice.
-        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener((int)EventID.leaveBattle, OnEnemyAllDestroyToCache);
-        SingletonTemplate<EventDispatcher>.Singleton.AddListener((int)EventID.leaveBattle, OnEnemyAllDestroyToCache);
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(EventID.leaveBattle, OnEnemyAllDestroyToCache);
+        SingletonTemplate<EventDispatcher>.Singleton.AddListener(EventID.leaveBattle, OnEnemyAllDestroyToCache);
         velocitySpeed = agent.speed;
 
 
@@ -564,7 +564,7 @@ public class Enemy : Character
             {
                 SingletonTemplate<GameData>.Singleton.AddEnergy(energy);
             }
-            SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent((int)EventID.enemyDead, levelIndex);
+            SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(EventID.enemyDead, levelIndex);
         }
         state = tempState;
 
@@ -756,7 +756,7 @@ public class Enemy : Character
     {
         StopTimer();
         StopAllCoroutines();
-        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener((int)EventID.leaveBattle, OnEnemyAllDestroyToCache);
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(EventID.leaveBattle, OnEnemyAllDestroyToCache);
     }
 
     /// <summary>

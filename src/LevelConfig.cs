@@ -175,7 +175,7 @@ public class LevelConfig : SingletonTemplate<LevelConfig>
         int randomIndex = level - configList.Count;
         // Rows cycle from the first id past the table. Example: with 20 fixed levels, id 23 gives
         // 3 % 6 - 1 = 2, while id 26 gives -1, which wraps to the last row.
-        randomIndex = (int)(randomIndex % randomLevel.Count) - 1;
+        randomIndex = randomIndex % randomLevel.Count - 1;
         if (randomIndex < 0)
         {
             randomIndex = randomLevel.Count - 1;

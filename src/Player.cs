@@ -1396,7 +1396,7 @@ public class Player : Character
 		if (roleObj != null)
 		{
 			roleObj.SetActive(true);
-			weaponHangPos = hangPos.FindPos((int)toId, roleObj.transform);//换肤时字模型根据皮肤id提供挂点节点
+			weaponHangPos = hangPos.FindPos(toId, roleObj.transform);//换肤时字模型根据皮肤id提供挂点节点
 			Transform roleShield = roleObj.transform.Find("roleShield");
 			if (roleShield != null)
 			{

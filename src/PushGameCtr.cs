@@ -62,7 +62,7 @@ public class PushGameCtr
         SingletonTemplate<AdornManager>.Singleton.Init();
         // The saved stage defaults to 1, and play always resumes at section 0 of that stage.
         curLevelId = SingletonTemplate<GameData>.Singleton.GetValue((int) GameData.KEY.CUR_BIG_LEVEL_INDEX, 1);
-        SingletonTemplate<GameData>.Singleton.SetLevel((int)curLevelId,0);
+        SingletonTemplate<GameData>.Singleton.SetLevel(curLevelId,0);
         RandomEnvColor.GenEvnColorBean(curLevelId);
 
         levels = new Dictionary<int, GameObject>();
@@ -311,7 +311,7 @@ public class PushGameCtr
         player.StopPlay();
         curLevelId = level + 1;
         curLevelIndex = 0;
-        SingletonTemplate<GameData>.Singleton.SetLevel((int) curLevelId,curLevelIndex);
+        SingletonTemplate<GameData>.Singleton.SetLevel(curLevelId,curLevelIndex);
     }
 
     public void GameOver()
@@ -629,7 +629,7 @@ public class PushGameCtr
         Debug.LogError("通关小关："+(curLevelIndex-1));
         SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent((int) MainGameEvent.SMALL_LEVEL_PASS_PARA2,
             curLevelIndex);
-        SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent((int) EnemyGenerator.DESTROY_ROBOT,
+        SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(EnemyGenerator.DESTROY_ROBOT,
             curLevelIndex);
     }
 

@@ -239,7 +239,7 @@ public class TrapTrigger : MonoBehaviour
         var dataCom = other.GetComponent<DataComponent>();
         if (dataCom != null)
         {
-            int id = dataCom.GetIntData((int)DataKey.id);
+            int id = dataCom.GetIntData(DataKey.id);
             if (id == triggerId || triggerList.Contains(id))
             {
                 // Closing ignores the cooldown; only reopening waits for curTime to run out.

@@ -545,7 +545,7 @@ public class Weapon : MonoBehaviour {
             // example, 5 gives a width of 0.1, 50 gives 0.5 and 150 gives 1. The floored value is
             // also what the flow shader below receives.
             energy = Mathf.Max(10, energy);
-            float size = Mathf.Min((float)energy / 100, 1);
+            float size = Mathf.Min(energy / 100, 1);
             energyObj.transform.localScale = new Vector3(size, 1, 1);
         }
         if (weaponRender != null) {
