@@ -149,9 +149,9 @@ public class RescueFollowTarget : MonoBehaviour
     {
         Vector3 pos = transform.position;
         angle += Time.deltaTime * smoothY;
-        // 0.017453292 converts degrees to radians. The bob is maxY × sin(angle), so with the
+        // Mathf.Deg2Rad converts degrees to radians. The bob is maxY × sin(angle), so with the
         // defaults it is ±0.1 units, with a period of 360/250 ≈ 1.44 seconds.
-        float yy = Mathf.Sin(0.017453292f * angle) * maxY;
+        float yy = Mathf.Sin(Mathf.Deg2Rad * angle) * maxY;
         pos.y = randomCenter.y+yy;
         transform.position = pos;
     }
@@ -159,7 +159,7 @@ public class RescueFollowTarget : MonoBehaviour
     public void ChangePos()
     {
         // 随机开启抖动
-        randomPos = randomCenter + (Random.onUnitSphere * 1f);
+        randomPos = randomCenter + Random.onUnitSphere;
         // A random pause of up to 0.5 seconds before moving toward the new point, which lies
         // exactly 1 unit from the centre.
         waitTime = Random.Range(0, 0.5f);
