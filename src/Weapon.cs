@@ -144,7 +144,7 @@ public class Weapon : MonoBehaviour {
         }
         bullets.Clear();
         if (skillTimer != -1) {
-            Player.Singleton.SetDragMoveAnim(1, true);
+            Player.Singleton.SetDragMoveAnim((int)RoleSpineAnim.walk, true);
             weaponObj.gameObject.SetActive(true);
         }
         LeanTween.cancel(skillTimer);
@@ -371,7 +371,7 @@ public class Weapon : MonoBehaviour {
     public void UseSkill_ThreeWeaponRotateFollow(Bullet bullet, int configSkillId, int triggerSkillId, bool isRotate) {
         GameObject emptyObj = ResHelper.CreateModel("Bullet/EmptyObj", Player.Singleton.transform.position + Vector3.up * 2.5f, null, false);
         emptyObj.GetOrAddComponent<FollowTarget>().SetTarget(Player.Singleton.transform, Vector3.zero);
-        Player.Singleton.SetDragMoveAnim(2, true);
+        Player.Singleton.SetDragMoveAnim((int)RoleSpineAnim.useSkill, true);
         weaponObj.gameObject.SetActive(false);
         LeanTween.cancel(skillTimer);
         bulletList.Add(emptyObj);
@@ -384,7 +384,7 @@ public class Weapon : MonoBehaviour {
             }
             bulletList.Remove(emptyObj);
             ResHelper.DestroyGameObjectNoRef(emptyObj, true);
-            Player.Singleton.SetDragMoveAnim(1, true);
+            Player.Singleton.SetDragMoveAnim((int)RoleSpineAnim.walk, true);
             weaponObj.gameObject.SetActive(true);
             skillTimer = -1;
         }).uniqueId;
@@ -466,15 +466,15 @@ public class Weapon : MonoBehaviour {
     }
 
     /// <summary>
-    /// Keeps an orbiting bullet alive by switching the player into drag-move animation 2, then
-    /// restores animation 1 and turns the collider off when the timer ends. Only one skillTimer is
+    /// Keeps an orbiting bullet alive by switching the player into drag-move animation useSkill, then
+    /// restores walk and turns the collider off when the timer ends. Only one skillTimer is
     /// tracked, so starting this cancels any earlier skill timer.
     /// </summary>
     public void UseRotate(Bullet b, int configSkillId, int triggerSkillId, float time) {
         Bullet bullet = b;
         bullet.InitInfo(configSkillId, triggerSkillId, null, 1);
         Player player = Player.Singleton;
-        player.SetDragMoveAnim(2, true);
+        player.SetDragMoveAnim((int)RoleSpineAnim.useSkill, true);
         float length = Player.Singleton.GetRoleAnimLength("skill");
         LeanTween.cancel(skillTimer);
         // Rounds the skill duration down to a whole number of "skill" animation loops, then ends
@@ -484,7 +484,7 @@ public class Weapon : MonoBehaviour {
             if (bullet != null) {
                 bullet.EnableCollider(false);
             }
-            player.SetDragMoveAnim(1, true);
+            player.SetDragMoveAnim((int)RoleSpineAnim.walk, true);
             skillTimer = -1;
         }).setEase(LeanTweenType.linear).uniqueId;
     }
