@@ -1026,7 +1026,7 @@ public class Player : Character
 
 	public void HandleSuperArmor(DataComponent data)
 	{
-		int id = data.GetIntData(1);
+		int id = data.GetIntData(DataKey.id);
 
 		if (id == (int)Data.Enums.TSkillId.SUPERARMOR)
 		{
