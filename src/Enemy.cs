@@ -388,7 +388,6 @@ public class Enemy : Character
             return;
         }
         this.agent.enabled = true;
-        float time = Mathf.Max(this.body.velocity.magnitude, this.agent.velocity.magnitude);
         // The height is recorded two frames after the agent is enabled, so the agent has placed
         // the body on the mesh first. It is only taken while birthPosY is still at the unrecorded
         // value 10.
@@ -449,7 +448,7 @@ public class Enemy : Character
         vel.y = 0;
 
         float speed = Mathf.Max(vel.magnitude, this.agent.velocity.magnitude);
-        var activenum = GetCurEnmeyDownCount();
+        var downCount = GetCurEnmeyDownCount();
         //小于等于0.001，与眩晕有关系
         if (speed <= stopSpeed && vel.y >= 0 && body.IsSleeping())
         {
@@ -460,7 +459,7 @@ public class Enemy : Character
             {
                 isDownExit = true;
             }
-            if (activenum <= 0 && downCd <= 0 && isDownExit)
+            if (downCount <= 0 && downCd <= 0 && isDownExit)
             {
                 //将驱动怪物的移动
                 //移动后需要播放一个动作
@@ -550,14 +549,14 @@ public class Enemy : Character
     /// Dead is final: no later state is applied. The energy reward and enemyDead event fire only on
     /// the first switch into dead, and energy is only granted while the battle runs.
     /// </summary>
-    public void SetState(EnemyState tempState)
+    public void SetState(EnemyState newState)
     {
         if (state == EnemyState.dead)
         {
             return;
         }
         // Comparing with state before assigning it is what keeps the reward from being paid twice.
-        if (tempState != state && tempState == EnemyState.dead)
+        if (newState != state && newState == EnemyState.dead)
         {
 
             if (PushGameCtr.Singleton.state == BattleState.Running)
@@ -566,9 +565,9 @@ public class Enemy : Character
             }
             SingletonTemplate<EventDispatcher>.Singleton.DispatchEvent(EventID.enemyDead, levelIndex);
         }
-        state = tempState;
+        state = newState;
 
-        switch (tempState)
+        switch (newState)
         {
             case EnemyState.invalid:
                 DisableAgent();
@@ -989,10 +988,10 @@ public class Enemy : Character
 
         curCD = 0;
         if (Player.Singleton.weaponPoint == null) return;
-        Transform player = Player.Singleton.weaponPoint.transform;
+        Transform weaponPoint = Player.Singleton.weaponPoint.transform;
 
-        if (player == null) return;
-        if (IsInAttackRange(player))
+        if (weaponPoint == null) return;
+        if (IsInAttackRange(weaponPoint))
         {
             if (!isAttacked)
             {
@@ -1015,8 +1014,8 @@ public class Enemy : Character
         // rejected by that test.
         var center = other.InverseTransformDirection(transform.position - other.position);
         if (center.magnitude > 1.5f) return false;
-        float angle = Vector3.Dot(center, other.InverseTransformDirection(other.forward));
-        if (angle < 0) return false;
+        float forwardDot = Vector3.Dot(center, other.InverseTransformDirection(other.forward));
+        if (forwardDot < 0) return false;
         if (center.magnitude < 0.5f) return true;
         float offsetAngle = Mathf.Atan2(center.x, center.z);
         if (offsetAngle > 1) return false;
@@ -1240,11 +1239,11 @@ public class Enemy : Character
             {
                 if (rate > 10)
                 {
-                    // dis always ends up as ±wallAngle with the sign of angle. For angle 70 and
+                    // edgeAngle always ends up as ±wallAngle with the sign of angle. For angle 70 and
                     // wallAngle 40: 70 - 1*(70-40) = 40, so the rotation is a random value in [32,
                     // 42].
-                    var dis = angle - Mathf.Sign(angle) * (Mathf.Abs(angle) - wallAngle);
-                    from = Quaternion.AngleAxis(-UnityEngine.Random.Range(dis - 8, dis + 2), Vector3.up) * from;
+                    var edgeAngle = angle - Mathf.Sign(angle) * (Mathf.Abs(angle) - wallAngle);
+                    from = Quaternion.AngleAxis(-UnityEngine.Random.Range(edgeAngle - 8, edgeAngle + 2), Vector3.up) * from;
                     dir = Player.Singleton.transform.TransformDirection(from);
                 }
             }
@@ -1324,8 +1323,8 @@ public class Enemy : Character
                     {
                         if (rate > 10)
                         {
-                            var dis = angle - Mathf.Sign(angle) * (Mathf.Abs(angle) - wallAngle);
-                            from = Quaternion.AngleAxis(-UnityEngine.Random.Range(dis - 8, dis + 2), Vector3.up) * from;
+                            var edgeAngle = angle - Mathf.Sign(angle) * (Mathf.Abs(angle) - wallAngle);
+                            from = Quaternion.AngleAxis(-UnityEngine.Random.Range(edgeAngle - 8, edgeAngle + 2), Vector3.up) * from;
                             dir = Player.Singleton.transform.TransformDirection(from);
                         }
                     }
