@@ -102,11 +102,10 @@ public class EnemyAI : MonoBehaviour
                 {
                     pos = Player.Singleton.safeAreatarget.position;
                 }
-                Vector3 temp = (pos - transform.position);
-                float tempMag = temp.magnitude;
+                float distance = (pos - transform.position).magnitude;
                 // Beyond lostTargetDistance (12) the enemy drops the chase and goes back to the
                 // start state, which stops and clears the agent path.
-                if (tempMag > lostTargetDistance)
+                if (distance > lostTargetDistance)
                 {
                     SetStateToCheck();
                     return;
@@ -117,7 +116,7 @@ public class EnemyAI : MonoBehaviour
                 {
                     // The first test already covers the second: any distance over 0.1 resumes
                     // movement and clears the safe pause.
-                    if (tempMag > 0.1f || tempMag > 2f)
+                    if (distance > 0.1f || distance > 2f)
                     {
                         isAgentPause = false;
                         unit.agent.isStopped = false;
@@ -147,7 +146,7 @@ public class EnemyAI : MonoBehaviour
                 }
                 // Stops the agent only when both the rigidbody and the agent are nearly still, the
                 // enemy is within 0.1 of the point and the safe pause is set.
-                if (Mathf.Max(unit.body.velocity.magnitude, unit.agent.velocity.magnitude) <=0.1f && tempMag <= 0.1f && isInSafeArea && isSafePause &&unit.agent.remainingDistance <= 1.5f)
+                if (Mathf.Max(unit.body.velocity.magnitude, unit.agent.velocity.magnitude) <=0.1f && distance <= 0.1f && isInSafeArea && isSafePause &&unit.agent.remainingDistance <= 1.5f)
                 {
                     unit.agent.isStopped = true;
                 }
@@ -340,8 +339,8 @@ public class EnemyAI : MonoBehaviour
         curAiTime += Time.fixedDeltaTime;
 
         // On a bridge the AI decides every physics step; elsewhere once per aiInterval (0.3 s).
-        float tempTime = unit.isOnBridge ? 0 : aiInterval;
-        if (curAiTime < tempTime)
+        float interval = unit.isOnBridge ? 0 : aiInterval;
+        if (curAiTime < interval)
         {
             return;
         }
@@ -429,8 +428,8 @@ public class EnemyAI : MonoBehaviour
 
     public void LookAtTarget(Vector3 point)
     {
-        Vector3 dis = new Vector3(point.x, transform.position.y, point.z);
-        transform.LookAt(dis);
+        Vector3 lookPoint = new Vector3(point.x, transform.position.y, point.z);
+        transform.LookAt(lookPoint);
     }
 
     public void MoveToTarget()
