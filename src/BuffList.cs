@@ -109,12 +109,12 @@ public class BuffList
         {
             totalWeight += item.weight;
         }
-        int baseTemp = 0;
-        int tempWeight = UnityEngine.Random.Range(0, totalWeight + 1);
+        int weightSum = 0;
+        int roll = UnityEngine.Random.Range(0, totalWeight + 1);
         foreach(var item in buffList)
         {
-            baseTemp += item.weight;
-            if (baseTemp >= tempWeight)
+            weightSum += item.weight;
+            if (weightSum >= roll)
             {
                 return item;
             }

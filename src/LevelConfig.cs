@@ -346,8 +346,8 @@ public class LevelConfig : SingletonTemplate<LevelConfig>
                 ZoneBean item = zoneList[i];
                 if (item.hard == hard)
                 {
-                    var temp = GameDataManager.Instance.t_zoneContainer.GetBean(item.id);
-                    item.LoadWithConfig(temp);
+                    var bean = GameDataManager.Instance.t_zoneContainer.GetBean(item.id);
+                    item.LoadWithConfig(bean);
                 }
             }
 
