@@ -26,8 +26,8 @@ public class DeadTrigger : MonoBehaviour
             {
                 //extra check, sometimes the enemy is moved by object.
                 var inGround = CheckInGroundStatus(target.transform);
-                var haveGroup = target.IsHaveGround();
-                if (!haveGroup && !inGround)
+                var haveGround = target.IsHaveGround();
+                if (!haveGround && !inGround)
                 {
                     target.HandleDeadState();
                     target.DelayHandleDeadUI(2);
@@ -36,7 +36,7 @@ public class DeadTrigger : MonoBehaviour
                 {
                     // Still above ground by the ray but with no tracked contact, so the enemy
                     // drops instead of dying.
-                    if (!haveGroup)
+                    if (!haveGround)
                     {
                         target.FallDown();
                     }

@@ -206,11 +206,10 @@ public class EnemyGenerator : SingletonTemplate<EnemyGenerator>
         // from below.
         if (isBirthAnim)
         {
-            var targetTran = node;
-            var targetVec = targetTran.position;
-            targetTran.position -= Vector3.up;
+            var targetVec = node.position;
+            node.position -= Vector3.up;
 
-            LeanTween.move(targetTran.gameObject, targetVec, 1);
+            LeanTween.move(node.gameObject, targetVec, 1);
         }
 
     }

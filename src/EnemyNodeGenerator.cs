@@ -50,7 +50,7 @@ public class EnemyNodeGenerator : MonoBehaviour
         {
             var group = enemyGroupList[i];
             //说明组未静态怪组
-            var tempbool = !group.parent.name.StartsWith(staticEnemy);
+            var isBirthAnim = !group.parent.name.StartsWith(staticEnemy);
 
             if (group.gameObject.activeSelf)
             {
@@ -61,7 +61,7 @@ public class EnemyNodeGenerator : MonoBehaviour
                     if (node.gameObject.activeSelf && node.childCount <= 0)
                     {
                         nodeList.Add(node);
-                        nodeDict[node] = tempbool;
+                        nodeDict[node] = isBirthAnim;
                     }
                 }
             }
