@@ -190,8 +190,7 @@ public class Character : MonoBehaviour
         if (move.magnitude > 1f)
             move.Normalize();
 
-        Quaternion angle = Quaternion.Euler(move);
-        angle = Quaternion.LookRotation(move, Vector3.up);
+        Quaternion rotation = Quaternion.LookRotation(move, Vector3.up);
         move = transform.InverseTransformDirection(move);
         float turnAmount = Mathf.Atan2(move.x, move.z);
 
@@ -217,7 +216,7 @@ public class Character : MonoBehaviour
         // Raised to the 7th power, a 90° turn gives 0.0078, about 5.35 per second; small turns
         // approach 50, so near-straight headings snap and large ones turn slowly.
         float rateTurn = Mathf.Lerp(rateMin, rateMax, Mathf.Pow(turnRate, accelerate));
-        transform.rotation = Quaternion.Slerp(transform.rotation, angle, Time.fixedDeltaTime * rateTurn);
+        transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.fixedDeltaTime * rateTurn);
         
     }
 
