@@ -184,11 +184,11 @@ public class Player : Character
 			return;
 		}
 		anim = roleObj.GetComponent<Animation>();
-		foreach (AnimationState descendant in anim)
+		foreach (AnimationState animState in anim)
 		{
-			if (descendant.name.Contains("walk" + weapon.weaponConfig.anim))
+			if (animState.name.Contains("walk" + weapon.weaponConfig.anim))
 			{
-				moveState = descendant;
+				moveState = animState;
 			}
 		}
 	}
@@ -1110,9 +1110,9 @@ public class Player : Character
 	public void PlayWinAnim()
 	{
 		weapon.Hide();
-		var v = -CameraCtr.Singleton.transform.forward;
-		v.y = 0;
-		transform.forward = v;
+		var facing = -CameraCtr.Singleton.transform.forward;
+		facing.y = 0;
+		transform.forward = facing;
 		t_motionBean motionBean = GameDataManager.Instance.t_motionContainer.GetBean(GameData.Singleton.GetValue((int)Data.Enums.FuncType.MOTION_ID));
 		if (motionBean != null)
 		{
@@ -1149,9 +1149,9 @@ public class Player : Character
 		// about the back axis.
 		float currDegreen = rescueFollowDegreen * row * (index % 2 == 1 ? 1 : -1);
 		Debug.LogError("agnel:" + currDegreen);
-		Quaternion eulerAngles = Quaternion.AngleAxis(currDegreen, Vector3.up);//移动到目的点
+		Quaternion turn = Quaternion.AngleAxis(currDegreen, Vector3.up);//移动到目的点
 
-		Vector3 currPos = eulerAngles * originPos;
+		Vector3 currPos = turn * originPos;
 		return currPos;
 	}
 
