@@ -812,11 +812,11 @@ public class PushGameCtr
     public int GetCurZoneId(int levelIndex)
     {
         var zoneName = GetCurZoneName(levelIndex);
-        foreach (var t in GameDataManager.Instance.t_zoneContainer.getList())
+        foreach (var zone in GameDataManager.Instance.t_zoneContainer.getList())
         {
-            if (t.name == zoneName)
+            if (zone.name == zoneName)
             {
-                return t.t_id;
+                return zone.t_id;
             }
         }
 

@@ -49,8 +49,8 @@ public class RandomEnvColor
         var envColors = GameDataManager.Instance.t_envColorContainer.getList();
         // The upper bound of the int overload is exclusive, so the index is always valid unless
         // the list is empty.
-        var random = Random.Range(0, envColors.Count);
-        return envColors[random];
+        var index = Random.Range(0, envColors.Count);
+        return envColors[index];
     }
 
 
