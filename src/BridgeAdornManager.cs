@@ -5,7 +5,7 @@ using DG.Tweening;
 
 public class BridgeAdornManager : MonoBehaviour
 {
-    GameObject obj;
+    GameObject adorn;
     // Start is called before the first frame update
     public void Start()
     {
@@ -18,15 +18,15 @@ public class BridgeAdornManager : MonoBehaviour
     /// </summary>
     public void OnEnable()
     {
-        if (obj != null)
+        if (adorn != null)
         {
-            ResHelper.DestroyGameObject(ref obj, true);
+            ResHelper.DestroyGameObject(ref adorn, true);
         }
         var level = PushGameCtr.Singleton.curLevelId;
         Data.Beans.t_levelBean bean = GetLevelBean(level);
         if (bean != null)
         {
-            obj = ResHelper.CreateModel("Adorn/" + bean.bridgeAdornModel, Vector3.zero, transform, true);
+            adorn = ResHelper.CreateModel("Adorn/" + bean.bridgeAdornModel, Vector3.zero, transform, true);
         }
     }
 

@@ -151,8 +151,8 @@ public class RescueFollowTarget : MonoBehaviour
         angle += Time.deltaTime * smoothY;
         // Mathf.Deg2Rad converts degrees to radians. The bob is maxY × sin(angle), so with the
         // defaults it is ±0.1 units, with a period of 360/250 ≈ 1.44 seconds.
-        float yy = Mathf.Sin(Mathf.Deg2Rad * angle) * maxY;
-        pos.y = randomCenter.y+yy;
+        float bob = Mathf.Sin(Mathf.Deg2Rad * angle) * maxY;
+        pos.y = randomCenter.y+bob;
         transform.position = pos;
     }
     
