@@ -178,20 +178,20 @@ public class EnemyAI : MonoBehaviour
         {
             return;
         }
-        Vector3 tempDir = target.position - transform.position;
-        tempDir.y = 0;
+        Vector3 toTarget = target.position - transform.position;
+        toTarget.y = 0;
         // Move-back enemies within 2.5 units, standing on the side opposite target.forward, go
         // around the weapon. If the capsule from enemy to target touches the weapon layer, they
         // head for the nearer back node.
         if (unit.isAIMoveBack)
         {
-            if (tempDir.magnitude > 2.5f)
+            if (toTarget.magnitude > 2.5f)
             {
                 SetDes(target.position);
             }
             else
             {
-                if (Vector3.Dot(target.forward, tempDir) < 0)
+                if (Vector3.Dot(target.forward, toTarget) < 0)
                 {
                     bool isHit = Physics.CheckCapsule(transform.position, target.position, unit.bodyRadius + 0.1f, weaponMask, QueryTriggerInteraction.Ignore);
                     if (isHit)
@@ -219,7 +219,7 @@ public class EnemyAI : MonoBehaviour
         else
         {
             // The 0.1 threshold avoids re-pathing when the enemy is already on the target.
-            if (tempDir.magnitude > 0.1f)
+            if (toTarget.magnitude > 0.1f)
             {
                 SetDes(target.position);
             }
@@ -230,11 +230,11 @@ public class EnemyAI : MonoBehaviour
     {
         if (target != null)
         {
-            Vector3 tempDir = target.position - transform.position;
-            tempDir.y = 0;
-            if (tempDir.magnitude > 0.2f)
+            Vector3 toTarget = target.position - transform.position;
+            toTarget.y = 0;
+            if (toTarget.magnitude > 0.2f)
             {
-                unit.MoveByVelocitySpeed(tempDir, unit.velocitySpeed);
+                unit.MoveByVelocitySpeed(toTarget, unit.velocitySpeed);
             }
         }
     }
@@ -245,11 +245,11 @@ public class EnemyAI : MonoBehaviour
     /// </summary>
     public void UpdateMoveBack()
     {
-        Vector3 tempDir = birthplace - transform.position; 
-        tempDir.y = 0;
-        if (tempDir.magnitude > 0.1f)
+        Vector3 toBirthplace = birthplace - transform.position; 
+        toBirthplace.y = 0;
+        if (toBirthplace.magnitude > 0.1f)
         {
-            unit.Move(tempDir, Time.deltaTime);
+            unit.Move(toBirthplace, Time.deltaTime);
         }
         else if (true)
         {
