@@ -415,16 +415,16 @@ public class Weapon : MonoBehaviour {
     /// </summary>
     public void UseSkill_WeaponFlyOut(Bullet b, int configSkillId, int triggerSkillId, int count, bool isRotate = false) {
         for (int i = 0; i < count; i++) {
-            Bullet tempBullet = i > 0 ? attackBullet.HandleSkill(configSkillId, triggerSkillId) : b;
+            Bullet bullet = i > 0 ? attackBullet.HandleSkill(configSkillId, triggerSkillId) : b;
             Vector3 dir = Quaternion.AngleAxis((float)i / count * 360f, Vector3.up) * Player.Singleton.transform.forward;
-            tempBullet.transform.position = Player.Singleton.transform.position + Vector3.up;
-            tempBullet.transform.forward = dir;
-            LeanTween.cancel(tempBullet.gameObject);
-            LeanTweenExtension.LeanMove(tempBullet.gameObject, tempBullet.transform.position + dir * tempBullet.bulletMoveDis, tempBullet.goOutTime).setEase(LeanTweenType.linear).setOnComplete(() => {
-                tempBullet.EnableCollider(false);
-                tempBullet.gameObject.SetActive(false);
-                tempBullet.ResetOriginParent();
-                tempBullet.TryDestroySelf();
+            bullet.transform.position = Player.Singleton.transform.position + Vector3.up;
+            bullet.transform.forward = dir;
+            LeanTween.cancel(bullet.gameObject);
+            LeanTweenExtension.LeanMove(bullet.gameObject, bullet.transform.position + dir * bullet.bulletMoveDis, bullet.goOutTime).setEase(LeanTweenType.linear).setOnComplete(() => {
+                bullet.EnableCollider(false);
+                bullet.gameObject.SetActive(false);
+                bullet.ResetOriginParent();
+                bullet.TryDestroySelf();
             });
         }
     }
