@@ -223,7 +223,7 @@ public class LevelConfig : SingletonTemplate<LevelConfig>
         string[] goldList = GetGreenCoinBean().text.Split(',');
         int less = randomIndex % goldList.Length;
         LevelBean result = new LevelBean();
-        result.type = 2;
+        result.type = (int)LevelType.GOLD;
         result.t_id = level;
         result.name = "";
         result.small1 = goldList[less];
