@@ -910,8 +910,8 @@ public class Player : Character
 					// angle GetRescuePos produced.
 					pos.z = -Mathf.Abs(pos.z);
 					pos.y = 0;
-					RescueFollowTarget move = rescueObj.GetOrAddComponent<RescueFollowTarget>();
-					move.SetTarget(rescueNode, pos);
+					RescueFollowTarget follow = rescueObj.GetOrAddComponent<RescueFollowTarget>();
+					follow.SetTarget(rescueNode, pos);
 					rescueList.Add(rescueObj.transform);
 					CameraCtr.Singleton.MoveDown(0);	
 				}
