@@ -36,8 +36,8 @@ public class TestRay:MonoBehaviour
         Debug.DrawRay(form, -Vector3.up, Color.cyan);
         Debug.DrawLine(transform.position, pos, Color.red);
         // Only layer 12 counts as ground; the probe ray is 0.1 long and starts one unit ahead.
-        LayerMask maskNum = 1 << 12;
-        if (Physics.Raycast(form, -Vector3.up, out RaycastHit hit, 0.1f, maskNum))
+        LayerMask groundMask = 1 << 12;
+        if (Physics.Raycast(form, -Vector3.up, out RaycastHit hit, 0.1f, groundMask))
         {
             // time limits logging to about once a second.
             if (time >= 1)
@@ -72,13 +72,13 @@ public class TestRay:MonoBehaviour
     {
         var form = transform.position + transform.forward;
         var to = form - transform.position;
-        LayerMask maskNum = 1 << 12;
+        LayerMask groundMask = 1 << 12;
         bool isHit = false;
         // Probes up to 20 directions, turning 10 degrees around up each time: 200 degrees, all to
         // one side.
         for (int i = 0; i < 20; i++)
         {
-            if (Physics.Raycast(form, -Vector3.up, out RaycastHit hit, 0.1f, maskNum))
+            if (Physics.Raycast(form, -Vector3.up, out RaycastHit hit, 0.1f, groundMask))
             {
                 if (time >= 1)
                 {
