@@ -102,11 +102,10 @@ public class EnemyAI : MonoBehaviour
                 {
                     pos = Player.Singleton.safeAreatarget.position;
                 }
-                Vector3 temp = (pos - transform.position);
-                float tempMag = temp.magnitude;
+                float distance = (pos - transform.position).magnitude;
                 // Beyond lostTargetDistance (12) the enemy drops the chase and goes back to the
                 // start state, which stops and clears the agent path.
-                if (tempMag > lostTargetDistance)
+                if (distance > lostTargetDistance)
                 {
                     SetStateToCheck();
                     return;
@@ -117,7 +116,7 @@ public class EnemyAI : MonoBehaviour
                 {
                     // The first test already covers the second: any distance over 0.1 resumes
                     // movement and clears the safe pause.
-                    if (tempMag > 0.1f || tempMag > 2f)
+                    if (distance > 0.1f || distance > 2f)
                     {
                         isAgentPause = false;
                         unit.agent.isStopped = false;
@@ -147,7 +146,7 @@ public class EnemyAI : MonoBehaviour
                 }
                 // Stops the agent only when both the rigidbody and the agent are nearly still, the
                 // enemy is within 0.1 of the point and the safe pause is set.
-                if (Mathf.Max(unit.body.velocity.magnitude, unit.agent.velocity.magnitude) <=0.1f && tempMag <= 0.1f && isInSafeArea && isSafePause &&unit.agent.remainingDistance <= 1.5f)
+                if (Mathf.Max(unit.body.velocity.magnitude, unit.agent.velocity.magnitude) <=0.1f && distance <= 0.1f && isInSafeArea && isSafePause &&unit.agent.remainingDistance <= 1.5f)
                 {
                     unit.agent.isStopped = true;
                 }
@@ -179,20 +178,20 @@ public class EnemyAI : MonoBehaviour
         {
             return;
         }
-        Vector3 tempDir = target.position - transform.position;
-        tempDir.y = 0;
+        Vector3 toTarget = target.position - transform.position;
+        toTarget.y = 0;
         // Move-back enemies within 2.5 units, standing on the side opposite target.forward, go
         // around the weapon. If the capsule from enemy to target touches the weapon layer, they
         // head for the nearer back node.
         if (unit.isAIMoveBack)
         {
-            if (tempDir.magnitude > 2.5f)
+            if (toTarget.magnitude > 2.5f)
             {
                 SetDes(target.position);
             }
             else
             {
-                if (Vector3.Dot(target.forward, tempDir) < 0)
+                if (Vector3.Dot(target.forward, toTarget) < 0)
                 {
                     bool isHit = Physics.CheckCapsule(transform.position, target.position, unit.bodyRadius + 0.1f, weaponMask, QueryTriggerInteraction.Ignore);
                     if (isHit)
@@ -220,7 +219,7 @@ public class EnemyAI : MonoBehaviour
         else
         {
             // The 0.1 threshold avoids re-pathing when the enemy is already on the target.
-            if (tempDir.magnitude > 0.1f)
+            if (toTarget.magnitude > 0.1f)
             {
                 SetDes(target.position);
             }
@@ -231,11 +230,11 @@ public class EnemyAI : MonoBehaviour
     {
         if (target != null)
         {
-            Vector3 tempDir = target.position - transform.position;
-            tempDir.y = 0;
-            if (tempDir.magnitude > 0.2f)
+            Vector3 toTarget = target.position - transform.position;
+            toTarget.y = 0;
+            if (toTarget.magnitude > 0.2f)
             {
-                unit.MoveByVelocitySpeed(tempDir, unit.velocitySpeed);
+                unit.MoveByVelocitySpeed(toTarget, unit.velocitySpeed);
             }
         }
     }
@@ -246,11 +245,11 @@ public class EnemyAI : MonoBehaviour
     /// </summary>
     public void UpdateMoveBack()
     {
-        Vector3 tempDir = birthplace - transform.position; 
-        tempDir.y = 0;
-        if (tempDir.magnitude > 0.1f)
+        Vector3 toBirthplace = birthplace - transform.position; 
+        toBirthplace.y = 0;
+        if (toBirthplace.magnitude > 0.1f)
         {
-            unit.Move(tempDir, Time.deltaTime);
+            unit.Move(toBirthplace, Time.deltaTime);
         }
         else if (true)
         {
@@ -261,9 +260,9 @@ public class EnemyAI : MonoBehaviour
     void Start()
     {
         radius = GetComponent<CapsuleCollider>().radius;
-        // Event 420 triggers OnGameOver; OnDestroy removes the same pairing, and the two must stay
+        // EventID.GameOver triggers OnGameOver; OnDestroy removes the same pairing, and the two must stay
         // matched.
-        SingletonTemplate<EventDispatcher>.Singleton.AddListener(420, OnGameOver);
+        SingletonTemplate<EventDispatcher>.Singleton.AddListener(EventID.GameOver, OnGameOver);
     }
 
     public void OnGameOver(int evtId, object para)
@@ -340,8 +339,8 @@ public class EnemyAI : MonoBehaviour
         curAiTime += Time.fixedDeltaTime;
 
         // On a bridge the AI decides every physics step; elsewhere once per aiInterval (0.3 s).
-        float tempTime = unit.isOnBridge ? 0 : aiInterval;
-        if (curAiTime < tempTime)
+        float interval = unit.isOnBridge ? 0 : aiInterval;
+        if (curAiTime < interval)
         {
             return;
         }
@@ -429,8 +428,8 @@ public class EnemyAI : MonoBehaviour
 
     public void LookAtTarget(Vector3 point)
     {
-        Vector3 dis = new Vector3(point.x, transform.position.y, point.z);
-        transform.LookAt(dis);
+        Vector3 lookPoint = new Vector3(point.x, transform.position.y, point.z);
+        transform.LookAt(lookPoint);
     }
 
     public void MoveToTarget()
@@ -463,7 +462,7 @@ public class EnemyAI : MonoBehaviour
     private void OnDestroy()
     {
         LeanTween.cancel(gameObject);
-        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(420, OnGameOver);
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(EventID.GameOver, OnGameOver);
     }
 
     private void OnEnable()

@@ -23,7 +23,7 @@ public class EnemyGenerator : SingletonTemplate<EnemyGenerator>
         dict.Add(1, new List<Enemy>());
         dict.Add(2, new List<Enemy>());
 
-        EventDispatcher.Singleton.AddListener(422, OnPlayerStartMove);
+        EventDispatcher.Singleton.AddListener(EventID.StartMove, OnPlayerStartMove);
 
         // The cap comes from DebugTool, replacing the default 200.
         this.maxEnemyCount = DebugTool.Singleton.maxEnemyCount;
@@ -206,11 +206,10 @@ public class EnemyGenerator : SingletonTemplate<EnemyGenerator>
         // from below.
         if (isBirthAnim)
         {
-            var targetTran = node;
-            var targetVec = targetTran.position;
-            targetTran.position -= Vector3.up;
+            var targetVec = node.position;
+            node.position -= Vector3.up;
 
-            LeanTween.move(targetTran.gameObject, targetVec, 1);
+            LeanTween.move(node.gameObject, targetVec, 1);
         }
 
     }

@@ -175,7 +175,7 @@ public class LevelConfig : SingletonTemplate<LevelConfig>
         int randomIndex = level - configList.Count;
         // Rows cycle from the first id past the table. Example: with 20 fixed levels, id 23 gives
         // 3 % 6 - 1 = 2, while id 26 gives -1, which wraps to the last row.
-        randomIndex = (int)(randomIndex % randomLevel.Count) - 1;
+        randomIndex = randomIndex % randomLevel.Count - 1;
         if (randomIndex < 0)
         {
             randomIndex = randomLevel.Count - 1;
@@ -223,7 +223,7 @@ public class LevelConfig : SingletonTemplate<LevelConfig>
         string[] goldList = GetGreenCoinBean().text.Split(',');
         int less = randomIndex % goldList.Length;
         LevelBean result = new LevelBean();
-        result.type = 2;
+        result.type = (int)LevelType.GOLD;
         result.t_id = level;
         result.name = "";
         result.small1 = goldList[less];
@@ -346,8 +346,8 @@ public class LevelConfig : SingletonTemplate<LevelConfig>
                 ZoneBean item = zoneList[i];
                 if (item.hard == hard)
                 {
-                    var temp = GameDataManager.Instance.t_zoneContainer.GetBean(item.id);
-                    item.LoadWithConfig(temp);
+                    var bean = GameDataManager.Instance.t_zoneContainer.GetBean(item.id);
+                    item.LoadWithConfig(bean);
                 }
             }
 
