@@ -21,7 +21,7 @@ public class DataTests
     public void LoadAllFillsEveryTable()
     {
         var d = Load();
-        Assert.Equal(new[] { 2, 2, 2, 2, 3, 4, 1, 3, 8, 3, 6, 3, 3, 6, 2, 6, 5 }, new[] {
+        Assert.Equal(new[] { 2, 2, 10, 2, 3, 4, 1, 3, 8, 3, 6, 5, 3, 6, 2, 6, 5 }, new[] {
             d.t_adornContainer.getList().Count, d.t_adContainer.getList().Count, d.t_motionContainer.getList().Count,
             d.t_eftContainer.getList().Count, d.t_propContainer.getList().Count, d.t_slotIconContainer.getList().Count,
             d.t_slotGroupContainer.getList().Count, d.t_slotRewardContainer.getList().Count, d.t_anythingContainer.getList().Count,

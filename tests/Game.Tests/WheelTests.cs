@@ -139,6 +139,54 @@ public class WheelTests : IDisposable
     }
 
     [Fact]
+    public void AWonMotionPastTheFirstTwoPlaysAtTheWin()
+    {
+        StageTests.LoadData();
+        GameData data = GameData.Singleton;
+        for (int i = 2; i <= 5; i++)
+        {
+            data.SetUnlockSkin(i);
+        }
+        // As above, the wheel grants the last locked motion (one past the table's first two).
+        int motion = Enumerable.Range(3, 8).Last(i => !data.IsUnlockMotion(i));
+        FortuneWheelManager wheel = Open(1000, 0);
+        (wheel.WheelIndex, wheel.WheelRandomInt) = (5, 120);
+        wheel.TurnWheel();
+        wheel.weaponRandom = Enumerable.Range(2, 9).Count(i => !data.IsUnlockMotion(i)) - 1;
+        FramesUntil(() => wheel.popupPanel.gameObject.activeSelf);
+        Assert.Equal(motion, data.GetValue((int)EVENT.CUR_MOTION));
+        // The player as the boot scene lays it out, in skin 4 and weapon 1, started as PushGameCtr starts it, wins.
+        string scene = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes/Main.scene"));
+        JsonNode node = JsonNode.Parse(scene)["children"].AsArray().First(c => (string)c["name"] == "Player");
+        string file = Path.Combine(HostRun.NewDataDir(), "player");
+        File.WriteAllText(file + ".prefab", node.ToJsonString());
+        (Player old, CameraCtr oldCamera) = (Player.Singleton, CameraCtr.Singleton);
+        (int skin, int weapon) = (data.GetValue((int)EVENT.CUR_SKIN), data.GetValue((int)EVENT.CUR_WEAPON));
+        data.SetValue((int)EVENT.CUR_SKIN, 4);
+        data.SetValue((int)EVENT.CUR_WEAPON, 1);
+        GameObject cam = new GameObject("winCamera");
+        (CameraCtr.Singleton = cam.AddComponent<CameraCtr>()).enabled = false;
+        Player player = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(file)).GetComponent<Player>();
+        try
+        {
+            player.Init();
+            player.PlayWinAnim();
+            Assert.Equal("4", player.anim.name);
+            Assert.True(player.anim.IsPlaying(Data.Containers.GameDataManager.Instance.t_motionContainer.GetBean(motion).animName));
+        }
+        finally
+        {
+            EventDispatcher.Singleton.RemoveListener((int)IGIEvents.EVT_REMOVE_BUFF, player.OnRemoveBuff);
+            EventDispatcher.Singleton.RemoveListener((int)IGIEvents.EVT_HANDLE_BUFF, player.OnHandleBuff);
+            UnityEngine.Object.DestroyImmediate(player.gameObject);
+            UnityEngine.Object.DestroyImmediate(cam);
+            (Player.Singleton, CameraCtr.Singleton) = (old, oldCamera);
+            data.SetValue((int)EVENT.CUR_SKIN, skin);
+            data.SetValue((int)EVENT.CUR_WEAPON, weapon);
+        }
+    }
+
+    [Fact]
     public void TheAdDoubleGrantsAGoldPrizeOnceMore()
     {
         FortuneWheelManager wheel = Open(1000, 0);
