@@ -314,7 +314,8 @@ namespace FairyGUI
             _posX = Mathf.Clamp(value, 0, Mathf.Max(0, contentWidth - viewWidth));
         }
 
-        // Moves at once (ani is not animated). A looping list wraps round instead of stopping at its ends.
+        // Moves at once (ani is not animated); the list redraws at the frame's end, as FairyGUI's refresh comes later
+        // and skips a disposed list. A looping list wraps round instead of stopping at its ends.
         public void SetPosY(float value, bool ani)
         {
             SetPosY(value, ani, true);
@@ -332,6 +333,16 @@ namespace FairyGUI
                 _posY = Mathf.Clamp(value, 0, Mathf.Max(0, total - viewHeight));
             }
             if (notify)
+            {
+                EngineLoop.FrameEnd -= Refresh;
+                EngineLoop.FrameEnd += Refresh;
+            }
+        }
+
+        void Refresh()
+        {
+            EngineLoop.FrameEnd -= Refresh;
+            if (!_list.isDisposed)
             {
                 _list.OnScrolled();
             }
