@@ -304,8 +304,9 @@ public class SlotWindow : BaseWindow
     {
         // Hiding mid-burst ends the burst, so HandleSlotOnRealEnd will not chain another Spin.
         curPerFreeSpinPerCount = -1;
-        // Stops the per-second countdown loop started in OnShown.
+        // Stops the per-second countdown loop started in OnShown, and coin launches still waiting.
         LeanTween.cancel(uis.slotScroll.remainTimeTxt.displayObject.gameObject);
+        LeanTween.cancel(uis.root.displayObject.gameObject);
     }
 
     protected override void OnClose()
@@ -461,7 +462,7 @@ public class SlotWindow : BaseWindow
         for (int i = 0; i < count; i++)
         {
             // Staggers launches by 10 ms each, e.g. 20 coins over 0.19 s.
-            LeanTween.delayedCall(i * 0.01f, () => { FlyGold(uipos, package, comName, localposType); });
+            LeanTween.delayedCall(uis.root.displayObject.gameObject, i * 0.01f, () => { FlyGold(uipos, package, comName, localposType); });
         }
     }
 
