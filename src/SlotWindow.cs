@@ -42,7 +42,8 @@ public class SlotWindow : BaseWindow
     /// </summary>
     private List<int> rewardProbabiltyList = new List<int>() {300, 70, 20, 10};
     /// <summary>
-    /// Number of coins flown per win; the reward is credited only after this many have landed.
+    /// Number of coins flown per win; the reward is credited once this many have landed, or when the
+    /// window hides first.
     /// </summary>
     private int flyItemCount = 20;
     private int curFlyCount;
@@ -217,6 +218,7 @@ public class SlotWindow : BaseWindow
             rewardIndex = CalulateReward();
         }
 
+        isAddReward = false;
         RandomResultList(1);
         noRewardFirstIndex = UnityEngine.Random.Range(0, 4);
         Debug.LogError($"奖励 id：{rewardIndex} norewardIndex: {noRewardFirstIndex}");
@@ -267,7 +269,6 @@ public class SlotWindow : BaseWindow
             return;
         }
 
-        isAddReward = false;
         var worldPos =
             uis.slotScroll.slotBgImage.LocalToGlobal(Vector2.zero);
         var localPos = uis.root.GlobalToLocal(worldPos);
@@ -304,6 +305,11 @@ public class SlotWindow : BaseWindow
     {
         // Hiding mid-burst ends the burst, so HandleSlotOnRealEnd will not chain another Spin.
         curPerFreeSpinPerCount = -1;
+        // A win whose coins have not all landed is credited now: the coins go with the window.
+        if (rewardIndex > 0)
+        {
+            HandleSlotDataAfterAnim();
+        }
         // Stops the per-second countdown loop started in OnShown, and coin launches still waiting.
         LeanTween.cancel(uis.slotScroll.remainTimeTxt.displayObject.gameObject);
         LeanTween.cancel(uis.root.displayObject.gameObject);

@@ -29,6 +29,18 @@ public class SlotTests
         Assert.Matches(@"spinBtn \[Button\]\n(.*\n)*\s*coinBtn \[Button\] ""6""", end);
     }
 
+    [Fact]
+    public void ClosingDuringThePayoutStillPaysTheWin()
+    {
+        // 30 green coins and tier 3 (10 coins); the window closes while the won coins fly, then opens again.
+        string output = HostRun.Run("hold MainWindow/main/settingBtn 1.5\nclick SettingWindow/closeBtn\n"
+            + "type MainWindow/debugComp/itemList/2/valueInTxt 30\ntype MainWindow/debugComp/itemList/4/valueInTxt 3\n"
+            + "click MainWindow/debugComp/okBtn\nclick MainWindow/greenCoin1Btn\nclick SlotWindow/slotScroll/spinBtn\n"
+            + "frames 190\nclick SlotWindow/slotScroll/closeBtn\nframes 60\nclick MainWindow/greenCoin1Btn\nquit\n");
+        Assert.Matches(@"coinBtn \[Button\] ""37""", Step(output, "click MainWindow/greenCoin1Btn", 1));
+        Assert.DoesNotContain("Exception", output);
+    }
+
     static SlotWindow Open(int coins, int freeSpins)
     {
         GameDataManager.Instance.loadAll(Resources.Load<TextAsset>("Data/data").bytes);
