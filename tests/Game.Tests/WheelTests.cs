@@ -54,16 +54,27 @@ public class WheelTests : IDisposable
         UnityEngine.Object.DestroyImmediate(root);
     }
 
-    // The wheel window as the boot scene lays it out, loaded as a prefab (Resources.Load takes a rooted path as it is).
+    // The boot scene's top-level node of that name.
+    static JsonNode SceneNode(string name)
+    {
+        string scene = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes/Main.scene"));
+        return JsonNode.Parse(scene)["children"].AsArray().First(c => (string)c["name"] == name);
+    }
+
+    // A layout written as a prefab and made (Resources.Load takes a rooted path as it is).
+    static GameObject Make(string layout)
+    {
+        string file = Path.Combine(HostRun.NewDataDir(), "layout");
+        File.WriteAllText(file + ".prefab", layout);
+        return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(file));
+    }
+
+    // The wheel window as the boot scene lays it out.
     FortuneWheelManager Open(int gold, int tickets)
     {
         UnityEngine.Object.DestroyImmediate(root);
-        string scene = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes/Main.scene"));
-        JsonNode canvas = JsonNode.Parse(scene)["children"].AsArray().First(c => (string)c["name"] == "Canvas");
-        JsonNode window = canvas["children"].AsArray().First(c => (string)c["name"] == "spinWindow");
-        string file = Path.Combine(HostRun.NewDataDir(), "wheel");
-        File.WriteAllText(file + ".prefab", "{\"name\":\"Main\",\"children\":[{\"name\":\"Canvas\",\"children\":[" + window.ToJsonString() + "]}]}");
-        root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(file));
+        JsonNode window = SceneNode("Canvas")["children"].AsArray().First(c => (string)c["name"] == "spinWindow");
+        root = Make("{\"name\":\"Main\",\"children\":[{\"name\":\"Canvas\",\"children\":[" + window.ToJsonString() + "]}]}");
         GameData.Singleton.SetGold(gold);
         PlayerPrefs.SetInt("totalMoney", tickets);
         root.transform.Find("Canvas/spinWindow").gameObject.SetActive(true);
@@ -148,31 +159,28 @@ public class WheelTests : IDisposable
             data.SetUnlockSkin(i);
         }
         // As above, the wheel grants the last locked motion (one past the table's first two).
-        int motion = Enumerable.Range(3, 8).Last(i => !data.IsUnlockMotion(i));
+        int[] locked = Enumerable.Range(2, 9).Where(i => !data.IsUnlockMotion(i)).ToArray();
+        Assert.True(locked[^1] > 2);
         FortuneWheelManager wheel = Open(1000, 0);
         (wheel.WheelIndex, wheel.WheelRandomInt) = (5, 120);
         wheel.TurnWheel();
-        wheel.weaponRandom = Enumerable.Range(2, 9).Count(i => !data.IsUnlockMotion(i)) - 1;
+        wheel.weaponRandom = locked.Length - 1;
         FramesUntil(() => wheel.popupPanel.gameObject.activeSelf);
-        Assert.Equal(motion, data.GetValue((int)EVENT.CUR_MOTION));
+        Assert.Equal(locked[^1], data.GetValue((int)EVENT.CUR_MOTION));
         // The player as the boot scene lays it out, in skin 4 and weapon 1, started as PushGameCtr starts it, wins.
-        string scene = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes/Main.scene"));
-        JsonNode node = JsonNode.Parse(scene)["children"].AsArray().First(c => (string)c["name"] == "Player");
-        string file = Path.Combine(HostRun.NewDataDir(), "player");
-        File.WriteAllText(file + ".prefab", node.ToJsonString());
         (Player old, CameraCtr oldCamera) = (Player.Singleton, CameraCtr.Singleton);
         (int skin, int weapon) = (data.GetValue((int)EVENT.CUR_SKIN), data.GetValue((int)EVENT.CUR_WEAPON));
         data.SetValue((int)EVENT.CUR_SKIN, 4);
         data.SetValue((int)EVENT.CUR_WEAPON, 1);
         GameObject cam = new GameObject("winCamera");
         (CameraCtr.Singleton = cam.AddComponent<CameraCtr>()).enabled = false;
-        Player player = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(file)).GetComponent<Player>();
+        Player player = Make(SceneNode("Player").ToJsonString()).GetComponent<Player>();
         try
         {
             player.Init();
             player.PlayWinAnim();
             Assert.Equal("4", player.anim.name);
-            Assert.True(player.anim.IsPlaying(Data.Containers.GameDataManager.Instance.t_motionContainer.GetBean(motion).animName));
+            Assert.True(player.anim.IsPlaying(Data.Containers.GameDataManager.Instance.t_motionContainer.GetBean(locked[^1]).animName));
         }
         finally
         {
